@@ -1,0 +1,9 @@
+namespace SyvaRex.Client.Controls.Core.Core.Controls
+{
+    using System;
+
+    /// <summary>
+    /// Raised when an item's enabled state changes.
+    /// </summary>
+    public delegate void ItemEnableChangedEventHandler(object sender, EventArgs e);
+}

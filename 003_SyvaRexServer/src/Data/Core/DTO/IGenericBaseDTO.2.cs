@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace SyvaRex.Server.Data.Core.DTO {
+
+	public interface IGenericBaseDTO {
+
+    /// <summary>
+    /// Typed as object, so callers must cast it to the concrete key type.
+    /// </summary>
+    [DataMember]
+    object Id {get;set;}
+
+	}
+
+}

@@ -1,0 +1,77 @@
+using System;
+using SyvaRex.Server.Common.Attributes;
+using SyvaRex.Server.Data.Core.DTO;
+using SyvaRex.Server.Data.Audit.Entity;
+using N2 = SyvaRex.Server.Common.Attributes.Validation;
+using SyvaRex.Server.Data.Security.Commands;
+using System.Runtime.Serialization;
+using SyvaRex.Server.Data.Core.Entity;
+
+namespace SyvaRex.Server.Data.Security.Entity
+{
+    [Serializable]
+    [DataContract]
+    [PrimaryKeyType(typeof(Int32))]
+    [Default("Name")]
+    public class SystemRolesEntity : GenericBaseEntity, IAuditable
+    {		
+		/// <summary>
+		/// The property name as a string, for use in queries and filters.
+		/// </summary>
+		public const string NameProperty = "Name";        
+        
+        private string _Name;
+        /// <summary>
+        /// Both sets are created once and have no setters. Callers change their contents, never the
+        /// set instances.
+        /// </summary>
+        private readonly Iesi.Collections.ISet _SystemUsersInRolesSet = new Iesi.Collections.HashedSet();
+        private readonly Iesi.Collections.ISet _SystemPermissionsSet = new Iesi.Collections.HashedSet();
+
+
+        #region Constructors
+
+        public SystemRolesEntity() { }
+        #endregion
+
+
+        #region Properties
+
+        
+        
+        [DataMember]
+        [Visible]
+        [FilterableField]
+        public virtual string Name
+        {
+            get { return _Name; }
+            set {                
+                    _Name = value;
+            }
+        }
+        
+       
+        public virtual Iesi.Collections.ISet SystemUsersInRolesSet
+        {
+            get { return _SystemUsersInRolesSet; }
+        }
+        
+       
+        public virtual Iesi.Collections.ISet SystemPermissionsSet
+        {
+            get { return _SystemPermissionsSet; }
+        }
+
+        #endregion
+
+        #region Methods		
+        
+        public override string ToString()
+        {
+            // Returns null while Name is unset.
+            return _Name;
+        }
+
+        #endregion
+    }
+}

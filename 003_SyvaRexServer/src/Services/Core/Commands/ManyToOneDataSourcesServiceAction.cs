@@ -1,0 +1,10 @@
+namespace SyvaRex.Server.Services.Core.Commands
+{
+    /// <summary>
+    /// No explicit values, so reordering the members changes their numbers.
+    /// </summary>
+    public enum ManyToOneDataSourcesServiceAction
+    {
+        Filter, Default
+    }
+}

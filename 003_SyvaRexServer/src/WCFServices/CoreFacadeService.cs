@@ -1,0 +1,257 @@
+using SyvaRex.Server.Data.Core.Repository;
+namespace SyvaRex.Server.WCFServices
+{
+    using SyvaRex.Server.WCFServices.ContractsOperationBehavior;
+    using System;
+    using System.Collections;
+    using System.Collections.Generic;
+    using System.ServiceModel;
+    using SyvaRex.Server.Data.Core;
+    using SyvaRex.Server.Data.Core.Entity;
+    using SyvaRex.Server.Data.Core.Interfaces;
+    using SyvaRex.Server.Data.Core.Settings;
+    using SyvaRex.Server.Data.Security;
+    using SyvaRex.Server.Data.Security.DTO;
+    using SyvaRex.Server.Data.Security.Entity;
+    using SyvaRex.Server.Utils;
+    using SyvaRex.Server.Data.Core.Interfaces.Logging;
+    using SyvaRex.Server.Data.Core.Dicts.LogError;
+    using SyvaRex.Server.Configuration;
+    using SyvaRex.Server.Data.Core.SearchFilter;
+    using SyvaRex.Server.AssembliesUtils;
+    using SyvaRex.Server.Common.Core.ValueObjects;
+    using SyvaRex.Server.Common.Attributes;
+    using SyvaRex.Server.Data.Core.DTO;
+
+    [ServiceContract(SessionMode = System.ServiceModel.SessionMode.Required)]
+    [ServiceKnownType(typeof(SortableCollectionType))]
+    [ServiceKnownType(typeof(SortedList<SortableCollectionType, ICollection>))]
+    [ServiceKnownType(typeof(SessionDTO))]
+    public interface ICoreFacadeService
+    {
+        [OperationContract(Name = "LoadEntityMasterDetailContextWithVisiblePropertiesOnly"),
+        UseNetDataContractSerializerAttribute]
+        MasterDetailContext LoadEntityMasterDetailContextWithVisiblePropertiesOnly(object sessionId, bool closeSession,
+            int index, string type, object id,
+            SortedDictionary<int, EntityAttributesData> visibleProperties, string collectionName, bool shouldLock);
+
+        [UseNetDataContractSerializerAttribute()]
+        [OperationContract]
+        SortedDictionary<string, IList> GetManyToOneDataSources(object sessionId, bool closeSession, string entityType
+            , SortedDictionary<int, EntityAttributesData> visibleProperties);
+
+
+        [OperationContract]
+        [UseNetDataContractSerializerAttribute]
+        FilterSearchResult LoadDtosOnOneToMany(object sessionId, bool closeSession, OneToManyContext oneToManyContext, int maxResults);
+
+        [OperationContract]
+        [UseNetDataContractSerializerAttribute()]
+        FilterSearchResult LoadDtos(object sessionId, bool closeSession, string dtoType, int maxResults);
+
+        [OperationContract(Name = "LoadPageSortedDtos")]
+        [UseNetDataContractSerializerAttribute]
+        FilterSearchResult LoadPageDtos(object sessionId, bool closeSession, string dtoType, FilterDescription defValFilter, int startRowIndex, int maxResults, ICollection<SortTuple> sortList);
+
+        [OperationContract]
+        [UseNetDataContractSerializerAttribute]
+        FilterSearchResult LoadTextSearchDtos(object sessionId, bool closeSession, string dtoType, SearchContext searchContext, int maxResults);
+
+        [OperationContract]
+        [UseNetDataContractSerializerAttribute]
+        FilterSearchResult LoadTextSearchPageDtosByClientSort(object sessionId, bool closeSession, string dtoType, SearchContext searchContext, FilterDescription defValFilter, int startRowIndex, int maxResults, ICollection<SortTuple> clientSortList);
+
+        [OperationContract]
+        [UseNetDataContractSerializerAttribute]
+        FilterSearchResult LoadTextSearchDtosOnOneToMany(object sessionId, bool closeSession, string dtoType, SearchContext searchContext, int maxResults, OneToManyContext oneToManyContext);
+
+        [OperationContract]
+        [UseNetDataContractSerializerAttribute]
+        FilterSearchResult LoadAdvancedFilterDtos(object sessionId, bool closeSession, string dtoType, FilterDescription filter, int maxResults);
+
+        [OperationContract]
+        [UseNetDataContractSerializerAttribute]
+        FilterSearchResult LoadAdvancedFilterPageDtos(object sessionId, bool closeSession, string dtoType, FilterDescription filter, FilterDescription defValFilter, int startRowIndex, int maxResults, ICollection<SortTuple> clientSortList);
+
+        [OperationContract]
+        [UseNetDataContractSerializerAttribute]
+        FilterSearchResult LoadAdvancedFilterDtosOnOneToMany(object sessionId, bool closeSession, string dtoType, FilterDescription filter, int maxResults, OneToManyContext oneToManyContext);
+
+
+        [OperationContract(Name ="LoadEntityListByTypeBasic")]
+        [UseNetDataContractSerializerAttribute]
+        System.Collections.IList LoadEntityListByType(object sessionId,
+                                                        string persistentClass );
+
+        [UseNetDataContractSerializerAttribute]
+        [OperationContract(Name ="LoadEntityListByType")]
+        System.Collections.IList LoadEntityListByType(object sessionId, bool closeSession,
+                                                        string persistentClass);
+
+        [UseNetDataContractSerializerAttribute]
+        [OperationContract(Name ="LoadEntityListByTypeAndRecordsNumber")]
+        System.Collections.IList LoadEntityListByTypeAndRecordsNumber(object sessionId, bool closeSession,
+                                                        string persistentClass,
+                                                        int recordsNumber);
+
+        
+        [OperationContract]
+        [UseNetDataContractSerializerAttribute]
+        System.Collections.IList LoadEntityListWithCriteria(object sessionId, 
+                                                            string persistentClass, 
+                                                            System.Collections.Hashtable hashedCriteria);
+
+
+        [OperationContract, UseNetDataContractSerializerAttribute]
+        IGenericBaseEntity Update(object sessionId, bool closeSession,
+                                          IGenericBaseEntity genericBaseEntity);
+
+
+        [UseNetDataContractSerializerAttribute]
+        [OperationContract(Name="Save")]
+        IGenericBaseEntity Save(object sessionId, bool closeSession, 
+                                          IGenericBaseEntity entity);
+
+
+        [UseNetDataContractSerializerAttribute]
+        [OperationContract(Name="SaveWithParentCollectionName")]
+        IGenericBaseEntity SaveWithParentCollectionName(object sessionId, bool closeSession, 
+                                          IGenericBaseEntity entity, string parentCollectionName);
+
+
+
+        [OperationContract, UseNetDataContractSerializerAttribute]
+        void DeleteEntityById(object sessionId, bool closeSession,
+                              string type, object id, string parentCollectionName);
+        /// <summary>
+        /// Método que faz la eliminación directa de una entidad.
+        /// Esta metodo debe ser usado cuando la entidad no necesite de ninguna otra acción intermedia.
+        /// </summary>
+        [UseNetDataContractSerializerAttribute]
+        [OperationContract(Name="DeleteEntityByIdSimple")]        
+        void DeleteEntityById(object sessionId, bool closeSession,
+                              string entityType, object id);
+        [OperationContract, UseNetDataContractSerializerAttribute]
+        GenericBaseEntity Load(object sessionId, bool closeSession, string type, object id);
+
+        [UseNetDataContractSerializerAttribute()]
+        [OperationContract]
+        object Read(object sessionId, bool closeSession, string type, object id);
+
+
+        [UseNetDataContractSerializerAttribute]
+        [OperationContract(Name="LoadEntityMasterDetailContext")]
+        
+        MasterDetailContext LoadEntityMasterDetailContext(object sessionId, bool closeSession,
+                              string type, object id);
+
+        [OperationContract, UseNetDataContractSerializerAttribute]
+        MasterDetailContext LoadEntityMasterPageDetailContext(object sessionId,
+                              bool closeSession, int index, string type, object id,
+                              int startRowIndex, int maxResults);
+
+
+        [OperationContract, UseNetDataContractSerializerAttribute]
+        object Create(object sessionId, string type);
+
+        [OperationContract, UseNetDataContractSerializerAttribute]
+        MasterDetailContext CreateEmptyEntity(object sessionId, string type);
+
+
+        /// <summary>
+        /// Metodo que libera el lock de la entidad, y hace un "cancel" sobre el session.
+        /// </summary>
+        [UseNetDataContractSerializerAttribute]
+        [OperationContract]
+        void ReleaseLock(object sessionId, IGenericBaseEntity genericBaseEntity);
+
+        [UseNetDataContractSerializerAttribute]
+        [OperationContract()]
+        SyvaRex.Server.Common.Attributes.Validation.Notification ValidateObject(object sessionId, bool closeSession, IGenericBaseEntity entity);
+        /// <summary>
+        /// Method to ping the server to see if it is alive.
+        /// </summary>
+        /// <returns>true if works; false in other case.</returns>
+        [OperationContract, UseNetDataContractSerializerAttribute]
+        bool PingServer();
+
+        [OperationContract, UseNetDataContractSerializerAttribute]
+        void SwapRecords(object sessionId, bool closeSession, string entityType, object id, object nextId);
+
+
+        [OperationContract(), UseNetDataContractSerializerAttribute]
+        IList<EntityFiltersDTO> GetFiltersByUser(object sessionId, bool closeSession, string entityType);
+
+
+
+        [OperationContract(), UseNetDataContractSerializerAttribute]
+        void AddFilter(object sessionId, bool closeSession, EntityFiltersEntity entity, string systemObjectTypeFullName);
+
+        [OperationContract(), UseNetDataContractSerializerAttribute]
+        FilterSearchResult LoadDtosByFilterId(object sessionId, bool closeSession, string dtoType, object filterId);
+
+        #region V3.0
+
+        /// <summary>
+        /// Log off para cerrar el service session en el server.
+        /// </summary>
+        [OperationContract, UseNetDataContractSerializerAttribute]
+        void LogOff(object session);
+
+        [OperationContract(), UseNetDataContractSerializerAttribute]
+        bool IsFilterDeletionAllowed(object sessionId, object filterId);
+
+
+        [OperationContract(), UseNetDataContractSerializerAttribute]
+        void SaveManyToManyEntity(object sessionId, bool closeSession, object id, string entityType, IGenericBaseEntity parentEntity, string parentCollectionName);
+
+        [OperationContract, UseNetDataContractSerializerAttribute]
+        void DeleteManyToManyEntity(object sessionId, bool closeSession, object id, string entityType, IGenericBaseEntity parentEntity, string parentCollectionName);
+
+        [OperationContract(), UseNetDataContractSerializerAttribute]
+        ICollection LoadOneToManyCollection(object sessionId, bool closeSession, IGenericBaseEntity entity, string collectionName);
+
+        #endregion
+
+        #region 2012-08-19
+        
+
+        [OperationContract(Name="GetManyToOneFilterDataSources"), UseNetDataContractSerializerAttribute]
+        Dictionary<string, IList> GetManyToOneDataSources(object sessionId, bool closeSession, string entityType);
+
+        #endregion
+
+
+
+
+
+        #region CustomActions 2013-05-20
+        [OperationContract, UseNetDataContractSerializerAttribute]
+        ICollection GetView(object sessionId, Type typeToShowInGrid, object[] parameters);
+
+        [OperationContract, UseNetDataContractSerializerAttribute]
+        void CustomUpdate(object sessionId, bool usingWindowsForms, object[] data, Type saveOrUpdateClassType);
+
+        [OperationContract, UseNetDataContractSerializerAttribute]
+        IGenericBaseEntity CustomSave(object sessionId, bool usingWindowsForms, object[] data, Type saveOrUpdateClassType);
+
+        #endregion
+
+
+    }
+}
+
+namespace SyvaRex.Server.WCFServices.AsyncOperation
+{
+    public enum AsyncStatus
+    {
+        Unknown = 0,
+        Queued = 1,
+        Started = 2,
+        Completed = 3,
+        Canceled = 4,
+    }
+
+    public delegate TOutput PendingOperationEventHandler<TInput, TOutput>(TInput data);
+
+}

@@ -1,0 +1,14 @@
+// A small replacement for the Krypton Toolkit (ComponentFactory.Krypton.Toolkit), written for this
+// project; it is not the vendor's code. Its controls hand the work on to System.Windows.Forms.
+using System.Windows.Forms;
+
+namespace ComponentFactory.Krypton.Toolkit
+{
+    /// <summary>
+    /// A drop-down list: a WinForms ComboBox, with its Items, DataSource, Display/ValueMember,
+    /// selection members and events.
+    /// </summary>
+    public class KryptonComboBox : ComboBox
+    {
+    }
+}

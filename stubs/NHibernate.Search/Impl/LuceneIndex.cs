@@ -121,8 +121,9 @@ namespace NHibernate.Search.Impl
 			{
 				System.IO.Directory.CreateDirectory(_Folder);
 				using (Lucene.Net.Store.Directory directory = FSDirectory.Open(new DirectoryInfo(_Folder)))
+				using (StandardAnalyzer analyzer = new StandardAnalyzer(LuceneVersion.LUCENE_48))
 				{
-					IndexWriterConfig config = new IndexWriterConfig(LuceneVersion.LUCENE_48, new StandardAnalyzer(LuceneVersion.LUCENE_48));
+					IndexWriterConfig config = new IndexWriterConfig(LuceneVersion.LUCENE_48, analyzer);
 					config.OpenMode = OpenMode.CREATE_OR_APPEND;
 					using (IndexWriter writer = new IndexWriter(directory, config))
 					{

@@ -1,5 +1,6 @@
 // A small replacement for the Krypton Toolkit (ComponentFactory.Krypton.Toolkit), written for this
 // project; it is not the vendor's code. Its controls hand the work on to System.Windows.Forms.
+using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
@@ -23,6 +24,7 @@ namespace ComponentFactory.Krypton.Toolkit
             _Panel.Dock = DockStyle.Fill;
             _Panel.TabIndex = 0;
             Controls.Add(_Panel);
+            FitPanel();
         }
 
         public KryptonPanel Panel
@@ -39,6 +41,31 @@ namespace ComponentFactory.Krypton.Toolkit
         {
             get { return _PaletteMode; }
             set { _PaletteMode = value; }
+        }
+
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            base.OnSizeChanged(e);
+            FitPanel();
+        }
+
+        protected override void OnFontChanged(EventArgs e)
+        {
+            base.OnFontChanged(e);
+            FitPanel();
+        }
+
+        /// <summary>
+        /// Gives the panel the inside of the frame at once. Designer code sizes the group box
+        /// while its layout is suspended and never lays it out again, so docking alone would
+        /// leave the panel at its first size.
+        /// </summary>
+        private void FitPanel()
+        {
+            if (_Panel != null)
+            {
+                _Panel.Bounds = DisplayRectangle;
+            }
         }
 
         public void BeginInit()

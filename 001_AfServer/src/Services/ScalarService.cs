@@ -2,6 +2,7 @@ using Af.Server.Services.Dao;
 using SyvaRex.Server.Data.Core.Request;
 using SyvaRex.Server.Services.SystemRemote;
 using TasksDao = Af.Server.Services.Dao.TasksDao;
+using SessionContext = SyvaRex.Server.Services.SystemRemote.SessionContext;
 
 namespace Af.Server.Services
 {

@@ -5,6 +5,7 @@ using NHibernate;
 using Af.Server.Data.Af.Entity;
 using Af.Server.Data.Af.DTO;
 using Af.Server.Services.Dao;
+using SessionContext = SyvaRex.Server.Services.SystemRemote.SessionContext;
 namespace Af.Server.Services
 {
     public enum TaskServiceAction

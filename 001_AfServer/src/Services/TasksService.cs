@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using SessionContext = SyvaRex.Server.Services.SystemRemote.SessionContext;
 
 namespace Af.Server.Services
 {

@@ -6,6 +6,7 @@ using SyvaRex.Server.Services.SystemRemote;
 using NHibernate;
 using Af.Server.Data.Af.Entity;
 using Af.Server.Data.Enumerations;
+using SessionContext = SyvaRex.Server.Services.SystemRemote.SessionContext;
 
 namespace Af.Server.Services
 {

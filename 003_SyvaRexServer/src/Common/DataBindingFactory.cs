@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using Castle.Core.Interceptor;
 using Castle.DynamicProxy;
 using SyvaRex.Server.Common.Core.Exceptions;
 

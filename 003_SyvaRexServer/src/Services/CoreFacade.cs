@@ -11,12 +11,10 @@ using SyvaRex.Server.Data.Core.DTO;
 using SyvaRex.Server.Data.Core.Entity;
 using SyvaRex.Server.Data.Core.Request;
 using SyvaRex.Server.Data.Core.SearchFilter;
-using SyvaRex.Server.Data.NcServer.Entity;
 using SyvaRex.Server.Services.Core.Commands;
 using SyvaRex.Server.Services.Core.Commands.Permissions;
 using SyvaRex.Server.Services.Core.Dao;
 using SyvaRex.Server.Services.Core.Queries;
-using SyvaRex.Server.Services.Core.Security;
 using SyvaRex.Server.Services.Security.Commands;
 using SyvaRex.Server.Services.SystemRemote;
 #endregion

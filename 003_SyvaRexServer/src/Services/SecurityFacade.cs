@@ -10,25 +10,21 @@ using SyvaRex.Server.Services.SystemRemote;
 using SyvaRex.Server.Services.Security;
 
 using SyvaRex.Server.Data.Core.Request;
-using SyvaRex.Server.Data.Core.Security;
 using SyvaRex.Server.Data.Security.Entity;
 using SyvaRex.Server.Data.Core.DTO;
 using SyvaRex.Server.Data.Core.Settings;
 using SyvaRex.Server.Data.Security;
 using SyvaRex.Server.Data.Security.DTO;
-using SyvaRex.Server.Data.Core.Exceptions;
 
 using SyvaRex.Server.Services.Security.Dao;
 using SyvaRex.Server.Services.Security.Business;
 using SyvaRex.Server.Services.Security.Commands;
 
 using SyvaRex.Server.Common.Core;
-using SyvaRex.Server.Common.Core.Logs;
 
-using SyvaRex.Server.Data.Security.Dao;
 using SyvaRex.Server.Data.Core.Utils;
 using SyvaRex.Server.Data.Security.Permissions;
-using SyvaRex.Server.Data.NcServerApplication;
+using SyvaRex.Server.Data;
 
 namespace SyvaRex.Server.Services
 {

@@ -1,4 +1,3 @@
-using SyvaRex.Server.Data.Core.Repository;
 namespace SyvaRex.Server.WCFServices
 {
     using SyvaRex.Server.WCFServices.ContractsOperationBehavior;
@@ -8,17 +7,11 @@ namespace SyvaRex.Server.WCFServices
     using System.ServiceModel;
     using SyvaRex.Server.Data.Core;
     using SyvaRex.Server.Data.Core.Entity;
-    using SyvaRex.Server.Data.Core.Interfaces;
     using SyvaRex.Server.Data.Core.Settings;
     using SyvaRex.Server.Data.Security;
     using SyvaRex.Server.Data.Security.DTO;
     using SyvaRex.Server.Data.Security.Entity;
-    using SyvaRex.Server.Utils;
-    using SyvaRex.Server.Data.Core.Interfaces.Logging;
-    using SyvaRex.Server.Data.Core.Dicts.LogError;
-    using SyvaRex.Server.Configuration;
     using SyvaRex.Server.Data.Core.SearchFilter;
-    using SyvaRex.Server.AssembliesUtils;
     using SyvaRex.Server.Common.Core.ValueObjects;
     using SyvaRex.Server.Common.Attributes;
     using SyvaRex.Server.Data.Core.DTO;

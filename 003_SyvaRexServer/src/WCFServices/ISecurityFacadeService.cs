@@ -7,8 +7,6 @@ namespace SyvaRex.Server.WCFServices
     using System.ServiceModel;
     using SyvaRex.Server.Data.Core;
     using SyvaRex.Server.Data.Core.Entity;
-    using SyvaRex.Server.Data.Core.Interfaces;
-    using SyvaRex.Server.Data.Core.Repository;
     using SyvaRex.Server.Data.Security;
     using SyvaRex.Server.Data.Security.DTO;
     using SyvaRex.Server.Data.Security.Entity;

@@ -2,7 +2,7 @@ using System;
 using NHibernate;
 using NHibernate.Engine;
 using NHibernate.UserTypes;
-using System.Data;
+using System.Data.Common;
 using NHibernate.Util;
 using NHibernate.Type;
 
@@ -50,7 +50,7 @@ namespace SyvaRex.Server.Business.MoneyArchetype
         /// <summary>
         /// A null column value yields a null currency and no lookup is made.
         /// </summary>
-        public object NullSafeGet(IDataReader dr, string[] names, ISessionImplementor session, object owner)
+        public object NullSafeGet(DbDataReader dr, string[] names, ISessionImplementor session, object owner)
         {
             if (dr == null)
             {
@@ -69,7 +69,7 @@ namespace SyvaRex.Server.Business.MoneyArchetype
             return null;
         }
 
-        public void NullSafeSet(IDbCommand cmd, object value, int index, ISessionImplementor session)
+        public void NullSafeSet(DbCommand cmd, object value, int index, bool[] settable, ISessionImplementor session)
         {
             // A null currency is stored as a database null.
             NHibernateUtil.String.NullSafeSet(cmd, value == null ? null : ((Currency)value).Code, index, session);

@@ -1,4 +1,3 @@
-using SyvaRex.Server.Common.Utils;
 
 namespace SyvaRex.Server.Common.Attributes
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Reflection;
 using System.Text;
-using Microsoft.ScalableHosting.Security;
+using System.Web.Security;
 using log4net;
 
 namespace SyvaRex.Server.Common.Security

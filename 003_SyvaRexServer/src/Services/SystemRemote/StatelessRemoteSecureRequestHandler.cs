@@ -5,7 +5,6 @@ using SyvaRex.Server.Services.SystemRemote.SessionContext;
 using SyvaRex.Server.Data.Core.Request;
 using SyvaRex.Server.Services.Security.Dao;
 using SyvaRex.Server.Data.Security.Entity;
-using SyvaRex.Server.Data.Core.DAO;
 using SyvaRex.Server.Data.SystemData.Exceptions;
 using SyvaRex.Server.Common.Core.Exceptions;
 

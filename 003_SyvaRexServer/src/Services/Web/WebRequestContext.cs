@@ -1,8 +1,9 @@
+using System;
 using SyvaRex.Server.Data.Core.ClientSession;
-using SyvaRex.Server.Services.Core.Server;
 using NHibernate;
 using NHibernate.Cfg;
 using NHibernate.Dialect;
+using NHibernate.Tool.hbm2ddl;
 using SyvaRex.Server.Common.Core.EventListeners;
 using SyvaRex.Server.Data.Core.Utils;
 using SyvaRex.Server.Data.Core.Request;
@@ -23,6 +24,11 @@ namespace SyvaRex.Server.Services.Web
         public ISession _ActiveSession;
         public IStatelessSession _CurrentStatelessSession;
         public ClientSessionContext _ClientSessionContext;
+        /// <summary>
+        /// One transaction at a time, on the stateful or on the stateless session of this
+        /// instance, as in RequestContext.
+        /// </summary>
+        public ITransaction _CurrentTransaction;
 
         /// <summary>
         /// Private constructor to prevent default constructor
@@ -77,6 +83,12 @@ namespace SyvaRex.Server.Services.Web
             get { return _Factory; }
         }
 
+        public ITransaction CurrentTransaction
+        {
+            get { return _CurrentTransaction; }
+            set { _CurrentTransaction = value; }
+        }
+
         #endregion
 
 
@@ -88,6 +100,81 @@ namespace SyvaRex.Server.Services.Web
             {
                 _ActiveSession.Flush();
             }
+        }
+
+        /// <summary>
+        /// While a transaction is pending, a second begin does nothing.
+        /// </summary>
+        public void BeginTransaction()
+        {
+            if (_CurrentTransaction == null)
+            {
+                _CurrentTransaction = _ActiveSession.BeginTransaction();
+            }
+        }
+
+        public void BeginTransactionOnStatelessSession()
+        {
+            if (_CurrentTransaction == null)
+            {
+                _CurrentTransaction = _CurrentStatelessSession.BeginTransaction();
+            }
+        }
+
+        /// <summary>
+        /// The transaction is cleared only after a successful commit, so a failed commit can still
+        /// be rolled back. The request handler closes the sessions afterwards.
+        /// </summary>
+        public void CommitTransaction()
+        {
+            ITransaction tx = _CurrentTransaction;
+            if (tx != null && !tx.WasCommitted && !tx.WasRolledBack)
+            {
+                tx.Commit();
+            }
+            _CurrentTransaction = null;
+        }
+
+        public void CommitTransactionOnStatelessSession()
+        {
+            CommitTransaction();
+        }
+
+        public void RollbackTransaction()
+        {
+            ITransaction tx = _CurrentTransaction;
+            _CurrentTransaction = null;
+            if (tx != null && !tx.WasCommitted && !tx.WasRolledBack)
+            {
+                tx.Rollback();
+            }
+        }
+
+        public void RollbackTransactionOnStatelessSession()
+        {
+            RollbackTransaction();
+        }
+
+        /// <summary>
+        /// The configuration and factory belong to the process-wide WebSessionFactory, so only
+        /// this request's sessions and transaction are dropped.
+        /// </summary>
+        public void ClearConfiguration()
+        {
+            CloseSession();
+            _CurrentTransaction = null;
+            _ActiveSession = null;
+            _CurrentStatelessSession = null;
+        }
+
+        /// <summary>
+        /// Drops and recreates the schema of the mapped classes over the connection of this
+        /// request's session.
+        /// </summary>
+        public void CreateNewDatabaseSchema()
+        {
+            SchemaExport export = new SchemaExport(NHibernateConfiguration);
+            export.Execute(true, true, false, _ActiveSession.Connection, Console.Out);
         }
 
         /// <summary>

@@ -6,18 +6,14 @@ using System.Reflection;
 using log4net.Config;
 using SyvaRex.Server.Data;
 using SyvaRex.Server.Data.Core.Request;
-using SyvaRex.Server.Entities;
-using SyvaRex.Server.Logic;
 using SyvaRex.Server.Services.SystemRemote;
-using SyvaRex.Server.Setup;
-using SyvaRex.Server.Setup.Integration.RemotingSetup;
 using NHibernate;
-using NHibernate.ByteCode.LinFu;
 using NHibernate.Cfg;
 using NHibernate.Dialect;
 using NHibernate.Driver;
 using NHibernate.Tool.hbm2ddl;
-using IInterceptor = Castle.Core.Interceptor.IInterceptor;
+using IInterceptor = Castle.DynamicProxy.IInterceptor;
+using SessionContext = SyvaRex.Server.Services.SystemRemote.SessionContext;
 
 
 #endregion
@@ -107,7 +103,6 @@ namespace SyvaRex.Server.UnitTestInfrastructure.TestBase
                         .SetProperty("dialect", typeof(SQLiteDialect).AssemblyQualifiedName)
                         .SetProperty("connection.driver_class", typeof(SQLite20Driver).AssemblyQualifiedName)
                         .SetProperty("connection.connection_string", "data source=:memory:")
-                        .SetProperty("proxyfactory.factory_class", typeof(ProxyFactoryFactory).AssemblyQualifiedName)
                         .SetProperty("show_sql", "true") //for debug pruposes.. 
                         .AddAssembly(assemblyContainingMapping);
                   

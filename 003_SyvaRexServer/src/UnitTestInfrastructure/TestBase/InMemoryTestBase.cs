@@ -6,7 +6,6 @@ using SyvaRex.Server.Services.SystemRemote.SessionContext;
 using NHibernate.Cfg;
 using NHibernate.Dialect;
 using NHibernate.Driver;
-using NHibernate.ByteCode.LinFu;
 using ISession = NHibernate.ISession;
 
 namespace SyvaRex.Server.UnitTestInfrastructure.TestBase
@@ -49,7 +48,6 @@ namespace SyvaRex.Server.UnitTestInfrastructure.TestBase
                     .SetProperty("dialect", typeof(SQLiteDialect).AssemblyQualifiedName)
                     .SetProperty("connection.driver_class", typeof(SQLite20Driver).AssemblyQualifiedName)
                     .SetProperty("connection.connection_string", ConnString)
-                    .SetProperty("proxyfactory.factory_class", typeof(ProxyFactoryFactory).AssemblyQualifiedName)
                     .SetProperty("show_sql", "true")
                     .AddAssembly(assemblyContainingMapping);
 

@@ -1,4 +1,3 @@
-using SyvaRex.Server.Data.Structures;
 using System.Security.Cryptography;
 using Microsoft.Win32;
 using NHibernate.Linq;
@@ -6,7 +5,6 @@ using NHibernate;
 using System.ServiceModel.Configuration;
 using System.ServiceModel;
 using NHibernate.SqlCommand;
-using SyvaRex.Server.UnitTestInfrastructure.Util;
 using NHibernate.Cfg;
 using IsolationLevel = System.Transactions.IsolationLevel;
 

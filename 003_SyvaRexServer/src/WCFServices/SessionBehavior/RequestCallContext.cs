@@ -12,6 +12,7 @@ using SyvaRex.Server.Data.Core.ClientSession;
 using SyvaRex.Server.Data.Core.Utils;
 using NHibernate;
 using NHibernate.Event;
+using ISession = NHibernate.ISession;
 using NHibernate.JetDriver;
 using NHibernate.Search.Event;
 

@@ -1,5 +1,4 @@
 using System;
-using SyvaRex.Server.Common.Interfaces;
 
 namespace SyvaRex.Server.Common.Attributes.Validation
 {

@@ -1,6 +1,3 @@
-using SyvaRex.Server.Common.Utils;
-using SyvaRex.Server.Data.Core.Metadata;
-using SyvaRex.Server.Data.Domain;
 using Iesi.Collections.Generic;
 
 namespace SyvaRex.Server.Common.Attributes.Validation

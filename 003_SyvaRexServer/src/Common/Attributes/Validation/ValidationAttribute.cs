@@ -4,7 +4,6 @@ using SyvaRex.Server.Common.Attributes;
 using log4net;
 using SyvaRex.Server.Common.Core.Reflection;
 using SyvaRex.Server.Common.Core.Exceptions;
-using SyvaRex.Server.Common.Core.Processors;
 using System.Reflection;
 
 namespace SyvaRex.Server.Common.Attributes.Validation

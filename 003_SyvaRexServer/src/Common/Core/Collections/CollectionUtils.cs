@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using System.Collections.Generic;
-using SyvaRex.Server.Common.Core.Attributes;
 using SyvaRex.Server.Common.Attributes;
 using SyvaRex.Server.Common.Core.Reflection;
 

@@ -7,11 +7,11 @@ using SyvaRex.Server.Data.Audit.Entity;
 using SyvaRex.Server.Data.Core.Entity;
 using SyvaRex.Server.Data.Core.Request;
 using SyvaRex.Server.Data.Core.Utils;
-using Iesi.Collections;
+using System.Collections.Generic;
 using log4net;
-using SyvaRex.Server.Data.SystemData.Entity;
 using SyvaRex.Server.Modules.Audit;
 using SyvaRex.Server.WCFServices;
+using SessionBehavior = SyvaRex.Server.WCFServices.SessionBehavior;
 using NHibernate;
 
 namespace SyvaRex.Server.Common.Core.EventListeners
@@ -58,8 +58,8 @@ namespace SyvaRex.Server.Common.Core.EventListeners
 		/// <summary>
 		/// Audit records are held per interceptor instance until PostFlush, then cleared.
 		/// </summary>
-		readonly ISet _InsertEvents = new HashedSet();
-		readonly ISet _UpdateEvents = new HashedSet();
+		readonly ISet<EntityAuditsEntity> _InsertEvents = new HashSet<EntityAuditsEntity>();
+		readonly ISet<EntityAuditsEntity> _UpdateEvents = new HashSet<EntityAuditsEntity>();
 
 		/// <summary>
 		/// Queues an audit record for a new IAuditable entity. Its id may not be assigned yet, so

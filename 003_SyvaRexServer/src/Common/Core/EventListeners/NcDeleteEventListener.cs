@@ -15,7 +15,7 @@ namespace SyvaRex.Server.Common.Core.EventListeners
     /// </summary>
     public class NcDeleteEventListener: DefaultDeleteEventListener
     {
-        protected override void DeleteEntity(IEventSource session, object entity, EntityEntry entityEntry, bool isCascadeDeleteEnabled, IEntityPersister persister, Iesi.Collections.ISet transientEntities)
+        protected override void DeleteEntity(IEventSource session, object entity, EntityEntry entityEntry, bool isCascadeDeleteEnabled, IEntityPersister persister, System.Collections.Generic.ISet<object> transientEntities)
         {
            if(entity!=null)
            { 

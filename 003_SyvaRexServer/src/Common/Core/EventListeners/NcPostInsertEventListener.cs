@@ -1,7 +1,8 @@
+using System.Threading;
+using System.Threading.Tasks;
 using SyvaRex.Server.Common.Attributes;
 using SyvaRex.Server.Common.Core.Collections;
 using SyvaRex.Server.Common.Core.Exceptions;
-using SyvaRex.Server.Common.Core.Utils.ReflectionUtils;
 using NHibernate.Event.Default;
 using NHibernate.Event;
 using NHibernate;
@@ -22,6 +23,14 @@ namespace SyvaRex.Server.Common.Core.EventListeners {
     public void OnPostInsert( NHibernate.Event.PostInsertEvent postInsertEvent ) {
 
       IGenericBaseEntity entity = (IGenericBaseEntity) postInsertEvent.Entity;
+    }
+
+    /// <summary>
+    /// The asynchronous twin NHibernate 5 calls on async flushes; it does the same work.
+    /// </summary>
+    public Task OnPostInsertAsync( PostInsertEvent postInsertEvent, CancellationToken cancellationToken ) {
+      OnPostInsert( postInsertEvent );
+      return Task.CompletedTask;
     }
 
   }

@@ -8,7 +8,6 @@ using log4net;
 using SyvaRex.Server.Common.Core.Collections;
 using SyvaRex.Server.Common.Core.ValueObjects;
 using SyvaRex.Server.Common.Attributes;
-using SyvaRex.Server.Common.Core.Attributes;
 using System.Data;
 
 namespace SyvaRex.Server.Common.Core.Reflection

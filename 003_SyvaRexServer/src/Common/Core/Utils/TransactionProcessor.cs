@@ -5,6 +5,7 @@ using SyvaRex.Server.Data;
 using SyvaRex.Server.Data.Core.Request;
 using SyvaRex.Server.Services.SystemRemote;
 using SyvaRex.Server.WCFServices.SessionBehavior;
+using SessionContext = SyvaRex.Server.Services.SystemRemote.SessionContext;
 
 namespace SyvaRex.Server.Common.Core.Utils
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using SyvaRex.Server.Common.Attributes;
+using Validation = SyvaRex.Server.Common.Attributes.Validation;
 using SyvaRex.Server.Data.Core.Entity;
 using SyvaRex.Server.Data.Core.SearchFilter;
 

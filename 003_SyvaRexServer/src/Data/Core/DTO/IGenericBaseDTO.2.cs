@@ -2,6 +2,9 @@ using System.Runtime.Serialization;
 
 namespace SyvaRex.Server.Data.Core.DTO {
 
+	/// <summary>
+	/// Minimal contract: any object exposing a settable Id.
+	/// </summary>
 	public interface IGenericBaseDTO {
 
     /// <summary>

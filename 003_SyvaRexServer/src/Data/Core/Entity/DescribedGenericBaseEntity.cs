@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using log4net;
-using SyvaRex.Server.Data.Core.UDT;
 
 namespace SyvaRex.Server.Data.Core.Entity
 {

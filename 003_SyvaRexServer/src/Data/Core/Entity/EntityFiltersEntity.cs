@@ -3,7 +3,6 @@ using SyvaRex.Server.Common.Attributes;
 using SyvaRex.Server.Data.Core.DTO;
 using SyvaRex.Server.Data.Audit.Entity;
 using N2 = SyvaRex.Server.Common.Attributes.Validation;
-using SyvaRex.Server.Data.Core.Commands;
 using SyvaRex.Server.Data.Security.Entity;
 using System.Runtime.Serialization;
 using SyvaRex.Server.Common.Core.Exceptions;

@@ -1,7 +1,6 @@
 using System;
 using SyvaRex.Server.Common.Core.Reflection;
 using SyvaRex.Server.Common.Attributes;
-using SyvaRex.Server.Common.Core.Attributes;
 using System.Runtime.Serialization;
 using log4net;
 

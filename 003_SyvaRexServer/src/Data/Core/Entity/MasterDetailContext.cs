@@ -6,7 +6,6 @@ using System.Runtime.Serialization;
 using SyvaRex.Server.Common.Attributes;
 using SyvaRex.Server.Common.Core.Collections;
 using SyvaRex.Server.Common.Core.Exceptions;
-using SyvaRex.Server.Common.Core.Utils.ReflectionUtils;
 using SyvaRex.Server.Data.Core.Dao;
 using NHibernate;
 using NHibernate.Collection;

@@ -3,7 +3,6 @@ using SyvaRex.Server.Common.Attributes;
 using SyvaRex.Server.Data.Core.DTO;
 using SyvaRex.Server.Data.Audit.Entity;
 using N2 = SyvaRex.Server.Common.Attributes.Validation;
-using SyvaRex.Server.Data.Core.Commands;
 using log4net;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;

@@ -3,7 +3,7 @@ using System.Reflection;
 using System.Collections;
 using SyvaRex.Server.Common.Core.Collections;
 using SyvaRex.Server.Common.Core.ValueObjects;
-using Iesi.Collections;
+using System.Collections.Generic;
 
 namespace SyvaRex.Server.Data.Core.Utils
 {
@@ -124,7 +124,7 @@ namespace SyvaRex.Server.Data.Core.Utils
 		/// Sets have no first element to sample, so the property is looked up again on each
 		/// element's own type; mixed element types are allowed as long as each has keyProperty.
 		/// </summary>
-		public static IDictionary GetHashtable(ISet source, string keyProperty) 
+		public static IDictionary GetHashtable<T>(ISet<T> source, string keyProperty) 
 		{
 			IDictionary newHashtable = new Hashtable();
 			if(source.Count > 0) 
@@ -297,7 +297,7 @@ namespace SyvaRex.Server.Data.Core.Utils
 		/// GetIListFromISet
 		/// </summary>
 		/// <returns>IList</returns>
-		public static IList GetIListFromISet(ISet iesiSet) 
+		public static IList GetIListFromISet<T>(ISet<T> iesiSet) 
 		{
 			IList newList = new ArrayList();
 			IEnumerator entityEnum = iesiSet.GetEnumerator();

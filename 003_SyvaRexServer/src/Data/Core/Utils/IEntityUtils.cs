@@ -5,10 +5,8 @@ using System.Collections.Specialized;
 
 using Iesi.Collections.Generic;
 
-using SyvaRex.Server.Core.Core.Ids;
 using SyvaRex.Server.Data.Core.Entity;
 using SyvaRex.Server.Common.Core.Collections;
-using SyvaRex.Server.Common.Core.Components;
 using SyvaRex.Server.Data.Core.Components;
 using SyvaRex.Server.Common.Core.ValueObjects;
 

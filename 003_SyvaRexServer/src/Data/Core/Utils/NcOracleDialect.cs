@@ -1,7 +1,6 @@
 using NHibernate;
 using NHibernate.Dialect;
 using NHibernate.Dialect.Function;
-using NHibernate.ByteCode.LinFu;
 using NHibernate.Driver;
 using NHibernate.Mapping;
 using NHibernate.Criterion;

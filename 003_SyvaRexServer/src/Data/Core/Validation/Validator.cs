@@ -1,6 +1,5 @@
 using SyvaRex.Server.Common.Attributes.Validation;
 using SyvaRex.Server.Data.Core.Entity;
-using SyvaRex.Server.Data.Core.Facade;
 using NHibernate;
 using System;
 using System.Collections.Generic;

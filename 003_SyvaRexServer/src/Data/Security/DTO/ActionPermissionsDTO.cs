@@ -3,7 +3,6 @@
 using System;
 using System.Runtime.Serialization;
 using SyvaRex.Server.Common.Attributes;
-using SyvaRex.Server.Common.Exceptions;
 
 #endregion
 

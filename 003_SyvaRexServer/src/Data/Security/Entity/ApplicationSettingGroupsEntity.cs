@@ -2,10 +2,8 @@
 
 using System;
 using System.Runtime.Serialization;
-using Iesi.Collections;
-using Iesi.Collections.Generic;
+using System.Collections.Generic;
 using SyvaRex.Server.Common.Attributes;
-using SyvaRex.Server.Common.Exceptions;
 using SyvaRex.Server.Data.Core.Entity;
 
 #endregion
@@ -33,7 +31,7 @@ namespace SyvaRex.Server.Data.Security.Entity
         /// The set is created once and has no setter, so callers change its contents rather than
         /// replacing it; it is not a data member and is not serialized over WCF.
         /// </summary>
-        private readonly ISet _ApplicationSettingsSet = new HashedSet();
+        private readonly ISet<ApplicationSettingsEntity> _ApplicationSettingsSet = new HashSet<ApplicationSettingsEntity>();
 
         #endregion
 
@@ -88,7 +86,7 @@ namespace SyvaRex.Server.Data.Security.Entity
             }
         }
 
-        public virtual ISet ApplicationSettingsSet
+        public virtual ISet<ApplicationSettingsEntity> ApplicationSettingsSet
         {
             get
             {

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using System.ComponentModel;
-using Iesi.Collections;
+using System.Collections.Generic;
 using SyvaRex.Server.Common.Attributes;
 using SyvaRex.Server.Common.Attributes.Validation;
 using SyvaRex.Server.Data.Core.Entity;
@@ -114,7 +114,7 @@ namespace SyvaRex.Server.Data.Security.Entity
         /// <summary>
         /// Lista total de permisos para este objeto del sistema.
         /// </summary>
-        public virtual ISet SystemPermissionsSet
+        public virtual ISet<SystemPermissionsEntity> SystemPermissionsSet
         {
             get { return _SystemPermissionsSet; }
         }
@@ -124,7 +124,7 @@ namespace SyvaRex.Server.Data.Security.Entity
         /// </summary>
 		[Sort(3)]
 		[OneToMany(typeof(SystemObjectLocksDTO), "SystemObject",false)]
-        public virtual ISet SystemObjectLocksSet
+        public virtual ISet<SystemObjectLocksEntity> SystemObjectLocksSet
         {
             get { return _SystemObjectLocksSet; }
         }
@@ -132,7 +132,7 @@ namespace SyvaRex.Server.Data.Security.Entity
         /// <summary>
         /// Lista histórica de éste objeto con usuarios.
         /// </summary>
-        public virtual ISet SystemObjectLockHistorySet
+        public virtual ISet<SystemObjectLockHistoryEntity> SystemObjectLockHistorySet
         {
             get { return _SystemObjectLockHistorySet; }
         }
@@ -143,9 +143,9 @@ namespace SyvaRex.Server.Data.Security.Entity
         /// Sets are created up front and exposed read-only, so callers add and remove members but
         /// never replace the collection; an entity therefore never holds a null set.
         /// </summary>
-        private readonly ISet _SystemPermissionsSet = new HashedSet();
-        private readonly ISet _SystemObjectLocksSet = new HashedSet();
-        private readonly ISet _SystemObjectLockHistorySet = new HashedSet();
+        private readonly ISet<SystemPermissionsEntity> _SystemPermissionsSet = new HashSet<SystemPermissionsEntity>();
+        private readonly ISet<SystemObjectLocksEntity> _SystemObjectLocksSet = new HashSet<SystemObjectLocksEntity>();
+        private readonly ISet<SystemObjectLockHistoryEntity> _SystemObjectLockHistorySet = new HashSet<SystemObjectLockHistoryEntity>();
 
         #endregion
         #region Overriden Methods

@@ -1,9 +1,9 @@
 using System;
+using System.Collections.Generic;
 using SyvaRex.Server.Common.Attributes;
 using SyvaRex.Server.Data.Core.DTO;
 using SyvaRex.Server.Data.Audit.Entity;
 using N2 = SyvaRex.Server.Common.Attributes.Validation;
-using SyvaRex.Server.Data.Security.Commands;
 using System.Runtime.Serialization;
 using SyvaRex.Server.Data.Core.Entity;
 
@@ -25,8 +25,8 @@ namespace SyvaRex.Server.Data.Security.Entity
         /// Both sets are created once and have no setters. Callers change their contents, never the
         /// set instances.
         /// </summary>
-        private readonly Iesi.Collections.ISet _SystemUsersInRolesSet = new Iesi.Collections.HashedSet();
-        private readonly Iesi.Collections.ISet _SystemPermissionsSet = new Iesi.Collections.HashedSet();
+        private readonly ISet<SystemUsersInRolesEntity> _SystemUsersInRolesSet = new HashSet<SystemUsersInRolesEntity>();
+        private readonly ISet<SystemPermissionsEntity> _SystemPermissionsSet = new HashSet<SystemPermissionsEntity>();
 
 
         #region Constructors
@@ -51,13 +51,13 @@ namespace SyvaRex.Server.Data.Security.Entity
         }
         
        
-        public virtual Iesi.Collections.ISet SystemUsersInRolesSet
+        public virtual ISet<SystemUsersInRolesEntity> SystemUsersInRolesSet
         {
             get { return _SystemUsersInRolesSet; }
         }
         
        
-        public virtual Iesi.Collections.ISet SystemPermissionsSet
+        public virtual ISet<SystemPermissionsEntity> SystemPermissionsSet
         {
             get { return _SystemPermissionsSet; }
         }

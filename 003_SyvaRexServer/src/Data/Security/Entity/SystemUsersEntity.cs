@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
-using Iesi.Collections;
-using Iesi.Collections.Generic;
+using System.Collections.Generic;
 using SyvaRex.Server.Common.Attributes;
 using SyvaRex.Server.Common.Attributes.Validation;
 using SyvaRex.Server.Data.Audit.Entity;
@@ -42,14 +41,14 @@ namespace SyvaRex.Server.Data.Security.Entity
         /// Starts empty, not null, so an unset password reads as "".
         /// </summary>
         private string _Password = "";
-        private readonly ISet _SystemUsersInRolesSet = new HashedSet();
+        private readonly ISet<SystemUsersInRolesEntity> _SystemUsersInRolesSet = new HashSet<SystemUsersInRolesEntity>();
         private string _Username;
-        private readonly ISet _UserSettingValuesSet = new HashedSet();
+        private readonly ISet<UserSettingValuesEntity> _UserSettingValuesSet = new HashSet<UserSettingValuesEntity>();
         /// <summary>
         /// Saved filters owned by this user. EntityFiltersDao adds new filters to this set when it
         /// saves them.
         /// </summary>
-        private readonly Iesi.Collections.Generic.ISet<EntityFiltersEntity> _Filters = new HashedSet<EntityFiltersEntity>();
+        private readonly ISet<EntityFiltersEntity> _Filters = new HashSet<EntityFiltersEntity>();
 
         /// <summary>
         /// Default constructor
@@ -131,12 +130,12 @@ namespace SyvaRex.Server.Data.Security.Entity
             set { _Email = value; }
         }
 
-        public virtual ISet SystemUsersInRolesSet
+        public virtual ISet<SystemUsersInRolesEntity> SystemUsersInRolesSet
         {
             get { return _SystemUsersInRolesSet; }
         }
 
-        public virtual ISet UserSettingValuesSet
+        public virtual ISet<UserSettingValuesEntity> UserSettingValuesSet
         {
             get { return _UserSettingValuesSet; }
         }

@@ -1,13 +1,10 @@
 using System;
-using SyvaRex.Server.Data.Core.NHibernate.Archiving;
 using SyvaRex.Server.Data.Core.Entity;
 using SyvaRex.Server.Common.Attributes;
 using SyvaRex.Server.Common.Core.Reflection;
 using SyvaRex.Server.Common.Core.Exceptions;
 using SyvaRex.Server.Common.Core.Collections;
 using SyvaRex.Server.Common.Core.Utils;
-using SyvaRex.Server.Data.Core.NHibernate.Utils;
-using SyvaRex.Server.Common.Core.Attributes;
 using System.Runtime.Serialization;
 
 namespace SyvaRex.Server.Data.Security.Entity

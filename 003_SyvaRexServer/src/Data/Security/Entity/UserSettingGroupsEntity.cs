@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.Serialization;
-using Iesi.Collections;
+using System.Collections.Generic;
 using SyvaRex.Server.Common.Attributes;
 using SyvaRex.Server.Data.Core.Entity;
 
@@ -48,8 +48,8 @@ namespace SyvaRex.Server.Data.Security.Entity
             set { _Description = value; }
         }
 
-        private readonly ISet _UserSettingsSet = new HashedSet();
-        public virtual ISet UserSettingsSet
+        private readonly ISet<UserSettingsEntity> _UserSettingsSet = new HashSet<UserSettingsEntity>();
+        public virtual ISet<UserSettingsEntity> UserSettingsSet
         {
             get { return _UserSettingsSet; }
         }

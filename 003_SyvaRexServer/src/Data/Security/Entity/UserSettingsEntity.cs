@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 using SyvaRex.Server.Common.Attributes;
 using SyvaRex.Server.Data.Core.Entity;
@@ -45,7 +46,7 @@ namespace SyvaRex.Server.Data.Security.Entity
         /// Holds the per-user values for this setting; SettingsDao adds to it when it creates
         /// default values.
         /// </summary>
-        private readonly Iesi.Collections.ISet _UserSettingValuesSet = new Iesi.Collections.HashedSet();
+        private readonly ISet<UserSettingValuesEntity> _UserSettingValuesSet = new HashSet<UserSettingValuesEntity>();
 
         /// <summary>
         /// Default constructor
@@ -89,7 +90,7 @@ namespace SyvaRex.Server.Data.Security.Entity
             set { _DefaultValue = value; }
         }
 
-        public virtual Iesi.Collections.ISet UserSettingValuesSet
+        public virtual ISet<UserSettingValuesEntity> UserSettingValuesSet
         {
             get { return _UserSettingValuesSet; }
         }

@@ -4,12 +4,10 @@ using System;
 using System.Collections;
 using log4net;
 using SyvaRex.Server.Common.Core.Reflection;
-using SyvaRex.Server.Common.Exceptions;
 using SyvaRex.Server.Data.Core.Entity;
 using SyvaRex.Server.Data.Security.Entity;
 using SyvaRex.Server.Data.Settings;
 using SyvaRex.Server.Data.SystemData.Exceptions;
-using SyvaRex.Server.Exceptions;
 using SyvaRex.Server.Services.Security.Dao;
 
 #endregion

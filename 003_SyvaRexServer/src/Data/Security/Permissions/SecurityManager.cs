@@ -6,8 +6,6 @@ using SyvaRex.Server.Common.Core.Exceptions;
 using SyvaRex.Server.Common.Core.Localization;
 using SyvaRex.Server.Common.Core.Reflection;
 using SyvaRex.Server.Data.Core.Entity;
-using SyvaRex.Server.Data.Library.Security.Criteria;
-using SyvaRex.Server.Data.Security.Criteria;
 using SyvaRex.Server.Data.Security.Entity;
 using SyvaRex.Server.Data.Security.Enum;
 using SyvaRex.Server.Data.Settings;

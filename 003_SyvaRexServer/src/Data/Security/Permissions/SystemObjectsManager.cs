@@ -19,7 +19,6 @@ using SyvaRex.Server.Services.Core.Dao;
 using SyvaRex.Server.Data.Core.Utils;
 using NHibernate;
 using NHibernate.Criterion;
-using SyvaRex.Server.Services.Core.Impl;
 
 namespace SyvaRex.Server.Data.Security.Permissions
 {

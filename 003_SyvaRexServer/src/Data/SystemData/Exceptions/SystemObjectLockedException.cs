@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using SyvaRex.Server.Common.Core.Localization;
-using SyvaRex.Server.Data.SystemData.Enum;
 
 namespace SyvaRex.Server.Data.SystemData.Exceptions
 {

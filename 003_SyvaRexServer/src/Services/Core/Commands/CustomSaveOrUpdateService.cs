@@ -3,6 +3,7 @@ using System.Reflection;
 using SyvaRex.Server.Data.Core.Entity;
 using SyvaRex.Server.Data.Core.Request;
 using SyvaRex.Server.Services.SystemRemote;
+using SessionContext = SyvaRex.Server.Services.SystemRemote.SessionContext;
 
 namespace SyvaRex.Server.Services.Core.Commands
 {

@@ -8,6 +8,7 @@ using SyvaRex.Server.Data.Core.SearchFilter;
 using SyvaRex.Server.Data.Core.Utils;
 using SyvaRex.Server.WCFServices.SessionBehavior;
 using SyvaRex.Server.Data.Security.Entity;
+using SessionContext = SyvaRex.Server.Services.SystemRemote.SessionContext;
 
 namespace SyvaRex.Server.Services.Core.Commands
 {

@@ -1,7 +1,6 @@
 using System;
 using SyvaRex.Server.Data;
 using SyvaRex.Server.Data.Core.Entity;
-using SyvaRex.Server.Data.Core.UDT;
 using SyvaRex.Server.Data.Security.Permissions;
 using SyvaRex.Server.Data.SystemData;
 using SyvaRex.Server.Services.Core.Dao;

@@ -6,7 +6,6 @@ using System.Linq.Expressions;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using AutoMapper;
-using Iesi.Collections;
 using log4net;
 using SyvaRex.Server.Common.Attributes;
 using SyvaRex.Server.Common.Core.Collections;
@@ -20,6 +19,7 @@ using SyvaRex.Server.Services.SystemRemote.Dao;
 using NHibernate;
 using NHibernate.Criterion;
 using NHibernate.Linq;
+using Expression = System.Linq.Expressions.Expression;
 
 
 namespace SyvaRex.Server.Services.Core.Dao {
@@ -104,7 +104,7 @@ namespace SyvaRex.Server.Services.Core.Dao {
             try {
                 MethodInfo methodInfo = entity.GetType().GetMethod("Update");
                 if (methodInfo != null) {
-                    var args = new[] {session, entity};
+                    var args = new object[] {session, entity};
                     methodInfo.Invoke(entity, args);
                 } else {
                     session.Update(entity);
@@ -126,7 +126,7 @@ namespace SyvaRex.Server.Services.Core.Dao {
                 Object id;
                 MethodInfo methodInfo = entity.GetType().GetMethod("Save");
                 if (methodInfo != null) {
-                    var args = new[] {session, entity};
+                    var args = new object[] {session, entity};
                     id = methodInfo.Invoke(entity, args);
                 } else {
                     id = session.Save(entity);
@@ -225,14 +225,34 @@ namespace SyvaRex.Server.Services.Core.Dao {
             // session.Load may return a proxy without touching the database, so an identifier that
             // does not exist shows up only when the proxy is used or flushed.
             var domainItem = (IGenericBaseEntity) session.Load(manyToOneEntityType, entityId);
-            var collection = (ICollection) parent.GetType().GetProperty(parentCollectionName).GetValue(parent, null);
+            var collection = parent.GetType().GetProperty(parentCollectionName).GetValue(parent, null);
             // Collections that are neither an ISet nor an IList are left unchanged without any
             // error.
-            if (collection is ISet) {
-                ((ISet) collection).Add(domainItem);
+            if (IsGenericSet(collection)) {
+                InvokeOnSet(collection, "Add", domainItem);
             } else if (collection is IList) {
                 ((IList) collection).Add(domainItem);
             }
+        }
+
+        /// <summary>
+        /// True when the collection implements a generic ISet (an entity's set property, or the
+        /// NHibernate persistent set standing in for it).
+        /// </summary>
+        private static bool IsGenericSet(object collection) {
+            return collection != null && GetSetInterface(collection) != null;
+        }
+
+        private static Type GetSetInterface(object collection) {
+            return collection.GetType().GetInterfaces().FirstOrDefault(
+                i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof (ISet<>));
+        }
+
+        /// <summary>
+        /// Calls Add or Remove of the set's ISet&lt;T&gt; with the given item.
+        /// </summary>
+        private static void InvokeOnSet(object collection, string methodName, object item) {
+            GetSetInterface(collection).GetMethod(methodName).Invoke(collection, new[] {item});
         }
 
         /// <summary>
@@ -245,9 +265,9 @@ namespace SyvaRex.Server.Services.Core.Dao {
             parent = (IGenericBaseEntity) session.Load(parent.GetType(), parent.Id);
             var domainItem = (IGenericBaseEntity) session.Load(manyToOneEntityType, id);
 
-            var collection = (ICollection) parent.GetType().GetProperty(parentCollectionName).GetValue(parent, null);
-            if (collection is ISet) {
-                ((ISet) collection).Remove(domainItem);
+            var collection = parent.GetType().GetProperty(parentCollectionName).GetValue(parent, null);
+            if (IsGenericSet(collection)) {
+                InvokeOnSet(collection, "Remove", domainItem);
             } else if (collection is IList) {
                 ((IList) collection).Remove(domainItem);
             }
@@ -302,7 +322,7 @@ namespace SyvaRex.Server.Services.Core.Dao {
             try {
                 MethodInfo methodInfo = entity.GetType().GetMethod("Update");
                 if (methodInfo != null) {
-                    var args = new[] {session, entity};
+                    var args = new object[] {session, entity};
                     methodInfo.Invoke(entity, args);
                 } else {
                     session.Update(entity);
@@ -603,10 +623,10 @@ namespace SyvaRex.Server.Services.Core.Dao {
                     } else {
                         // Handle the logical deletion of children
                         foreach (PropertyInfo property in persistentClass.GetProperties()) {
-                            // Only properties declared exactly as the non-generic ISet are
+                            // Only properties declared as a generic ISet are
                             // searched for children.
-                            if (property.PropertyType == typeof (ISet)) {
-                                var children = (ISet) property.GetValue(entity, null);
+                            if (property.PropertyType.IsGenericType && property.PropertyType.GetGenericTypeDefinition() == typeof (ISet<>)) {
+                                var children = (IEnumerable) property.GetValue(entity, null);
                                 foreach (GenericBaseEntity child in children) {
                                     String logicalDeletionChildPropertyName =
                                         AttributeManager.Instance().LogicalDeletionPropertyNameValue(child.GetType());
@@ -645,7 +665,7 @@ namespace SyvaRex.Server.Services.Core.Dao {
         /// default member-name conventions.
         /// </summary>
         public IList<TResult> GetData<TSource, TResult>(Expression<Func<TSource, bool>> predicate) {
-            IQueryable<TSource> data = GetSession().Linq<TSource>().Where<TSource>(predicate);
+            IQueryable<TSource> data = GetSession().Query<TSource>().Where<TSource>(predicate);
             IQueryable<TSource> query;
             ParameterExpression queryParamExpr = Expression.Parameter(typeof (TSource),
                                                                        "data");
@@ -653,12 +673,12 @@ namespace SyvaRex.Server.Services.Core.Dao {
             query = data.Select(Expression.Lambda<Func<TSource, TSource>>(queryParamExpr,
                                                                            new[] {queryParamExpr}));
 
-            Mapper.CreateMap<TSource, TResult>();
-            return Mapper.Map<List<TSource>, IList<TResult>>(query.ToList());
+            IMapper mapper = new MapperConfiguration(cfg => cfg.CreateMap<TSource, TResult>()).CreateMapper();
+            return mapper.Map<List<TSource>, IList<TResult>>(query.ToList());
         }
 
         public IList<TSource> GetData<TSource>(Expression<Func<TSource, bool>> predicate) {
-            IQueryable<TSource> data = GetSession().Linq<TSource>().Where<TSource>(predicate);
+            IQueryable<TSource> data = GetSession().Query<TSource>().Where<TSource>(predicate);
             IQueryable<TSource> query;
             ParameterExpression queryParamExpr = Expression.Parameter(typeof (TSource),
                                                                        "data");

@@ -52,7 +52,7 @@ namespace SyvaRex.Server.Services.Core.Dao
             var typedParent = (SystemUsersEntity)EntityDao.GetInstance().Load(typeof(SystemUsersEntity), parent.Id);
             var typedChild = (EntityFiltersEntity)child;
             typedChild.SystemUser = typedParent;
-            Iesi.Collections.Generic.ISet<EntityFiltersEntity> entityFiltersEntities = typedParent.Filters;
+            ISet<EntityFiltersEntity> entityFiltersEntities = typedParent.Filters;
             entityFiltersEntities.Add(typedChild);
             session.Update(typedParent);
             session.Save(typedChild);

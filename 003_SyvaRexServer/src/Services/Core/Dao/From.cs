@@ -58,7 +58,7 @@ namespace SyvaRex.Server.Services.Core.Dao
         {
             // The same association path is joined only once; later criteria on that path are
             // skipped, along with their aliases.
-            Iesi.Collections.Generic.ISet<string> _UsedMemberPaths = new HashedSet<string>();
+            ISet<string> _UsedMemberPaths = new HashSet<string>();
             foreach (OneToManyCriteriaAttribute _OtmCriteria in oneToManyCriterias)
             {
                 JoinType _JT = _OtmCriteria.JoinType;

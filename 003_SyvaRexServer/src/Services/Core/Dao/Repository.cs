@@ -1,9 +1,5 @@
 using SyvaRex.Server.Data.Core.Entity;
-using SyvaRex.Server.Data.Payment.Entity;
-using SyvaRex.Server.Data.Person.Entity;
 using SyvaRex.Server.Data.Security.Entity;
-using SyvaRex.Server.Data.SystemData.Entity;
-using SyvaRex.Server.Services.Infrastructure.Persistence;
 using NHibernate;
 using NHibernate.Criterion;
 using System;

@@ -14,6 +14,7 @@ using SyvaRex.Server.Services.SystemRemote;
 using SyvaRex.Server.WCFServices.SessionBehavior;
 using NHibernate;
 using NHibernate.Type;
+using SessionContext = SyvaRex.Server.Services.SystemRemote.SessionContext;
 
 namespace SyvaRex.Server.Services.Core.Hql
 {
@@ -163,13 +164,13 @@ namespace SyvaRex.Server.Services.Core.Hql
             {
                 // Date ranges give up to two parts that GetAddPart joins with AND; with no parts
                 // the result is null.
-                List<string> result = DateIntervalUtils.GetDateTimeParts(propertyName, values);
+                IList<string> result = DateIntervalUtils.GetDateTimeParts(propertyName, values);
                 hqlBuilder = GetAddPart(result, hqlBuilder);
                 return hqlBuilder;
             }
             else if (type.Equals(typeof (DateTime?)))
             {
-                         List<string> result = DateIntervalUtils.GetNullableDateTimeParts(propertyName, values);
+                         IList<string> result = DateIntervalUtils.GetNullableDateTimeParts(propertyName, values);
 
                 hqlBuilder = GetAddPart(result, hqlBuilder);
                 return hqlBuilder;
@@ -217,7 +218,7 @@ namespace SyvaRex.Server.Services.Core.Hql
                     }
 
 
-                    var hibernateType = (IType)Activator.CreateInstance(attribute.Value, null);
+                    var hibernateType = (IType)Activator.CreateInstance((Type)attribute.Value, null);
                     // Each value must be an EnumObject; other entries throw an invalid cast.
                     foreach (EnumObject enumObject in values)
                     {
@@ -250,7 +251,7 @@ namespace SyvaRex.Server.Services.Core.Hql
                             "constructor as parameter.");
                     }
 
-                    var hibernateType = (IType)Activator.CreateInstance(attribute.Value, null);
+                    var hibernateType = (IType)Activator.CreateInstance((Type)attribute.Value, null);
                     query.SetParameter("prm"  + propertyName, result, hibernateType);
                     return;
                 }

@@ -12,6 +12,7 @@ using SyvaRex.Server.WCFServices.SessionBehavior;
 using SyvaRex.Server.Services.Core.Dao;
 using SyvaRex.Server.Data.Core.Entity;
 using SyvaRex.Server.Services.SystemRemote;
+using SessionContext = SyvaRex.Server.Services.SystemRemote.SessionContext;
 
 namespace SyvaRex.Server.Services.Core.Queries
 {

@@ -14,10 +14,8 @@ using Lucene.Net.Search;
 using Lucene.Net.Analysis.Standard;
 using Lucene.Net.QueryParsers;
 
-using SyvaRex.Server.Common.Core.Logs;
 using SyvaRex.Server.Common.Attributes;
 
-using SyvaRex.Server.Data.Core.Transport;
 
 using SyvaRex.Server.Data.Core.Entity;
 using SyvaRex.Server.Data.Core.DTO;
@@ -26,7 +24,6 @@ using SyvaRex.Server.Data.Core.Utils;
 using SyvaRex.Server.Common.Core;
 using SyvaRex.Server.Data.Core.Settings;
 
-using SyvaRex.Server.Services.Core.Utils;
 using SyvaRex.Server.Services;
 
 using SyvaRex.Server.Services.SystemRemote;
@@ -34,8 +31,6 @@ using SyvaRex.Server.Services.SystemRemote.SessionContext;
 
 using SyvaRex.Server.Data.Security.DTO;
 using SyvaRex.Server.Data.Security.Entity;
-using SyvaRex.Server.Data.Core.Exceptions;
-using SyvaRex.Server.Data.Security.Dao;
 using SyvaRex.Server.Services.Security.Dao;
 using SyvaRex.Server.Common.Core.Collections;
 

@@ -91,7 +91,7 @@ namespace SyvaRex.Server.Services.Core.Queries
                 // ProcessRecords fills innerColumnList from the raw rows and returns the record
                 // count that is reported.
                 recordCount = ProcessRecords(dtoClass, entityList, innerColumnList, recordCount);
-                return new FilterSearchResult(innerColumnList) { Count = recordCount };
+                return new FilterSearchResult(innerColumnList, false) { Count = recordCount };
             }
             else
             {
@@ -137,7 +137,7 @@ namespace SyvaRex.Server.Services.Core.Queries
                 // The count is the length of the row list returned by the count query.
                 recordCount = queries.Second.List().Count;
 
-                return new FilterSearchResult(entityList) { Count = recordCount };
+                return new FilterSearchResult(entityList, false) { Count = recordCount };
             }
         }
     }

@@ -7,7 +7,6 @@ using SyvaRex.Server.Data.Core.Dao;
 using SyvaRex.Server.Data.Core.Entity;
 using SyvaRex.Server.Data.Core.Request;
 using SyvaRex.Server.Data.Core.Utils;
-using SyvaRex.Server.Data.NHibernateUtils;
 using SyvaRex.Server.Data.Security;
 using SyvaRex.Server.Data.Security.DTO;
 using SyvaRex.Server.Data.Security.Entity;
@@ -20,6 +19,9 @@ using SyvaRex.Server.Services.SystemRemote.SessionContext;
 using SyvaRex.Server.WCFServices.SessionBehavior;
 using NHibernate;
 using NHibernate.Criterion;
+using SessionContext = SyvaRex.Server.Services.SystemRemote.SessionContext;
+using OperationType = SyvaRex.Server.Data.Security.Enum.SecurityEnums.SystemOperations;
+using LockType = SyvaRex.Server.Data.Security.Permissions.LockTypeEnum;
 
 namespace SyvaRex.Server.Services.Security.Dao
 {

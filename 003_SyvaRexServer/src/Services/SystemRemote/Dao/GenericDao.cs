@@ -1,6 +1,5 @@
 using SyvaRex.Server.Data.Core;
 using SyvaRex.Server.Data.SystemData.Exceptions;
-using SyvaRex.Server.Services.Infrastructure.Persistence;
 using SyvaRex.Server.Services.SystemRemote.SessionContext;
 using NHibernate;
 using NHibernate.Criterion;

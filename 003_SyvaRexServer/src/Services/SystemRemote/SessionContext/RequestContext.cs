@@ -8,7 +8,6 @@ using NHibernate.Cfg;
 using NHibernate.Metadata;
 using NHibernate.Search.Event;
 using NHibernate.Tool.hbm2ddl;
-using NHibernate.ByteCode.LinFu;
 using NHibernate.Driver;
 using NHibernate.Dialect;
 using log4net;
@@ -22,6 +21,7 @@ using System.Web;
 using SyvaRex.Server.Common.Core.EventListeners;
 using SyvaRex.Server.Data;
 using Configuration = NHibernate.Cfg.Configuration;
+using Environment = System.Environment;
 
 namespace SyvaRex.Server.Services.SystemRemote.SessionContext
 {
@@ -670,6 +670,17 @@ namespace SyvaRex.Server.Services.SystemRemote.SessionContext
 			}
 		}
 
+		/// <summary>
+		/// Flushes the thread's session when one is open; no session is opened for it.
+		/// </summary>
+		public void FlushSession()
+		{
+			if (_CurrentSession != null && _CurrentSession.IsOpen)
+			{
+				_CurrentSession.Flush();
+			}
+		}
+
 		public ITransaction CurrentTransaction
 		{
 			get { return _CurrentTransaction; }
@@ -743,7 +754,6 @@ namespace SyvaRex.Server.Services.SystemRemote.SessionContext
 					.SetProperty("dialect", typeof(SQLiteDialect).AssemblyQualifiedName)
 					.SetProperty("connection.driver_class", typeof(SQLite20Driver).AssemblyQualifiedName)
 					.SetProperty("connection.connection_string", connectionString)
-					.SetProperty("proxyfactory.factory_class", typeof(ProxyFactoryFactory).AssemblyQualifiedName)
 					.SetProperty("show_sql", "true");
 				conf.EventListeners.DeleteEventListeners = (new[] { new NcDeleteEventListener() });
 

@@ -653,9 +653,9 @@ namespace SyvaRex.Server.Services
             if (closeSession)
             {
                 IRemoteHandler remoteHandler = new RemoteRequestHandler(sessionId);
-                var filtersLoadingService = new FiltersLoadingService(entityType);
-                filtersLoadingService = (FiltersLoadingService)remoteHandler.ProcessRequest(filtersLoadingService);
-                return filtersLoadingService.Result;
+                var filtersLoadingService = new FiltersResultLoadService(entityType);
+                filtersLoadingService = (FiltersResultLoadService)remoteHandler.ProcessRequest(filtersLoadingService);
+                return filtersLoadingService.Filters;
             }
             else
             {

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using SyvaRex.Server.Common.Core.Reflection;
+using SyvaRex.Server.Data.Core.DTO;
 using SyvaRex.Server.Data.Core.Entity;
 using SyvaRex.Server.Data.Core.Request;
 using SyvaRex.Server.Services.Core.Dao;
@@ -19,6 +22,8 @@ namespace SyvaRex.Server.Services.Core.Commands
 		readonly object _filterId;
 		FilterSearchResult _result;
 		bool _isFilterDeletionAllowed;
+		readonly Type _entityType;
+		IList<EntityFiltersDTO> _filters;
 
 		public FiltersResultLoadService(Type dtoType, object filterId)
 		{
@@ -35,8 +40,22 @@ namespace SyvaRex.Server.Services.Core.Commands
 			_filterId = filterId;
 		}
 
+		/// <summary>
+		/// With this constructor, Process loads the filters of the type that the logged user may
+		/// use (the shared ones and the user's own) into Filters.
+		/// </summary>
+		public FiltersResultLoadService(Type entityType)
+		{
+			_entityType = entityType;
+		}
+
 		public void Process()
 		{
+			if (_entityType != null)
+			{
+				LoadUserFilters();
+				return;
+			}
 			if (_dtoType == null)
 			{
 				// Check whether the filter belongs to the user being logged in so that filter deletion is allowed or not
@@ -60,6 +79,31 @@ namespace SyvaRex.Server.Services.Core.Commands
 			// Int32.MaxValue as the record limit loads every match.
 			_result = query.LoadAdvancedFilterDtos(_dtoType, filterDescription, Int32.MaxValue, null, null, null, null, null);
 			_result.FilterDescription = filterDescription;
+		}
+
+		/// <summary>
+		/// Filters are stored under the system object named after the type (class plus assembly
+		/// name), as AddFilter saves them.
+		/// </summary>
+		void LoadUserFilters()
+		{
+			IRequestContext request = SessionContext.RequestContext.GetInstance();
+			SystemUsersEntity user = (SystemUsersEntity)EntityDao.GetInstance().Load(typeof(SystemUsersEntity),
+				request == null ? RequestCallContext.ClientSessionContext.Loggeduser.Id : request.ClientSessionContext.Loggeduser.Id);
+			string systemObjectName = ReflectionManager.GetInstance().CreateClassPlusAssemblyName(_entityType);
+			_filters = new List<EntityFiltersDTO>();
+			foreach (EntityFiltersEntity filter in EntityFiltersDao.GetInstance().FilterCollection(user))
+			{
+				if (filter.SystemObject != null && systemObjectName.Equals(filter.SystemObject.Name))
+				{
+					_filters.Add(new EntityFiltersDTO(Convert.ToInt32(filter.Id), filter.Name));
+				}
+			}
+		}
+
+		public IList<EntityFiltersDTO> Filters
+		{
+			get { return _filters; }
 		}
 
 		public FilterSearchResult Result

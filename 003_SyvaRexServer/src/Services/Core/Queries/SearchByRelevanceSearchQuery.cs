@@ -12,7 +12,8 @@ using Lucene.Net.Documents;
 using Lucene.Net.Analysis;
 using Lucene.Net.Search;
 using Lucene.Net.Analysis.Standard;
-using Lucene.Net.QueryParsers;
+using Lucene.Net.QueryParsers.Classic;
+using LuceneVersion = Lucene.Net.Util.LuceneVersion;
 
 using SyvaRex.Server.Common.Attributes;
 
@@ -98,8 +99,8 @@ namespace SyvaRex.Server.Services.Core.Queries
                 textToSearchLucene = String.Join(" or ", fields.ToArray());
             }
 
-            QueryParser parser = new QueryParser("DocumentId", new StandardAnalyzer());
-            parser.SetDefaultOperator(QueryParser.Operator.OR);
+            QueryParser parser = new QueryParser(LuceneVersion.LUCENE_48, "DocumentId", new StandardAnalyzer(LuceneVersion.LUCENE_48));
+            parser.DefaultOperator = Operator.OR;
 
             Query query = parser.Parse(textToSearchLucene);
 

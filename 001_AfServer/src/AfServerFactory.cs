@@ -3,7 +3,6 @@ using SyvaRex.Server.Data.Core;
 using SyvaRex.Server.Data.Core.DTO;
 using SyvaRex.Server.Data.Core.Entity;
 using SyvaRex.Server.Data.Core.Request;
-using SyvaRex.Server.Data.Core.Response;
 using SyvaRex.Server.Data.Core.Settings;
 
 namespace Af.Server

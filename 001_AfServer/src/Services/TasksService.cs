@@ -6,11 +6,18 @@ namespace Af.Server.Services
   using Af.Server.Data.Af.DTO;  
   using Af.Server.Data.Af.Entity;  
   using Af.Server.Services.Dao;  
-  using SyvaRex.Server.Data.Common.Request;
   using SyvaRex.Server.Data.Core.Request;
   using SyvaRex.Server.Services;
   using SyvaRex.Server.Services.SystemRemote;
   using System.Collections.Generic;
+
+  public enum TaskServiceAction
+  {
+    LoadTasks,
+    GetTasksData,
+    FindFirstEmptyTaskAfterDescriptionNonEmpty,
+    LoadTasksData
+  }
 
   /// <summary>
   /// Runs one task action chosen at construction and leaves its result in the matching property;
@@ -52,6 +59,10 @@ namespace Af.Server.Services
 
     #region implementation of IServiceProcessor.Process
 
+    /// <summary>
+    /// Uses whatever session the context provides; committing or flushing the updates is left
+    /// to the request handler around it.
+    /// </summary>
     public void Process()
     {
 
@@ -59,9 +70,16 @@ namespace Af.Server.Services
       // null.
       switch (_Action.ToString())
       {
-        case "LoadTasksData":
+        case "GetTasksData":
           TasksDao tasksDao = new TasksDao(SessionContext.SessionProvider.GetSession());
           this.TasksData = tasksDao.LoadTasksData();
+          break;
+        // The summary's current page number and page size choose which tasks are returned; the
+        // summary carries that page of tasks.
+        case "LoadTasksData":
+          tasksDao = new TasksDao(SessionContext.SessionProvider.GetSession());
+          this.TasksData = tasksDao.LoadTasksData();
+          this.Tasks = this.TasksData.Tasks;
           break;
         case "LoadTasks":
           tasksDao = new TasksDao(SessionContext.SessionProvider.GetSession());
@@ -70,6 +88,10 @@ namespace Af.Server.Services
         case "FindFirstEmptyTaskAfterDescriptionNonEmpty":
           tasksDao = new TasksDao(SessionContext.SessionProvider.GetSession());
           FirstEmptyTask = tasksDao.FindFirstEmptyTaskAfterDescriptionNonEmpty();
+          // No task with a description: a fresh unsaved entity is returned so callers never
+          // receive a null task.
+          if (FirstEmptyTask == null)
+            FirstEmptyTask = new FirstEmptyTask(new TasksEntity(), true);
           break;
       }
     }

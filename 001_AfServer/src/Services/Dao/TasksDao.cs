@@ -156,7 +156,7 @@ namespace Af.Server.Services.Dao
     /// </summary>
     public TasksEntity FindFirstNonEmptyTask()
     {      
-      string hqlSelect = "select e from TasksEntity e where e.Description <> ''  order by e.Id desc;";      
+      string hqlSelect = "select e from TasksEntity e where e.Description <> ''  order by e.Id desc";      
       NHibernate.IQuery query = _Session.CreateQuery(hqlSelect)
         .SetFirstResult(0)
         .SetMaxResults(1);
@@ -166,7 +166,7 @@ namespace Af.Server.Services.Dao
 
     public TasksEntity FindLastTask()
     {      
-      string hqlSelect = "select e from TasksEntity e order by e.Id desc;";      
+      string hqlSelect = "select e from TasksEntity e order by e.Id desc";      
       NHibernate.IQuery query = _Session.CreateQuery(hqlSelect)
         .SetFirstResult(0)
         .SetMaxResults(1);

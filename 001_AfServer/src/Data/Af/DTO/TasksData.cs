@@ -7,6 +7,7 @@ namespace Af.Server.Data.Af.DTO
   /// One page of tasks plus paging info; NumberOfPages is the highest page number in use, not a
   /// count of distinct pages.
   /// </summary>
+  [System.Serializable]
   public class TasksData
   {
     private int _CurrentPageNumber;

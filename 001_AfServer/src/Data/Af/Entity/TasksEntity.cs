@@ -1,10 +1,8 @@
 using System;
 using System.ComponentModel;
-using Common.Collections;
 using SyvaRex.Server.Common.Attributes;
 using SyvaRex.Server.Common.Attributes.Validation;
 using SyvaRex.Server.Common.Core.Exceptions;
-using SyvaRex.Server.Common.Interfaces;
 using SyvaRex.Server.Data.Core.Entity;
 
 namespace Af.Server.Data.Af.Entity

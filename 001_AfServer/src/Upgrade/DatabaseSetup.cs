@@ -56,8 +56,11 @@ namespace Af.Server.Upgrade
 
     private static bool HasFrameworkTables(IRequestContext requestContext)
     {
-      var metadata = new DatabaseMetadata(requestContext.CurrentSession.Connection, requestContext.Dialect);
-      return metadata.GetTableMetadata(FrameworkTable, null, null, false) != null;
+      DbConnection connection = requestContext.CurrentSession.Connection;
+      var metadata = new DatabaseMetadata(connection, requestContext.Dialect);
+      // Looked up in the connection's own database: without it MariaDB answers for every database
+      // on the server.
+      return metadata.GetTableMetadata(FrameworkTable, connection.Database, null, false) != null;
     }
 
     private static void LoadSeedData()

@@ -5,6 +5,7 @@ using NHibernate;
 using SyvaRex.Server.Common.Core.Utils;
 using SyvaRex.Server.Data.Security.DTO;
 using SyvaRex.Server.Data.Security.Entity;
+using SyvaRex.Server.Data.Security.Enum;
 using SyvaRex.Server.Services;
 using SyvaRex.Server.Services.Security.Dao;
 using SyvaRex.Server.Services.SystemRemote.SessionContext;
@@ -75,30 +76,46 @@ namespace SyvaRex.Tests.Server
         }
 
         [Fact]
-        public void NamedSecurityQueriesRunOnTheDatabase()
+        public void NamedSecurityQueriesAnswerForTheRolesOfTheUser()
         {
-            IList users = null, others = null, roles = null, permissions = null, actions = null;
-            TransactionProcessor.Execute(() =>
+            const string tasksName = "Af.Server.Data.Af.Entity.TasksEntity, Af.Server";
+            // A session of its own (no audit) whose transaction is rolled back: the database stays as seeded.
+            using (ISession session = RequestContext.GetInstance().SessionFactory.OpenSession())
+            using (session.BeginTransaction())
             {
-                ISession session = SessionProvider.GetSession();
-                users = session.GetNamedQuery("GetSystemUsers").List();
-                object adminId = ((SystemUsersDTO)users[0]).Id;
-                others = session.GetNamedQuery("GetSystemUsersByExcludedSystemUserIds")
-                    .SetParameterList("excludedSystemUserIds", new[] { adminId }).List();
-                roles = session.GetNamedQuery("GetSystemRoles").List();
-                permissions = session.GetNamedQuery("GetCurrentUserPermissionsOnObject")
-                    .SetParameter("idLoggedUser", adminId).SetString("objectName", "x").List();
-                actions = session.GetNamedQuery("GetCurrentUserActionPermissionList")
-                    .SetInt32("SystemObjectType", 2).SetParameter("loggedUserId", adminId)
-                    .SetInt32("VisibleInMenu", 5).SetInt32("EnabledInMenu", 6)
-                    .SetInt32("VisibleInNavigation", 7).SetInt32("EnabledInNavigation", 8).List();
-            });
+                var admin = session.CreateQuery("from SystemUsersEntity u where u.Username = :name")
+                    .SetString("name", LocalServerFixture.AdminUsername).UniqueResult<SystemUsersEntity>();
+                var tasks = session.CreateQuery("from SystemObjectsEntity o where o.Name = :name")
+                    .SetString("name", tasksName).UniqueResult<SystemObjectsEntity>();
+                var action = new SystemObjectsEntity("TestAction") { Description = "Test action", SystemObjectType = (int)SecurityEnums.SystemObjectTypes.IAction };
+                session.Save(action);
+                var role = new SystemRolesEntity { Name = "Readers" };
+                role.SystemUsersInRolesSet.Add(new SystemUsersInRolesEntity { SystemRole = role, SystemUser = admin });
+                role.SystemPermissionsSet.Add(new SystemPermissionsEntity { SystemRole = role, SystemObject = tasks, OperationType = (int)SecurityEnums.SystemOperations.Read });
+                role.SystemPermissionsSet.Add(new SystemPermissionsEntity { SystemRole = role, SystemObject = action, OperationType = (int)SecurityEnums.SystemOperations.VisibleInMenu });
+                role.SystemPermissionsSet.Add(new SystemPermissionsEntity { SystemRole = role, SystemObject = action, OperationType = (int)SecurityEnums.SystemOperations.Execute });
+                session.Save(role);
+                session.Flush();
 
-            Assert.Equal(LocalServerFixture.AdminUsername, ((SystemUsersDTO)Assert.Single(users)).Username);
-            Assert.Empty(others);
-            Assert.Empty(roles);
-            Assert.Empty(permissions);
-            Assert.Empty(actions);
+                IList users = session.GetNamedQuery("GetSystemUsers").List();
+                IList others = session.GetNamedQuery("GetSystemUsersByExcludedSystemUserIds")
+                    .SetParameterList("excludedSystemUserIds", new[] { admin.Id }).List();
+                IList roles = session.GetNamedQuery("GetSystemRoles").List();
+                IList permissions = session.GetNamedQuery("GetCurrentUserPermissionsOnObject")
+                    .SetParameter("idLoggedUser", admin.Id).SetString("objectName", tasksName).List();
+                IList actions = session.GetNamedQuery("GetCurrentUserActionPermissionList")
+                    .SetInt32("SystemObjectType", (int)SecurityEnums.SystemObjectTypes.IAction).SetParameter("loggedUserId", admin.Id)
+                    .SetInt32("VisibleInMenu", (int)SecurityEnums.SystemOperations.VisibleInMenu)
+                    .SetInt32("EnabledInMenu", (int)SecurityEnums.SystemOperations.EnabledInMenu)
+                    .SetInt32("VisibleInNavigation", (int)SecurityEnums.SystemOperations.VisibleInNavigation)
+                    .SetInt32("EnabledInNavigation", (int)SecurityEnums.SystemOperations.EnabledInNavigation).List();
+
+                Assert.Equal(LocalServerFixture.AdminUsername, ((SystemUsersDTO)Assert.Single(users)).Username);
+                Assert.Empty(others);
+                Assert.Equal("Readers", ((SystemRolesDTO)Assert.Single(roles)).Name);
+                Assert.Equal((int)SecurityEnums.SystemOperations.Read, ((SystemPermissionsEntity)Assert.Single(permissions)).OperationType);
+                Assert.Equal((int)SecurityEnums.SystemOperations.VisibleInMenu, ((SystemPermissionsEntity)Assert.Single(actions)).OperationType);
+            }
         }
     }
 

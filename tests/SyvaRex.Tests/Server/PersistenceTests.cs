@@ -6,6 +6,8 @@ using SyvaRex.Server.Common.Core.Utils;
 using SyvaRex.Server.Data.Security.DTO;
 using SyvaRex.Server.Data.Security.Entity;
 using SyvaRex.Server.Data.Security.Enum;
+using SyvaRex.Server.Data.Security.Permissions;
+using SyvaRex.Server.Data.Security.Settings;
 using SyvaRex.Server.Services;
 using SyvaRex.Server.Services.Security.Dao;
 using SyvaRex.Server.Services.SystemRemote.SessionContext;
@@ -73,6 +75,23 @@ namespace SyvaRex.Tests.Server
             Assert.Equal("25", labelLength);
             Assert.Equal("Black", globalAppearance);
             Assert.NotNull(tasks);
+        }
+
+        [Fact]
+        public void StartUpSyncAgainKeepsTheRows()
+        {
+            long settings = _Server.CountRows("APPLICATION_SETTINGS");
+            long userSettings = _Server.CountRows("USER_SETTINGS");
+            long systemObjects = _Server.CountRows("SYSTEM_OBJECTS");
+
+            ISettingsManager settingsManager = new SettingsManager();
+            settingsManager.UpdateApplicationSettingsWithTransactionProcessor();
+            settingsManager.UpdateUserSettingsWithTransactionProcessor();
+            new SystemObjectsManager().UpdateSystemObjectsWithTransactionProcessor(true);
+
+            Assert.Equal(settings, _Server.CountRows("APPLICATION_SETTINGS"));
+            Assert.Equal(userSettings, _Server.CountRows("USER_SETTINGS"));
+            Assert.Equal(systemObjects, _Server.CountRows("SYSTEM_OBJECTS"));
         }
 
         [Fact]

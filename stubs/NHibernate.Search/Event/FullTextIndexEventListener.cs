@@ -19,7 +19,9 @@ namespace NHibernate.Search.Event
 	/// Keeps the full-text index in step with the database: after an insert or update it indexes
 	/// the entity's [Field] properties in place of its older entry, after a delete it removes the
 	/// entry. The index folder is the configuration property
-	/// <c>hibernate.search.default.indexBase</c>, or a folder under the system temp path.
+	/// <c>hibernate.search.default.indexBase</c>, else the appSetting of that name (the
+	/// hibernate-configuration section takes no such property), a relative folder counting from the
+	/// program's folder; without either it is a folder under the system temp path.
 	/// </summary>
 	public class FullTextIndexEventListener : IPostInsertEventListener, IPostUpdateEventListener,
 		IPostDeleteEventListener, IInitializable
@@ -39,10 +41,10 @@ namespace NHibernate.Search.Event
 
 		public void Initialize(Configuration cfg)
 		{
-			string indexBase = cfg.GetProperty(IndexBaseProperty);
+			string indexBase = cfg.GetProperty(IndexBaseProperty) ?? System.Configuration.ConfigurationManager.AppSettings[IndexBaseProperty];
 			if (!string.IsNullOrEmpty(indexBase))
 			{
-				_Index = new LuceneIndex(indexBase);
+				_Index = new LuceneIndex(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, indexBase));
 			}
 		}
 

@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using MySqlConnector;
+using SyvaRex.Server.Data.Security.DTO;
+using SyvaRex.Server.Data.Security.Entity;
+using SyvaRex.Server.Data.SystemData.Exceptions;
+using SyvaRex.Server.Services;
+using SyvaRex.Tests.Server;
+using Xunit;
+
+namespace SyvaRex.Tests.Security
+{
+    /// <summary>
+    /// Log in, the client session and the password, through SecurityFacade and CoreFacade as the
+    /// client's FacadeRemote calls them.
+    /// </summary>
+    [Collection(LocalServerCollection.Name)]
+    public class LoginTests
+    {
+        private readonly LocalServerFixture _Server;
+
+        public LoginTests(LocalServerFixture server)
+        {
+            _Server = server;
+        }
+
+        [Fact]
+        public void LoginOpensAClientSessionThatEachCallChecksAndLogOffCloses()
+        {
+            LoginDTO login = new SecurityFacade().Login(LocalServerFixture.AdminUsername,
+                _Server.Encrypt(LocalServerFixture.AdminPassword), false);
+            var session = (SessionDTO)login.IdSession;
+
+            Assert.Null(SessionEnd(session.IdSession));
+            Assert.Equal(LocalServerFixture.AdminUsername, new SecurityFacade().GetLoggedUser(session).Username);
+
+            // A session whose plain id does not match its encrypted id, or no session at all, is refused.
+            var forged = new SessionDTO((int)session.IdSession + 1000, session.EncryptedIdSession);
+            Assert.Throws<PermissionException>(() => new SecurityFacade().GetLoggedUser(forged));
+            Assert.Throws<PermissionException>(() => new SecurityFacade().GetSystemRolesList(null));
+
+            new CoreFacade().LogOff(session);
+
+            Assert.NotNull(SessionEnd(session.IdSession));
+        }
+
+        [Fact]
+        public void WrongPasswordAndUnknownUserAreRefused()
+        {
+            Assert.Throws<LoginFailedException>(() => new SecurityFacade().Login(LocalServerFixture.AdminUsername,
+                _Server.Encrypt("wrong"), false));
+            Assert.Throws<LoginFailedException>(() => new SecurityFacade().Login("nobody",
+                _Server.Encrypt(LocalServerFixture.AdminPassword), false));
+        }
+
+        [Fact]
+        public void TrustedLoginNeedsNoPassword()
+        {
+            LoginDTO login = new SecurityFacade().Login(LocalServerFixture.AdminUsername, _Server.Encrypt(string.Empty), true);
+
+            Assert.Equal(LocalServerFixture.AdminUsername, login.SystemUserEntity.Username);
+            Assert.Equal(LocalServerFixture.AdminUsername, new SecurityFacade().GetLoggedUser(login.IdSession).Username);
+        }
+
+        [Fact]
+        public void SetPasswordOfTheLoggedUserChecksTheOldPassword()
+        {
+            string username = "pw" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            object id = new SecurityFacade().SaveOrUpdateSystemUser(_Server.Login(), null, username, _Server.Encrypt("first"),
+                "Pat", "Word", "pw@localhost", 0, false, new List<int>());
+            object session = new SecurityFacade().Login(username, _Server.Encrypt("first"), false).IdSession;
+
+            Assert.Throws<ServerApplicationException>(() => new SecurityFacade().SetPassword(session, true, id,
+                _Server.Encrypt("wrong"), _Server.Encrypt("second"), false));
+            new SecurityFacade().SetPassword(session, true, id, _Server.Encrypt("first"), _Server.Encrypt("second"), false);
+
+            Assert.Throws<LoginFailedException>(() => new SecurityFacade().Login(username, _Server.Encrypt("first"), false));
+            Assert.Equal(username, new SecurityFacade().Login(username, _Server.Encrypt("second"), false).SystemUserEntity.Username);
+        }
+
+        private static object SessionEnd(object idSession)
+        {
+            using (var connection = new MySqlConnection(LocalServerFixture.ConnectionString))
+            {
+                connection.Open();
+                using (MySqlCommand command = connection.CreateCommand())
+                {
+                    command.CommandText = "SELECT SessionEnd FROM CLIENT_SESSIONS WHERE Id = @id";
+                    command.Parameters.AddWithValue("@id", idSession);
+                    object value = command.ExecuteScalar();
+                    return value is DBNull ? null : value;
+                }
+            }
+        }
+    }
+}

@@ -6,6 +6,7 @@ using SyvaRex.Server.Data.Audit.Entity;
 using N2 = SyvaRex.Server.Common.Attributes.Validation;
 using System.Runtime.Serialization;
 using SyvaRex.Server.Data.Core.Entity;
+using NHibernate.Search.Attributes;
 
 namespace SyvaRex.Server.Data.Security.Entity
 {
@@ -42,6 +43,7 @@ namespace SyvaRex.Server.Data.Security.Entity
         [DataMember]
         [Visible]
         [FilterableField]
+        [Field]
         public virtual string Name
         {
             get { return _Name; }

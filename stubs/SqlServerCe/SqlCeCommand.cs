@@ -1,7 +1,9 @@
 // A small replacement for System.Data.SqlServerCe (SQL Server Compact), written for this project;
 // it is not the vendor's code. It hands the work on to MySqlConnector: the SQL text is sent to the
-// database as written, with its @name parameters.
+// database as written, with its @name parameters; only SQL Server's ALTER COLUMN form is sent as
+// MariaDB's MODIFY.
 using System;
+using System.Text.RegularExpressions;
 using MySqlConnector;
 
 namespace System.Data.SqlServerCe
@@ -11,6 +13,10 @@ namespace System.Data.SqlServerCe
   /// </summary>
   public sealed class SqlCeCommand
   {
+    // "ALTER TABLE t ALTER COLUMN c <type> NOT NULL" changes a column in SQL Server Compact; MariaDB
+    // says "ALTER TABLE t MODIFY c <type> NOT NULL".
+    private static readonly Regex AlterColumn = new Regex(@"^(\s*ALTER\s+TABLE\s+\S+\s+)ALTER\s+COLUMN\s", RegexOptions.IgnoreCase);
+
     private readonly string _CommandText;
     private readonly SqlCeConnection _Connection;
     private readonly SqlCeParameterCollection _Parameters = new SqlCeParameterCollection();
@@ -44,7 +50,7 @@ namespace System.Data.SqlServerCe
     /// </summary>
     public int ExecuteNonQuery()
     {
-      using (MySqlCommand command = new MySqlCommand(_CommandText, _Connection.Connection))
+      using (MySqlCommand command = new MySqlCommand(AlterColumn.Replace(_CommandText, "$1MODIFY "), _Connection.Connection))
       {
         foreach (SqlCeParameter parameter in _Parameters.Items)
         {

@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.IO;
 using System.Reflection;
+using Af.Server.Data.Af.Entity;
+using Af.Server.Data.Enumerations;
+using Af.Server.Upgrade.UpgradeTo0x;
 using log4net;
 using NHibernate;
 using NHibernate.Tool.hbm2ddl;
@@ -16,7 +19,8 @@ namespace Af.Server.Upgrade
   /// Prepares the database before the program uses it; the local client's UpgradeDatabase hook and
   /// the server host call Run at start-up. A database without the framework's tables gets the
   /// schema of the mappings (IRequestContext.CreateNewDatabaseSchema) and the seed rows of
-  /// SeedData.sql; a database that has them is left as it is.
+  /// SeedData.sql; a database that has them keeps its rows. Then the Af schema upgrade runs on a
+  /// database that has not had it yet.
   /// </summary>
   public static class DatabaseSetup
   {
@@ -51,7 +55,25 @@ namespace Af.Server.Upgrade
         requestContext.CloseSession();
       }
 
-      // Af schema upgrade step: goes here, so it runs on every start once the schema exists.
+      // Af schema upgrade step: it runs once, on a database without the TaskFont row that
+      // UpgradeTo0_0.UpgradeTo2 inserts.
+      if (!HasTaskFontSetting(requestContext))
+      {
+        _Log.Info("The AfUserSettings table has no TaskFont row: running the Af schema upgrade.");
+        new UpgradeTo0_0().UpgradeTo2();
+      }
+    }
+
+    private static bool HasTaskFontSetting(IRequestContext requestContext)
+    {
+      try
+      {
+        return requestContext.CurrentSession.Get<AfUserSettingsEntity>(AfEnumerations.UserSettingsKeys.TaskFont.ToString()) != null;
+      }
+      finally
+      {
+        requestContext.CloseSession();
+      }
     }
 
     private static bool HasFrameworkTables(IRequestContext requestContext)

@@ -249,10 +249,12 @@ namespace SyvaRex.Server.Services.Core.Dao {
         }
 
         /// <summary>
-        /// Calls Add or Remove of the set's ISet&lt;T&gt; with the given item.
+        /// Calls Add of the set's ISet&lt;T&gt;, or Remove of the ICollection&lt;T&gt; it extends, with the given item.
         /// </summary>
         private static void InvokeOnSet(object collection, string methodName, object item) {
-            GetSetInterface(collection).GetMethod(methodName).Invoke(collection, new[] {item});
+            Type setInterface = GetSetInterface(collection);
+            MethodInfo method = setInterface.GetMethod(methodName) ?? typeof (ICollection<>).MakeGenericType(setInterface.GetGenericArguments()).GetMethod(methodName);
+            method.Invoke(collection, new[] {item});
         }
 
         /// <summary>

@@ -26,7 +26,8 @@ namespace DevExpress.XtraEditors
 
         public BaseControl()
         {
-            SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.ResizeRedraw | ControlStyles.UserPaint, true);
+            SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.ResizeRedraw
+                | ControlStyles.UserPaint | ControlStyles.SupportsTransparentBackColor, true);
         }
 
         /// <summary>
@@ -343,7 +344,8 @@ namespace DevExpress.XtraEditors
             Font font = appearance.GetFont(Font);
             foreach (Control child in Controls)
             {
-                if (child.BackColor != back)
+                // Text boxes cannot be transparent; they keep their own colour then.
+                if (child.BackColor != back && (back.A == 255 || !(child is TextBoxBase)))
                     child.BackColor = back;
                 if (child.ForeColor != fore)
                     child.ForeColor = fore;

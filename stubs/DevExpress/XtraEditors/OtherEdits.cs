@@ -300,6 +300,7 @@ namespace DevExpress.XtraEditors
         private void RebuildButtons()
         {
             RadioGroupItemCollection items = Properties.Items;
+            SuspendLayout();
             bool same = items.Count == _Buttons.Length;
             for (int i = 0; same && i < items.Count; i++)
                 same = _Buttons[i].Text == items[i].Description;
@@ -328,7 +329,7 @@ namespace DevExpress.XtraEditors
                 _Buttons[i].Enabled = items[i].Enabled;
                 _Buttons[i].AutoCheck = !Properties.ReadOnly;
             }
-            PerformLayout();
+            ResumeLayout(true);
             UpdateDisplay();
         }
 

@@ -295,8 +295,25 @@ namespace DevExpress.XtraTreeList
             _Grid.DoubleClick += delegate(object sender, EventArgs e) { OnDoubleClick(e); };
             _Grid.MouseDown += delegate(object sender, MouseEventArgs e) { OnMouseDown(e); };
             _Grid.MouseUp += delegate(object sender, MouseEventArgs e) { OnMouseUp(e); };
+            _Grid.HandleCreated += delegate { ResyncLater(); };
+            _Grid.VisibleChanged += delegate { ResyncLater(); };
             Controls.Add(_Grid);
             Size = new Size(300, 200);
+        }
+
+        /// <summary>
+        /// The DataGridView picks its own current row when it is created or shown; the focused node
+        /// and the selection are put back afterwards.
+        /// </summary>
+        private void ResyncLater()
+        {
+            if (!_Grid.IsHandleCreated)
+                return;
+            _Grid.BeginInvoke(new MethodInvoker(delegate
+            {
+                if (_UpdateLock == 0 && !_Grid.IsDisposed)
+                    SyncUI();
+            }));
         }
 
         #region Properties
@@ -978,6 +995,11 @@ namespace DevExpress.XtraTreeList
         {
             if (_Syncing || _Grid.CurrentCell == null)
                 return;
+            if (!_Grid.ContainsFocus && Control.MouseButtons == MouseButtons.None)
+            {
+                ResyncLater();
+                return;
+            }
             TreeListNode node = NodeAt(_Grid.CurrentCell.RowIndex);
             if (node != null)
                 SetFocusedNode(node, false);

@@ -11,11 +11,26 @@ namespace DevExpress.XtraRichEdit.Model
     public class DocumentModel : IDisposable
     {
         private readonly RichTextBox _Box = new RichTextBox();
+        private bool _FromRtf;
 
+        /// <summary>
+        /// The text without formatting. After RTF was loaded, the paragraph mark that closes the
+        /// document (which some RichTextBox versions keep as a final newline) is not part of it.
+        /// </summary>
         public string PlainText
         {
-            get { return _Box.Text; }
-            set { _Box.Text = value ?? string.Empty; }
+            get
+            {
+                string text = _Box.Text;
+                if (_FromRtf && text.EndsWith("\n", StringComparison.Ordinal))
+                    text = text.Substring(0, text.Length - 1);
+                return text;
+            }
+            set
+            {
+                _FromRtf = false;
+                _Box.Text = value ?? string.Empty;
+            }
         }
 
         public string RtfText
@@ -23,12 +38,20 @@ namespace DevExpress.XtraRichEdit.Model
             get { return _Box.Rtf; }
             set
             {
+                _FromRtf = false;
                 if (string.IsNullOrEmpty(value))
+                {
                     _Box.Clear();
+                }
                 else if (value.TrimStart().StartsWith("{\\rtf", StringComparison.Ordinal))
+                {
                     _Box.Rtf = value;
+                    _FromRtf = true;
+                }
                 else
+                {
                     _Box.Text = value;
+                }
             }
         }
 

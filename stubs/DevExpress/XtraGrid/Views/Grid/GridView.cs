@@ -468,7 +468,24 @@ namespace DevExpress.XtraGrid.Views.Grid
             _Host.Controls.Add(_GroupPanel);
             _Host.Controls.Add(_FilterPanel);
             _Host.HandleCreated += delegate { SyncUI(); };
+            _Grid.HandleCreated += delegate { ResyncLater(); };
+            _Grid.VisibleChanged += delegate { ResyncLater(); };
             SyncUI();
+        }
+
+        /// <summary>
+        /// The DataGridView picks its own current row when it is created or shown; the focused row
+        /// and the selection are put back afterwards.
+        /// </summary>
+        private void ResyncLater()
+        {
+            if (_Grid == null || !_Grid.IsHandleCreated)
+                return;
+            _Grid.BeginInvoke(new MethodInvoker(delegate
+            {
+                if (_Grid != null && !_Grid.IsDisposed)
+                    SyncUI();
+            }));
         }
 
         protected override void OnLayoutChanged()
@@ -1114,6 +1131,13 @@ namespace DevExpress.XtraGrid.Views.Grid
                 return;
             if (IsFilterRow(_Grid.CurrentCell.RowIndex))
                 return;
+            // The DataGridView also moves its current cell by itself (when created or shown);
+            // only moves made while it has the focus are the user's.
+            if (!_Grid.ContainsFocus && Control.MouseButtons == MouseButtons.None)
+            {
+                ResyncLater();
+                return;
+            }
             _EventDepth++;
             _Syncing = true;
             try

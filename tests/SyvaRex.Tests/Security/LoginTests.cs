@@ -5,6 +5,7 @@ using SyvaRex.Server.Data.Security.DTO;
 using SyvaRex.Server.Data.Security.Entity;
 using SyvaRex.Server.Data.SystemData.Exceptions;
 using SyvaRex.Server.Services;
+using SyvaRex.Server.Services.SystemRemote;
 using SyvaRex.Tests.Server;
 using Xunit;
 
@@ -33,6 +34,9 @@ namespace SyvaRex.Tests.Security
 
             Assert.Null(SessionEnd(session.IdSession));
             Assert.Equal(LocalServerFixture.AdminUsername, new SecurityFacade().GetLoggedUser(session).Username);
+            // Once the server has forgotten the session (a restart), it is restored from its row.
+            ClientSessionManager.CleanContext();
+            Assert.Equal(LocalServerFixture.AdminUsername, new SecurityFacade().GetLoggedUser(session).Username);
 
             // A session whose plain id does not match its encrypted id, or no session at all, is refused.
             var forged = new SessionDTO((int)session.IdSession + 1000, session.EncryptedIdSession);
@@ -56,14 +60,14 @@ namespace SyvaRex.Tests.Security
         [Fact]
         public void TrustedLoginNeedsNoPassword()
         {
-            LoginDTO login = new SecurityFacade().Login(LocalServerFixture.AdminUsername, _Server.Encrypt(string.Empty), true);
+            LoginDTO login = new SecurityFacade().Login(LocalServerFixture.AdminUsername, string.Empty, true);
 
             Assert.Equal(LocalServerFixture.AdminUsername, login.SystemUserEntity.Username);
             Assert.Equal(LocalServerFixture.AdminUsername, new SecurityFacade().GetLoggedUser(login.IdSession).Username);
         }
 
         [Fact]
-        public void SetPasswordOfTheLoggedUserChecksTheOldPassword()
+        public void SetPasswordChecksTheOldPasswordOfTheLoggedUser()
         {
             string username = "pw" + Guid.NewGuid().ToString("N").Substring(0, 8);
             object id = new SecurityFacade().SaveOrUpdateSystemUser(_Server.Login(), null, username, _Server.Encrypt("first"),
@@ -76,6 +80,10 @@ namespace SyvaRex.Tests.Security
 
             Assert.Throws<LoginFailedException>(() => new SecurityFacade().Login(username, _Server.Encrypt("first"), false));
             Assert.Equal(username, new SecurityFacade().Login(username, _Server.Encrypt("second"), false).SystemUserEntity.Username);
+
+            // An administrator sets the password of another user without knowing the old one.
+            new SecurityFacade().SetPassword(_Server.Login(), true, id, _Server.Encrypt("unknown"), _Server.Encrypt("third"), false);
+            Assert.Equal(username, new SecurityFacade().Login(username, _Server.Encrypt("third"), false).SystemUserEntity.Username);
         }
 
         private static object SessionEnd(object idSession)

@@ -47,39 +47,45 @@ namespace SyvaRex.Tests.Security
         /// <summary>The id of the system object with that name.</summary>
         public static int SystemObjectId(string name)
         {
-            return Convert.ToInt32(Scalar("SELECT Id FROM SYSTEM_OBJECTS WHERE Name = @p", name));
+            return Convert.ToInt32(Scalar("SELECT Id FROM SYSTEM_OBJECTS WHERE Name = @p0", name));
         }
 
-        /// <summary>The first column of the first row of the query, which takes one parameter @p.</summary>
-        public static object Scalar(string sql, object parameter)
+        /// <summary>The first column of the first row of the query; the values are its parameters @p0, @p1, ...</summary>
+        public static object Scalar(string sql, params object[] values)
         {
             using (var connection = new MySqlConnection(LocalServerFixture.ConnectionString))
             {
                 connection.Open();
-                using (MySqlCommand command = connection.CreateCommand())
+                using (MySqlCommand command = Command(connection, sql, values))
                 {
-                    command.CommandText = sql;
-                    command.Parameters.AddWithValue("@p", parameter);
                     object value = command.ExecuteScalar();
                     return value is DBNull ? null : value;
                 }
             }
         }
 
-        /// <summary>Runs a statement that takes two parameters @p and @q.</summary>
-        public static void Execute(string sql, object p, object q)
+        /// <summary>Runs a statement; the values are its parameters @p0, @p1, ...</summary>
+        public static void Execute(string sql, params object[] values)
         {
             using (var connection = new MySqlConnection(LocalServerFixture.ConnectionString))
             {
                 connection.Open();
-                using (MySqlCommand command = connection.CreateCommand())
+                using (MySqlCommand command = Command(connection, sql, values))
                 {
-                    command.CommandText = sql;
-                    command.Parameters.AddWithValue("@p", p);
-                    command.Parameters.AddWithValue("@q", q);
                     command.ExecuteNonQuery();
                 }
             }
+        }
+
+        private static MySqlCommand Command(MySqlConnection connection, string sql, object[] values)
+        {
+            MySqlCommand command = connection.CreateCommand();
+            command.CommandText = sql;
+            for (int i = 0; i < values.Length; i++)
+            {
+                command.Parameters.AddWithValue("@p" + i, values[i]);
+            }
+            return command;
         }
     }
 }

@@ -87,7 +87,7 @@ namespace SyvaRex.Tests.Security
             new SecurityFacade().AddNewSystemObjects(adminSession, true, new ArrayList { shown, hidden }, ActionType);
             new SecurityFacade().AddNewSystemObjects(adminSession, true, new ArrayList { shown }, ActionType);
 
-            Assert.Equal(1L, SecurityTestData.Scalar("SELECT COUNT(*) FROM SYSTEM_OBJECTS WHERE Name = @p", shown));
+            Assert.Equal(1L, SecurityTestData.Scalar("SELECT COUNT(*) FROM SYSTEM_OBJECTS WHERE Name = @p0", shown));
             string username = SecurityTestData.NewName("menu");
             object userId = SecurityTestData.CreateUser(_Server, username, false);
             SecurityTestData.CreateRole(_Server, SecurityTestData.NewName("menu"), new ArrayList { userId }, new ArrayList(),
@@ -112,7 +112,7 @@ namespace SyvaRex.Tests.Security
             new SecurityFacade().AddNewApplicationObjects(_Server.Login(), true, new ArrayList { name }, ActionType);
 
             Assert.Equal(name, ((SystemObjectsEntity)NcServerApplication.ApplicationObjects[name]).Name);
-            Assert.Null(SecurityTestData.Scalar("SELECT Id FROM SYSTEM_OBJECTS WHERE Name = @p", name));
+            Assert.Null(SecurityTestData.Scalar("SELECT Id FROM SYSTEM_OBJECTS WHERE Name = @p0", name));
         }
 
         private static int[] Operations(object session, int roleId)

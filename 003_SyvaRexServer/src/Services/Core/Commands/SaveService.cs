@@ -1,4 +1,5 @@
 using System;
+using SyvaRex.Server.Common.Core.Reflection;
 using SyvaRex.Server.Data;
 using SyvaRex.Server.Data.Core.Entity;
 using SyvaRex.Server.Data.Security.Permissions;
@@ -49,9 +50,9 @@ namespace SyvaRex.Server.Services.Core.Commands
                 // With a collection name the entity is saved through that parent collection.
                 EntityDao.GetInstance().Save(_GenericBaseEntity, _ParentCollectionName); 
             }
-            // Locks by type name and the Id after saving, so a new entity is locked under its new
-            // Id.
-            LockManager.GetInstance.LockObject(_GenericBaseEntity.GetType().ToString(), _GenericBaseEntity.Id);
+            // Locks by class plus assembly name (the system object's name) and the Id after
+            // saving, so a new entity is locked under its new Id.
+            LockManager.GetInstance.LockObject(ReflectionManager.GetInstance().CreateClassPlusAssemblyName(_GenericBaseEntity.GetType()), _GenericBaseEntity.Id);
         }
 
         public IGenericBaseEntity GenericBaseEntity

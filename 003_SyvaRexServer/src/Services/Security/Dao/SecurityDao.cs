@@ -255,7 +255,7 @@ namespace SyvaRex.Server.Services.Security.Dao
         public IList GetCurrentUserPermissionsOnObject(string objectName)
         {
             var requestContext = SessionContext.RequestContext.GetInstance();
-            object idLoggedUser = requestContext != null ? requestContext.ClientSessionContext.IdLoggedUser : RequestCallContext.ClientSessionContext.Loggeduser;
+            object idLoggedUser = requestContext != null ? requestContext.ClientSessionContext.IdLoggedUser : RequestCallContext.ClientSessionContext.IdLoggedUser;
 
             ISession session = GetSession();
             try

@@ -518,9 +518,7 @@ namespace DevExpress.XtraBars
 
         protected internal override ToolStripItem CreateToolStripItem(BarItemLink link, bool inMenu)
         {
-            ToolStripDropDownItem item = inMenu ? (ToolStripDropDownItem)new ToolStripMenuItem() : new ToolStripDropDownButton();
-            item.Click += delegate { OnClick(link); };
-            return item;
+            return inMenu ? (ToolStripDropDownItem)new ToolStripMenuItem() : new ToolStripDropDownButton();
         }
 
         protected internal override void UpdateToolStripItem(ToolStripItem item, bool inMenu)
@@ -532,11 +530,10 @@ namespace DevExpress.XtraBars
         }
 
         /// <summary>
-        /// Opening a sub-menu raises ItemClick only through its own items.
+        /// Clicking a sub-menu only opens it; ItemClick comes from the items inside.
         /// </summary>
         protected internal override void OnClick(BarItemLink link)
         {
-            base.OnClick(link);
         }
     }
 

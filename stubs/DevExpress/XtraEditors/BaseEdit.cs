@@ -537,6 +537,11 @@ namespace DevExpress.XtraEditors
                 _ErrorProvider.Dispose();
                 _ErrorProvider = null;
             }
+            if (disposing && _Properties != null)
+            {
+                _Properties.SetOwnerEdit(null);
+                _Properties.Dispose();
+            }
             base.Dispose(disposing);
         }
     }

@@ -240,7 +240,7 @@ namespace DevExpress.XtraEditors.Repository
                 _ChangedWhileLocked = true;
                 return;
             }
-            if (_OwnerEdit != null)
+            if (_OwnerEdit != null && !_OwnerEdit.IsDisposed)
                 _OwnerEdit.OnPropertiesChanged();
             EventHandler handler = PropertiesChanged;
             if (handler != null)

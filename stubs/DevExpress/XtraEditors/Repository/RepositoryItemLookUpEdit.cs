@@ -211,6 +211,16 @@ namespace DevExpress.XtraEditors.Repository
             return GetRowDisplayText(row);
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && _BindingList != null)
+            {
+                _BindingList.ListChanged -= OnListChanged;
+                _BindingList = null;
+            }
+            base.Dispose(disposing);
+        }
+
         public override void Assign(RepositoryItem item)
         {
             BeginUpdate();

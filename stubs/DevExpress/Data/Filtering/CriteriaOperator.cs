@@ -12,7 +12,7 @@ namespace DevExpress.Data.Filtering
     /// A filter condition over the values of a row, read through a function from field name to
     /// value.
     /// </summary>
-    public abstract class CriteriaOperator
+    public abstract partial class CriteriaOperator
     {
         public abstract bool Fit(Func<string, object> getValue);
 

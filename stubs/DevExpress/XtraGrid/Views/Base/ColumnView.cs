@@ -928,12 +928,19 @@ namespace DevExpress.XtraGrid.Views.Base
         }
 
         /// <summary>
-        /// The whole filter (column filters and view filter) as text.
+        /// The whole filter (column filters and view filter) as text; setting it replaces the
+        /// column filters with the filter read from the text.
         /// </summary>
         [Browsable(false)]
         public string ActiveFilterString
         {
             get { return CriteriaOperator.ToString(GetActiveFilter()); }
+            set
+            {
+                foreach (GridColumn column in _Columns)
+                    column.SetFilterInfoCore(ColumnFilterInfo.Empty);
+                ActiveFilterCriteria = CriteriaOperator.Parse(value);
+            }
         }
 
         /// <summary>

@@ -92,7 +92,7 @@ namespace SyvaRex.Server.Services
 
             }
             AdvancedFilterPageableSearchQuery query = new AdvancedFilterPageableSearchQuery(dtoType,null,defValFilter, maxResults, startRowIndex, null);
-            return query.LoadAdvancedFilterPageDtos(dtoType, null, defValFilter, maxResults, null, null, null, null, null, startRowIndex,null);
+            return query.LoadAdvancedFilterPageDtos(dtoType, null, defValFilter, maxResults, null, null, null, null, null, startRowIndex, sortList);
         }
 
         /// <summary>
@@ -137,7 +137,7 @@ namespace SyvaRex.Server.Services
             if (closeSession)
             {
                 IRemoteHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
-                var loadPageDtosService = new LoadPageDtosService(dtoType, searchContext, startRowIndex, maxResults, clientSortList);
+                var loadPageDtosService = new LoadPageDtosService(dtoType, searchContext, startRowIndex, maxResults, clientSortList) { DefaultValuesFilter = defValFilter };
                 loadPageDtosService = (LoadPageDtosService)remoteHandler.ProcessRequest(loadPageDtosService);
                 return loadPageDtosService.FilterSearchResult;
             }
@@ -215,7 +215,7 @@ namespace SyvaRex.Server.Services
             if (closeSession)
             {
                 IRemoteHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
-                var loadPageDtosService = new LoadPageDtosService(dtoType, filter, startRowIndex, maxResults, clientSortList);
+                var loadPageDtosService = new LoadPageDtosService(dtoType, filter, startRowIndex, maxResults, clientSortList) { DefaultValuesFilter = defValFilter };
                 loadPageDtosService = (LoadPageDtosService)remoteHandler.ProcessRequest(loadPageDtosService);
                 return loadPageDtosService.FilterSearchResult;
             }

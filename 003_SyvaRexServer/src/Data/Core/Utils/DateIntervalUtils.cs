@@ -374,12 +374,12 @@ namespace SyvaRex.Server.Data.Core.Utils
             if (value.Count > 0 && value[0] is DateInterval)
             {
                 DateInterval di = (DateInterval)value[0];
-                if (di.FromDate != null)
+                if (di.FromDate != SqlServerMinDateValue)
                 {
                     string fromPropertyStr = "(" + DtoHqlStatement.EntityAlias + "." + propertyName + " >= :prmFrom" + propertyName + ")";
                     retObj.Add(fromPropertyStr);
                 }
-                if (di.ToDate != null)
+                if (di.ToDate != SqlServerMinDateValue)
                 {
                     string toPropertyStr = "(" + DtoHqlStatement.EntityAlias + "." + propertyName + " <= :prmTo" + propertyName + ")";
                     retObj.Add(toPropertyStr);

@@ -18,8 +18,8 @@ namespace SyvaRex.Server.Services.Core.Commands
     public class LoadDataTransferObjectResultService : ASecure, IServiceProcessor, ISecureLockProcessor
     {
         /// <summary>
-        /// Null when the service was built from a OneToManyContext only; Process then reads the DTO
-        /// type from that context.
+        /// When the service is built from a OneToManyContext only, the DTO collection type of that
+        /// context.
         /// </summary>
         private readonly Type _DtoType;
         private readonly int _MaxRecords;
@@ -91,6 +91,7 @@ namespace SyvaRex.Server.Services.Core.Commands
             // no separate DTO type is given.
             AddCorrespondingEntityReadPermissionToCheck(oneToManyContext.DtoCollectionType);
 
+            _DtoType = oneToManyContext.DtoCollectionType;
             _MaxRecords = maxRecords;
             _OneToManyContext = oneToManyContext;
         }

@@ -61,7 +61,7 @@ namespace SyvaRex.Server.Services.Core.Commands
             if (_SearchContext != null && !string.IsNullOrEmpty(_SearchContext.SearchString) && _SearchContext.Properties.Count != 0)
             {
                 TextSearchPageableSearchQuery textSearchQuery = new TextSearchPageableSearchQuery(_DtoType, _SearchContext, _StartRowIndex, _MaxRecords, _ClientSortList);
-                _FilterSearchResult = textSearchQuery.LoadTextSearchPageDtos(_DtoType, _SearchContext, null, _StartRowIndex,
+                _FilterSearchResult = textSearchQuery.LoadTextSearchPageDtos(_DtoType, _SearchContext, DefaultValuesFilter, _StartRowIndex,
                                                                              _MaxRecords, null, null, null, null, null, _ClientSortList);
                 return;
             }
@@ -69,7 +69,7 @@ namespace SyvaRex.Server.Services.Core.Commands
             if (_FilterDescription != null && _FilterDescription.Properties.Count > 0)
             {
                 AdvancedFilterPageableSearchQuery advancedFilterQuery = new AdvancedFilterPageableSearchQuery(_DtoType, _FilterDescription, null, _StartRowIndex, _MaxRecords, _ClientSortList);
-                _FilterSearchResult = advancedFilterQuery.LoadAdvancedFilterPageDtos(_DtoType, _FilterDescription, null, _MaxRecords, null, null, null,
+                _FilterSearchResult = advancedFilterQuery.LoadAdvancedFilterPageDtos(_DtoType, _FilterDescription, DefaultValuesFilter, _MaxRecords, null, null, null,
                                                                                      null, null, _StartRowIndex, _ClientSortList);
                 return;
             }
@@ -78,6 +78,12 @@ namespace SyvaRex.Server.Services.Core.Commands
             _FilterSearchResult = result.LoadPageDtos(_DtoType, null, null, null, null, _StartRowIndex, _MaxRecords, _ClientSortList);
         }
         #region Properties
+
+        /// <summary>
+        /// The default value filter that the text search and the advanced filter pages are also
+        /// restricted by (always AND).
+        /// </summary>
+        public FilterDescription DefaultValuesFilter { get; set; }
 
         public FilterSearchResult FilterSearchResult
         {

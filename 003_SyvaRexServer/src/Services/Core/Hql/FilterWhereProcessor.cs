@@ -354,18 +354,18 @@ namespace SyvaRex.Server.Services.Core.Hql
             }
             else if (type.Equals(typeof(DateTime)))
             {
-                // Only a DateInterval binds anything; each bound is set only when present,
-                // matching the parts built for the clause.
+                // Only a DateInterval binds anything; each bound is set only when present (an
+                // open end reads back as 1753-01-01), matching the parts built for the clause.
                 if (values.Count > 0 && values[0] is DateInterval)
                 {
                     var dateInterval = (DateInterval)values[0];
                     DateTime dateValue;
-                    if (dateInterval.FromDate.HasValue)
+                    if (dateInterval.FromDate != DateIntervalUtils.SqlServerMinDateValue)
                     {
                         dateValue = (DateTime)dateInterval.FromDate;
                         query.SetDateTime("prmFrom" + propertyName,  dateValue);
                     }
-                    if (dateInterval.ToDate.HasValue)
+                    if (dateInterval.ToDate != DateIntervalUtils.SqlServerMinDateValue)
                     {
                         dateValue = (DateTime)dateInterval.ToDate;
                         query.SetDateTime("prmTo" + propertyName,  dateValue);
@@ -378,13 +378,13 @@ namespace SyvaRex.Server.Services.Core.Hql
                 if (values.Count > 0 && values[0] is DateInterval)
                 {
                     var dateInterval = (DateInterval)values[0];
-                    if (dateInterval.FromDate.HasValue)
+                    if (dateInterval.FromDate != DateIntervalUtils.SqlServerMinDateValue)
                     {
                         DateTime? date = dateInterval.FromDate;
                         if (date != null)
                             query.SetDateTime("prmFrom" + propertyName, (DateTime)date);
                     }
-                    if (dateInterval.ToDate.HasValue)
+                    if (dateInterval.ToDate != DateIntervalUtils.SqlServerMinDateValue)
                     {
                         DateTime? date = dateInterval.ToDate;
                         if (date != null)

@@ -105,10 +105,10 @@ namespace SyvaRex.Server.Services.Core.Queries
 				return new FilterSearchResult(data, false) { Count = count };
 			}
 
-			string countHql = new DtoHqlStatement(dtoClass, null, filter, null, true, false, true, defValFilter, clientSortList).
+			string countHql = new DtoHqlStatement(dtoClass, null, filter, null, true, false, true, defValFilter).
 				Projection().From().Where().OrderBy().Hql();
 
-			string hqlPaging = new DtoHqlStatement(dtoClass, null, filter, null, false, false, true, defValFilter).
+			string hqlPaging = new DtoHqlStatement(dtoClass, null, filter, null, false, false, true, defValFilter, clientSortList).
 				Projection().From().Where().OrderBy().Hql();
 
 			// First is the page query and Second is the count query.

@@ -45,10 +45,10 @@ namespace SyvaRex.Server.Services.Core.Queries
                 return Load(dtoClass, inverseManyToOnePropertyName, listColumnIndex, sortList, session, entityId, startRowIndex, maxResults, list, count);
             }
 
-            // Create HqlStatement for data load and for count determination
-            var hsLoad = new DtoHqlStatement(dtoClass, inverseManyToOnePropertyName, listColumnIndex, true, false, true, null, sortList);
+            // Create HqlStatement for data load (in the client sort) and for count determination
+            var hsLoad = new DtoHqlStatement(dtoClass, inverseManyToOnePropertyName, listColumnIndex, true, false, true, null);
             var countHql = hsLoad.Projection().From().Where().OrderBy().Hql();
-            var hqlDynamicLoad = new DtoHqlStatement(dtoClass, inverseManyToOnePropertyName, listColumnIndex, false, false, true, null);
+            var hqlDynamicLoad = new DtoHqlStatement(dtoClass, inverseManyToOnePropertyName, listColumnIndex, false, false, true, null, sortList);
             var hqlLoad = hqlDynamicLoad.Projection().From().Where().OrderBy().Hql();
 
             var queryRet = GetPageReportQuery(hqlLoad, countHql, inverseManyToOnePropertyName, session, entityId, startRowIndex, ref maxResults);

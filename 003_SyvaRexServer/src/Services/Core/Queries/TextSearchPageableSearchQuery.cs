@@ -95,10 +95,10 @@ namespace SyvaRex.Server.Services.Core.Queries
             }
             else
             {
-                string selExpression = new DtoHqlStatement(dtoClass, null, searchContext, null, true, false, true, defValFilter, clientSortList).Projection().From().Where().OrderBy().Hql();
-                // The count statement is built without the client sort list, because ordering does
-                // not change how many rows match.
-                string selRecordCountExpression = new DtoHqlStatement(dtoClass, null, searchContext, null, false, false, true, defValFilter).Projection().From().Where().OrderBy().Hql();
+                string selExpression = new DtoHqlStatement(dtoClass, null, searchContext, null, true, false, true, defValFilter).Projection().From().Where().OrderBy().Hql();
+                // The paged data statement (passed first below) is ordered by the client sort list;
+                // the count statement above is not, because ordering does not change how many rows match.
+                string selRecordCountExpression = new DtoHqlStatement(dtoClass, null, searchContext, null, false, false, true, defValFilter, clientSortList).Projection().From().Where().OrderBy().Hql();
 
                 // First is the paged data query and Second is the count query. Both get identical
                 // parameters below so the count matches the filtered rows.

@@ -103,10 +103,14 @@ namespace SyvaRex.Tests.Security
             return Convert.ToInt64(SecurityTestData.Scalar("SELECT COUNT(*) FROM SYSTEM_OBJECT_LOCKS l JOIN SYSTEM_OBJECTS o ON o.Id = l.IdSystemObject WHERE o.Name = @p0 AND l.IdObjectInstance = @p1", RolesObject, roleId.ToString()));
         }
 
-        /// <summary>The lock type of the roles, as the system object form sets it.</summary>
-        private static void SetLockType(LockTypeEnum lockType)
+        /// <summary>The lock type of the roles, set the way the client's system object form does.</summary>
+        private void SetLockType(LockTypeEnum lockType)
         {
-            SecurityTestData.Execute("UPDATE SYSTEM_OBJECTS SET LockType = @p0 WHERE Name = @p1", (int)lockType, RolesObject);
+            object session = _Server.Login();
+            var systemObject = (SystemObjectsEntity)new CoreFacade().Read(session, true, typeof(SystemObjectsEntity),
+                SecurityTestData.SystemObjectId(RolesObject));
+            systemObject.LockType = (int)lockType;
+            new CoreFacade().Update(session, true, systemObject);
         }
     }
 }

@@ -1,6 +1,3 @@
-using System;
-using System.Collections.Generic;
-using MySqlConnector;
 using SyvaRex.Server.Data.Security.DTO;
 using SyvaRex.Server.Data.Security.Entity;
 using SyvaRex.Server.Data.SystemData.Exceptions;
@@ -69,16 +66,15 @@ namespace SyvaRex.Tests.Security
         [Fact]
         public void SetPasswordChecksTheOldPasswordOfTheLoggedUser()
         {
-            string username = "pw" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            object id = new SecurityFacade().SaveOrUpdateSystemUser(_Server.Login(), null, username, _Server.Encrypt("first"),
-                "Pat", "Word", "pw@localhost", 0, false, new List<int>());
-            object session = new SecurityFacade().Login(username, _Server.Encrypt("first"), false).IdSession;
+            string username = SecurityTestData.NewName("pw");
+            object id = SecurityTestData.CreateUser(_Server, username, false);
+            object session = SecurityTestData.Login(_Server, username);
 
             Assert.Throws<ServerApplicationException>(() => new SecurityFacade().SetPassword(session, true, id,
                 _Server.Encrypt("wrong"), _Server.Encrypt("second"), false));
-            new SecurityFacade().SetPassword(session, true, id, _Server.Encrypt("first"), _Server.Encrypt("second"), false);
+            new SecurityFacade().SetPassword(session, true, id, _Server.Encrypt(SecurityTestData.Password), _Server.Encrypt("second"), false);
 
-            Assert.Throws<LoginFailedException>(() => new SecurityFacade().Login(username, _Server.Encrypt("first"), false));
+            Assert.Throws<LoginFailedException>(() => new SecurityFacade().Login(username, _Server.Encrypt(SecurityTestData.Password), false));
             Assert.Equal(username, new SecurityFacade().Login(username, _Server.Encrypt("second"), false).SystemUserEntity.Username);
 
             // An administrator sets the password of another user without knowing the old one.
@@ -88,17 +84,7 @@ namespace SyvaRex.Tests.Security
 
         private static object SessionEnd(object idSession)
         {
-            using (var connection = new MySqlConnection(LocalServerFixture.ConnectionString))
-            {
-                connection.Open();
-                using (MySqlCommand command = connection.CreateCommand())
-                {
-                    command.CommandText = "SELECT SessionEnd FROM CLIENT_SESSIONS WHERE Id = @id";
-                    command.Parameters.AddWithValue("@id", idSession);
-                    object value = command.ExecuteScalar();
-                    return value is DBNull ? null : value;
-                }
-            }
+            return SecurityTestData.Scalar("SELECT SessionEnd FROM CLIENT_SESSIONS WHERE Id = @p0", idSession);
         }
     }
 }

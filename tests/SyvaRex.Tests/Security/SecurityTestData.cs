@@ -56,36 +56,17 @@ namespace SyvaRex.Tests.Security
             using (var connection = new MySqlConnection(LocalServerFixture.ConnectionString))
             {
                 connection.Open();
-                using (MySqlCommand command = Command(connection, sql, values))
+                using (MySqlCommand command = connection.CreateCommand())
                 {
+                    command.CommandText = sql;
+                    for (int i = 0; i < values.Length; i++)
+                    {
+                        command.Parameters.AddWithValue("@p" + i, values[i]);
+                    }
                     object value = command.ExecuteScalar();
                     return value is DBNull ? null : value;
                 }
             }
-        }
-
-        /// <summary>Runs a statement; the values are its parameters @p0, @p1, ...</summary>
-        public static void Execute(string sql, params object[] values)
-        {
-            using (var connection = new MySqlConnection(LocalServerFixture.ConnectionString))
-            {
-                connection.Open();
-                using (MySqlCommand command = Command(connection, sql, values))
-                {
-                    command.ExecuteNonQuery();
-                }
-            }
-        }
-
-        private static MySqlCommand Command(MySqlConnection connection, string sql, object[] values)
-        {
-            MySqlCommand command = connection.CreateCommand();
-            command.CommandText = sql;
-            for (int i = 0; i < values.Length; i++)
-            {
-                command.Parameters.AddWithValue("@p" + i, values[i]);
-            }
-            return command;
         }
     }
 }

@@ -43,7 +43,8 @@ namespace SyvaRex.Tests.Security
             Assert.Equal(username, ((SystemUsersDTO)Assert.Single(new SecurityFacade().GetSystemUsersInRolesList(session, roleId))).Username);
             Assert.Contains(new SecurityFacade().GetSystemUsersInRolesList(session).Cast<SystemUsersDTO>(), u => u.Username == username);
 
-            new SecurityFacade().SaveOrUpdateSystemUser(session, id, username, null, "Changed", "Name", "changed@localhost", 0, true, new List<int>());
+            // The user form sends no password and no roles on update: the roles stay as they are.
+            new SecurityFacade().SaveOrUpdateSystemUser(session, id, username, null, "Changed", "Name", "changed@localhost", 0, true, null);
 
             listed = new SecurityFacade().GetSystemUserList(session).Cast<SystemUsersDTO>().Single(u => u.Username == username);
             Assert.Equal("Changed", listed.FirstName);

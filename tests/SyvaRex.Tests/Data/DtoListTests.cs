@@ -5,7 +5,9 @@ using System.Linq;
 using System.Reflection;
 using SyvaRex.Server.Common.Core.Enums;
 using SyvaRex.Server.Common.Core.ValueObjects;
+using SyvaRex.Server.Data.Audit.DTO;
 using SyvaRex.Server.Data.Core.Components;
+using SyvaRex.Server.Data.Core.DTO;
 using SyvaRex.Server.Data.Core.Entity;
 using SyvaRex.Server.Data.Core.SearchFilter;
 using SyvaRex.Server.Data.Security.DTO;
@@ -89,6 +91,30 @@ namespace SyvaRex.Tests.Data
             Assert.True(two.TooManyResults);
             Assert.Equal(_Server.CountRows("CLIENT_SESSIONS"), sessions.Results.Count);
             Assert.All(sessions.Results.Cast<ClientSessionDTO>(), s => Assert.Equal(LocalServerFixture.AdminUsername, s.Username));
+        }
+
+        [Fact]
+        public void EveryFrameworkDtoIsBuiltFromItsRootEntity()
+        {
+            var tables = new Dictionary<Type, string>
+            {
+                { typeof(SystemUsersDTO), "SYSTEM_USERS" }, { typeof(SystemRolesDTO), "SYSTEM_ROLES" },
+                { typeof(SystemObjectLocksDTO), "SYSTEM_OBJECT_LOCKS" }, { typeof(EntityFiltersDTO), "ENTITY_FILTERS" },
+                { typeof(EntityAuditsDTO), "ENTITY_AUDITS" }
+            };
+            _Facade.Save(_Session, true, new SystemRolesEntity { Name = _Prefix });
+
+            foreach (KeyValuePair<Type, string> dtoAndTable in tables)
+            {
+                FilterSearchResult result = _Facade.LoadDtos(_Session, true, dtoAndTable.Key, int.MaxValue);
+                Assert.Equal(_Server.CountRows(dtoAndTable.Value), result.Results.Count);
+                Assert.All(result.Results.Cast<object>(), dto => Assert.IsType(dtoAndTable.Key, dto));
+            }
+            List<string> usernames = _Facade.LoadDtos(_Session, true, typeof(SystemUsersDTO), int.MaxValue).Results
+                .Cast<SystemUsersDTO>().Select(u => u.Username).ToList();
+            Assert.Equal(usernames.OrderBy(u => u, StringComparer.OrdinalIgnoreCase), usernames);
+            Assert.Contains(_Facade.LoadDtos(_Session, true, typeof(EntityAuditsDTO), int.MaxValue).Results.Cast<EntityAuditsDTO>(),
+                audit => audit.SystemObjectName.Contains("SystemRolesEntity"));
         }
 
         [Fact]

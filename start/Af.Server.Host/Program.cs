@@ -6,6 +6,7 @@ using System.Runtime.Remoting.Channels;
 using System.ServiceModel;
 using System.ServiceModel.Description;
 using System.Threading;
+using Af.Server.Upgrade;
 using Af.Server.WCFServices;
 using log4net;
 using log4net.Config;
@@ -13,6 +14,8 @@ using SyvaRex.Server.Common.Security;
 using SyvaRex.Server.Data;
 using SyvaRex.Server.Data.Security.Settings;
 using SyvaRex.Server.WCFServices;
+using SyvaRex.Server.WCFServices.ContractsOperationBehavior;
+using SyvaRex.Server.WCFServices.SessionBehavior;
 
 namespace Af.Server.Host
 {
@@ -42,6 +45,19 @@ namespace Af.Server.Host
             foreach (Type serviceType in new[] { typeof(CoreFacadeService), typeof(SecurityFacadeService), typeof(AfFacadeService) })
             {
                 ServiceHost serviceHost = new ServiceHost(serviceType);
+                // Of the service class's behaviour attributes mono takes only ServiceBehavior
+                // itself; NHibernateServiceBehavior is added here.
+                foreach (NHibernateServiceBehavior behavior in serviceType.GetCustomAttributes(typeof(NHibernateServiceBehavior), true))
+                {
+                    if (!serviceHost.Description.Behaviors.Contains(typeof(NHibernateServiceBehavior)))
+                    {
+                        serviceHost.Description.Behaviors.Add(behavior);
+                    }
+                }
+                foreach (ServiceEndpoint endpoint in serviceHost.Description.Endpoints)
+                {
+                    UseNetDataContractSerializerAttribute.ApplyTo(endpoint);
+                }
                 serviceHost.Open();
                 _ServiceHosts.Add(serviceHost);
             }
@@ -51,11 +67,12 @@ namespace Af.Server.Host
         }
 
         /// <summary>
-        /// The start-up of the client's local mode: server factory, keys, request context and the
-        /// settings catalogue.
+        /// The start-up of the client's local mode: database set-up, server factory, keys, request
+        /// context and the settings catalogue.
         /// </summary>
         private static void StartServer()
         {
+            DatabaseSetup.Run();
             AXServerFactory.Register();
             bool enableSyvaRexSystem = NcServerApplication.EnableSyvaRexSystem;
             if (enableSyvaRexSystem)

@@ -33,12 +33,32 @@ namespace SyvaRex.Server.WCFServices.ContractsOperationBehavior
         #endregion
 
 
+        /// <summary>
+        /// Puts the NetDataContractSerializer on every operation of the endpoint that carries this
+        /// attribute, before its host or channel factory opens. Mono applies the operation
+        /// behaviours while it enumerates them, so the replacement cannot wait until then, and it
+        /// has no DataContractSerializerOperationBehavior there to replace.
+        /// </summary>
+        public static void ApplyTo(ServiceEndpoint endpoint)
+        {
+            foreach (OperationDescription description in endpoint.Contract.Operations)
+            {
+                if (description.Behaviors.Find<UseNetDataContractSerializerAttribute>() != null)
+                {
+                    ReplaceDataContractSerializerOperationBehavior(description);
+                }
+            }
+        }
+
         static void ReplaceDataContractSerializerOperationBehavior(OperationDescription description)
         {
             var dcsOperationBehavior = description.Behaviors.Find<DataContractSerializerOperationBehavior>();
-            if (dcsOperationBehavior != null)
+            if (!(dcsOperationBehavior is NetDataContractOperationBehavior))
             {
-                description.Behaviors.Remove(dcsOperationBehavior);
+                if (dcsOperationBehavior != null)
+                {
+                    description.Behaviors.Remove(dcsOperationBehavior);
+                }
                 description.Behaviors.Add(new NetDataContractOperationBehavior(description));
             }
         }

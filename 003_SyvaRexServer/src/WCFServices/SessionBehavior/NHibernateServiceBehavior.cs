@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;
@@ -10,7 +11,7 @@ namespace SyvaRex.Server.WCFServices.SessionBehavior
     /// Put on a service class, this adds a RequestCallContext initializer to every operation of
     /// every endpoint. WCF then calls it before and after each operation.
     /// </summary>
-    public class NHibernateServiceBehavior : Attribute, IServiceBehavior
+    public class NHibernateServiceBehavior : Attribute, IServiceBehavior, IOperationBehavior
     {
 
         /// <summary>
@@ -38,6 +39,43 @@ namespace SyvaRex.Server.WCFServices.SessionBehavior
                     }
                 }
             }
+
+            // Mono applies the service behaviours before it builds the dispatch operations, so the
+            // loop above finds none there; each operation then gets its initializer through this
+            // behaviour as an operation behaviour.
+            foreach (ServiceEndpoint endpoint in serviceDescription.Endpoints)
+            {
+                foreach (OperationDescription operation in endpoint.Contract.Operations)
+                {
+                    if (!operation.Behaviors.Contains(typeof(NHibernateServiceBehavior)))
+                    {
+                        operation.Behaviors.Add(this);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Adds the initializer unless the service behaviour already did.
+        /// </summary>
+        void IOperationBehavior.ApplyDispatchBehavior(OperationDescription operationDescription, DispatchOperation dispatchOperation)
+        {
+            if (!dispatchOperation.CallContextInitializers.OfType<RequestCallContext>().Any())
+            {
+                dispatchOperation.CallContextInitializers.Add(new RequestCallContext());
+            }
+        }
+
+        void IOperationBehavior.AddBindingParameters(OperationDescription operationDescription, BindingParameterCollection bindingParameters)
+        {
+        }
+
+        void IOperationBehavior.ApplyClientBehavior(OperationDescription operationDescription, ClientOperation clientOperation)
+        {
+        }
+
+        void IOperationBehavior.Validate(OperationDescription operationDescription)
+        {
         }
 
         /// <summary>

@@ -10,7 +10,6 @@ using SyvaRex.Client.Common.Core.Forms;
 using SyvaRex.Client.Common.Core.Generators;
 using SyvaRex.Client.Common.Presentation.Context;
 using SyvaRex.Client.Common.Presentation.Forms;
-using SyvaRex.Client.Common.Presentation.Generators;
 using SyvaRex.Client.Common.Presentation.Presenters;
 using SyvaRex.Client.Common.Presentation.UserControls;
 using SyvaRex.Client.Common.Security.Forms;
@@ -41,13 +40,13 @@ namespace SyvaRex.Client.Common
         protected const string DefaultClientApplicationProjectFactory = "DefaultClientApplicationProjectFactory";
 
         /// <summary>
-        /// The DevExpress suite has its own builders and controls factories but shares the
-        /// generator and presenter factories with Krypton.
+        /// The DevExpress suite has its own builders, controls, generators and presenter
+        /// factories.
         /// </summary>
         private const string BuildersFactoryDx = "SyvaRex.Client.Controls.Dx.Core.DxBuildersFactory, SyvaRex.Client";
         protected const string ControlsFactoryDx = "SyvaRex.Client.Controls.Dx.Core.DxControlFactory, SyvaRex.Client";
-        private const string GeneratorsFactoryDx = "SyvaRex.Client.Controls.Core.Core.MsGeneratorsFactory, SyvaRex.Client";
-        private const string PresentersFactoryDx = "SyvaRex.Client.Presenters.Core.Presenters.MsPresenterFactory, SyvaRex.Client";
+        private const string GeneratorsFactoryDx = "SyvaRex.Client.Controls.Dx.Core.DxGeneratorsFactory, SyvaRex.Client";
+        private const string PresentersFactoryDx = "SyvaRex.Client.Presenters.Core.Presenters.DxPresenterFactory, SyvaRex.Client";
 
         /// <summary>
         /// Krypton uses the shared Ms builders factory and has its own controls factory.
@@ -154,8 +153,8 @@ namespace SyvaRex.Client.Common
         }
 
         /// <summary>
-        /// Both suites map to the same generators type, but the provider still has to be one of the
-        /// two for anything to be created.
+        /// Each suite maps to its own generators type; the provider has to be one of the two for
+        /// anything to be created.
         /// </summary>
         public virtual IGeneratorsFactory GetGeneratorsFactory()
         {
@@ -187,7 +186,7 @@ namespace SyvaRex.Client.Common
         }
 
         /// <summary>
-        /// Created lazily; both suites resolve to the same presenter factory type.
+        /// Created lazily, for the presenter factory type of the suite.
         /// </summary>
         public virtual IPresentersFactory GetPresentersFactory()
         {

@@ -8,6 +8,7 @@ using System.Reflection;
 using log4net;
 using SyvaRex.Client.Common;
 using SyvaRex.Client.SchemaUpgrades;
+using ApplicationEngine = SyvaRex.Client.Common.ApplicationEngine;
 
 namespace SyvaRex.Client.SchemaUpgrades
 {

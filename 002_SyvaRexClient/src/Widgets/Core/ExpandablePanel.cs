@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using ComponentFactory.Krypton.Toolkit;
 using SyvaRex.Client.Common.Presentation.Exceptions;
-using SyvaRex.Client.Common.Presentation.Formatters;
-using SyvaRex.Server.Common.Extensions;
 
 namespace SyvaRex.Client.Widgets.Core
 {

@@ -259,19 +259,19 @@ namespace SyvaRex.Client.Widgets.Core
         }
 
         /// <summary>
-        /// The mapping is DATE to Long, DATETIME to Short, TIME to Time and CUSTOM to Custom. Any
+        /// The mapping is DateLong to Long, GeneralDateShortTime to Short, Time to Time and Custom to Custom. Any
         /// other value falls back to Short.
         /// </summary>
         public static DateTimePickerFormat GetDateTimePickerFormat(CoreEnums.FormatType formatType)
         {
             switch (formatType) {
-                case CoreEnums.FormatType.DATE:
+                case CoreEnums.FormatType.DateLong:
                     return DateTimePickerFormat.Long;
-                case CoreEnums.FormatType.DATETIME:
+                case CoreEnums.FormatType.GeneralDateShortTime:
                     return DateTimePickerFormat.Short;
-                case CoreEnums.FormatType.TIME:
+                case CoreEnums.FormatType.Time:
                     return DateTimePickerFormat.Time;
-                case CoreEnums.FormatType.CUSTOM:
+                case CoreEnums.FormatType.Custom:
                     return DateTimePickerFormat.Custom;
                 default:
                     return DateTimePickerFormat.Short;

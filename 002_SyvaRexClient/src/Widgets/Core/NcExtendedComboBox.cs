@@ -8,7 +8,6 @@ using SyvaRex.Server.Common.Attributes.Validation;
 using SyvaRex.Server.Common.Core.Localization;
 using SyvaRex.Server.Data.Core.Entity;
 using SyvaRex.Server.Data.Core.Utils;
-using SyvaRex.Server.Entities;
 using System.Collections;
 using System.Reflection;
 using System.Drawing;

@@ -23,62 +23,62 @@ namespace SyvaRex.Client.Widgets.Core
             // replace the designer's English texts. Each item applies its matching preset through
             // SetDateInterval.
             _YesterdayToolStripMenuItem.Text = 
-                LocalizationManager.GetLocalizedText(CoreEnums.Interval.YESTERDAY.ToString());
+                LocalizationManager.GetLocalizedText(CoreEnums.Interval.Yesterday.ToString());
             _YesterdayToolStripMenuItem.Click +=
                 OnYesterdayClick;            
 
             _TodayToolStripMenuItem.Text =
-                LocalizationManager.GetLocalizedText(CoreEnums.Interval.TODAY.ToString());
+                LocalizationManager.GetLocalizedText(CoreEnums.Interval.Today.ToString());
             _TodayToolStripMenuItem.Click +=
                 OnTodayClick;
 
             _TomorrowToolStripMenuItem.Text =
-                LocalizationManager.GetLocalizedText(CoreEnums.Interval.TOMORROW.ToString());
+                LocalizationManager.GetLocalizedText(CoreEnums.Interval.Tomorrow.ToString());
             _TomorrowToolStripMenuItem.Click +=
                 OnTomorrowClick;
 
             _LastWeekToolStripMenuItem.Text =
-                LocalizationManager.GetLocalizedText(CoreEnums.Interval.LAST_WEEK.ToString());
+                LocalizationManager.GetLocalizedText(CoreEnums.Interval.LastWeek.ToString());
             _LastWeekToolStripMenuItem.Click +=
                 OnLastWeekClick;
 
              _CurrentWeekToolStripMenuItem.Text =
-                 LocalizationManager.GetLocalizedText(CoreEnums.Interval.CURRENT_WEEK.ToString());
+                 LocalizationManager.GetLocalizedText(CoreEnums.Interval.CurrentWeek.ToString());
              _CurrentWeekToolStripMenuItem.Click +=
                  OnCurrentWeekClick;
 
             _NextWeekToolStripMenuItem.Text =
-                LocalizationManager.GetLocalizedText(CoreEnums.Interval.NEXT_WEEK.ToString());
+                LocalizationManager.GetLocalizedText(CoreEnums.Interval.NextWeek.ToString());
             _NextWeekToolStripMenuItem.Click +=
                 OnNextWeekClick;
 
             _LastMonthToolStripMenuItem.Text =
-                LocalizationManager.GetLocalizedText(CoreEnums.Interval.LAST_MONTH.ToString());
+                LocalizationManager.GetLocalizedText(CoreEnums.Interval.LastMonth.ToString());
             _LastMonthToolStripMenuItem.Click +=
                 OnLastMonthClick;
 
             _CurrentMonthToolStripMenuItem.Text =
-                LocalizationManager.GetLocalizedText(CoreEnums.Interval.CURRENT_MONTH.ToString());
+                LocalizationManager.GetLocalizedText(CoreEnums.Interval.CurrentMonth.ToString());
             _CurrentMonthToolStripMenuItem.Click +=
                 OnCurrentMonthClick;
 
             _NextMonthToolStripMenuItem.Text =
-                LocalizationManager.GetLocalizedText(CoreEnums.Interval.NEXT_MONTH.ToString());
+                LocalizationManager.GetLocalizedText(CoreEnums.Interval.NextMonth.ToString());
             _NextMonthToolStripMenuItem.Click +=
                 OnNextMonthClick;
 
             _LastYearToolStripMenuItem.Text =
-                LocalizationManager.GetLocalizedText(CoreEnums.Interval.LAST_YEAR.ToString());
+                LocalizationManager.GetLocalizedText(CoreEnums.Interval.LastYear.ToString());
             _LastYearToolStripMenuItem.Click +=
                 OnLastYearClick;
 
             _CurrentYearToolStripMenuItem.Text =
-                LocalizationManager.GetLocalizedText(CoreEnums.Interval.CURRENT_YEAR.ToString());
+                LocalizationManager.GetLocalizedText(CoreEnums.Interval.CurrentYear.ToString());
             _CurrentYearToolStripMenuItem.Click +=
                 OnCurrentYearClick;
 
             _NextYearToolStripMenuItem.Text =
-                LocalizationManager.GetLocalizedText(CoreEnums.Interval.NEXT_YEAR.ToString());
+                LocalizationManager.GetLocalizedText(CoreEnums.Interval.NextYear.ToString());
             _NextYearToolStripMenuItem.Click +=
                 OnNextYearClick;
 
@@ -234,7 +234,7 @@ namespace SyvaRex.Client.Widgets.Core
         private void OnYesterdayClick(object sender, EventArgs e)
         {
             SetDateInterval(DateIntervalUtils.GetDateInterval(
-                CoreEnums.Interval.YESTERDAY));
+                CoreEnums.Interval.Yesterday));
         }
 
         /// <summary>
@@ -352,68 +352,68 @@ namespace SyvaRex.Client.Widgets.Core
         private void OnTodayClick(object sender, EventArgs e)
         {
             SetDateInterval(DateIntervalUtils.GetDateInterval(
-                CoreEnums.Interval.TODAY));
+                CoreEnums.Interval.Today));
         }
 
         private void OnTomorrowClick(object sender, EventArgs e)
         {
             SetDateInterval(DateIntervalUtils.GetDateInterval(
-                CoreEnums.Interval.TOMORROW));
+                CoreEnums.Interval.Tomorrow));
         }
 
         private void OnLastWeekClick(object sender, EventArgs e)
         {
             SetDateInterval(DateIntervalUtils.GetDateInterval(
-                CoreEnums.Interval.LAST_WEEK));
+                CoreEnums.Interval.LastWeek));
         }
 
         private void OnCurrentWeekClick(object sender, EventArgs e)
         {
             SetDateInterval(DateIntervalUtils.GetDateInterval(
-                CoreEnums.Interval.CURRENT_WEEK));
+                CoreEnums.Interval.CurrentWeek));
         }
 
         private void OnNextWeekClick(object sender, EventArgs e)
         {
             SetDateInterval(DateIntervalUtils.GetDateInterval(
-                CoreEnums.Interval.NEXT_WEEK));
+                CoreEnums.Interval.NextWeek));
         }
 
         private void OnLastMonthClick(object sender, EventArgs e)
         {
             SetDateInterval(DateIntervalUtils.GetDateInterval(
-                CoreEnums.Interval.LAST_MONTH));
+                CoreEnums.Interval.LastMonth));
         }
 
         private void OnCurrentMonthClick(object sender, EventArgs e)
         {
             SetDateInterval(DateIntervalUtils.GetDateInterval(
-                CoreEnums.Interval.CURRENT_MONTH));
+                CoreEnums.Interval.CurrentMonth));
         }
 
         private void OnNextMonthClick(object sender, EventArgs e)
         {
             SetDateInterval(DateIntervalUtils.GetDateInterval(
-                CoreEnums.Interval.NEXT_MONTH));
+                CoreEnums.Interval.NextMonth));
         }
 
         private void OnLastYearClick(object sender, EventArgs e)
         {
             var dateInterval =  
-                DateIntervalUtils.GetDateInterval(CoreEnums.Interval.LAST_YEAR);
+                DateIntervalUtils.GetDateInterval(CoreEnums.Interval.LastYear);
             SetDateInterval(dateInterval);
         }
 
         private void OnCurrentYearClick(object sender, EventArgs e)
         {
             SetDateInterval(DateIntervalUtils.GetDateInterval(
-                CoreEnums.Interval.CURRENT_YEAR));
+                CoreEnums.Interval.CurrentYear));
         }
 
         private void OnNextYearClick(object sender, EventArgs e)
         {
             SetDateInterval(DateIntervalUtils.GetDateInterval(
-                CoreEnums.Interval.NEXT_YEAR));
+                CoreEnums.Interval.NextYear));
         }
 
         /// <summary>

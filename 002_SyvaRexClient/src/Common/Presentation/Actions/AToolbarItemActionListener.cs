@@ -71,7 +71,7 @@ namespace SyvaRex.Client.Common.Presentation.Actions
             }
             set
             {
-                throw new System.NotImplementedException("The funcionality is not implemented yet.");
+                throw new global::System.NotImplementedException("The funcionality is not implemented yet.");
             }
         }
     }

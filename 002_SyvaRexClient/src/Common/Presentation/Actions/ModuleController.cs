@@ -8,7 +8,6 @@ using log4net;
 using SyvaRex.Client.Common.Core.Find;
 using SyvaRex.Client.Common.Presentation.Actions.System;
 using SyvaRex.Client.Common.Presentation.Forms;
-using SyvaRex.Server.Common.Parameters;
 
 #endregion
 

@@ -34,7 +34,18 @@ namespace SyvaRex.Client.Common.Presentation.Enumerations
             CtrlShiftE,
             CtrlShiftA,
             CtrlN,
-            CtrlD
+            CtrlD,
+            // The WinForms spellings of NotDefined that the menu generators use.
+            None = NotDefined,
+            NONE = NotDefined
+        }
+
+        /// <summary>
+        /// Keys of module actions whose name is also passed on as a title key.
+        /// </summary>
+        public enum ActionsKeys
+        {
+            PREVIEW
         }
 
         public enum EditMode

@@ -7,7 +7,6 @@ using System.IO;
 using SyvaRex.Client.Common;
 using SyvaRex.Client.Common.Presentation.Forms;
 using SyvaRex.Client.Common.Utils;
-using SyvaRex.Client.Utils.Exceptions;
 using log4net;
 using System.Windows.Forms;
 

@@ -1,4 +1,3 @@
-using SyvaRex.Client.Presenters.Xtra.Main;
 using SyvaRex.Client.Common.Core.Controls;
 using SyvaRex.Client.Common.Presentation.Forms;
 using SyvaRex.Client.Common.Presentation.Presenters;

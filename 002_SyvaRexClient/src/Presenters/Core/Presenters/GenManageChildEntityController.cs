@@ -1,18 +1,12 @@
 using System;
-using SyvaRex.Server.Common.Application.Exceptions;
 using SyvaRex.Client.Common.Core.Controls;
-using SyvaRex.Server.Common.Security.Hierarchy;
 using SyvaRex.Client.Common;
 using SyvaRex.Server.Data.Core.Entity;
 using SyvaRex.Client.Common.Presentation.Forms;
-using SyvaRex.Client.Common.Service;
 using SyvaRex.Client.Common.Presentation.UserControls;
 using SyvaRex.Client.Common.Security;
-using SyvaRex.Server.Common.Security.Core;
-using SyvaRex.Client.Common.Presentation.Messaging;
 
 using SyvaRex.Server.Data.Core.DTO;
-using SyvaRex.Client.Common.Views;
 using SyvaRex.Client.Controls.Core.Common.Managers;
 
 

@@ -6,6 +6,7 @@ using SyvaRex.Client.Common.Presentation.Enumerations;
 using SyvaRex.Client.Common.Presentation.Forms;
 using SyvaRex.Client.Common.Presentation.Presenters;
 using SyvaRex.Server.Common.Core.Localization;
+using ApplicationEngine = SyvaRex.Client.Common.ApplicationEngine;
 
 namespace SyvaRex.Client.Presenters.Core.Presenters
 {

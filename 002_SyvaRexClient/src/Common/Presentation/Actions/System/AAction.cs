@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using SyvaRex.Client.Common.Core.Generators;
-using SyvaRex.Client.Common.Presentation.Enumerations.EnumSystem;
+using static SyvaRex.Client.Common.Presentation.Enumerations.EnumSystem;
 using SyvaRex.Client.Common.Presentation.Forms;
 
 
@@ -57,6 +57,65 @@ namespace SyvaRex.Client.Common.Presentation.Actions.System
             // relative order is not fixed.
             _Sort = sort;
         }
+        /// <summary>
+        /// Constructor of the actions that name a context instead of a sort index; they come first
+        /// among their siblings.
+        /// </summary>
+        protected AAction(AActionsManager actionsManager, Type parent, bool isVisibleInMenu, bool isEnabledInMenu, bool isVisibleInNavigation, bool isEnabledInNavigation, EnumActionsBool boolActionContext)
+            : this(actionsManager, parent, isVisibleInMenu, isEnabledInMenu, isVisibleInNavigation, isEnabledInNavigation, 0)
+        {
+            _ActionContext = boolActionContext;
+        }
+        #endregion
+
+        #region Nested enumerations
+
+        /// <summary>
+        /// Where an action is offered. The number of BOTH is also the system object type of the
+        /// desktop actions, which the navigation tree asks the server for.
+        /// </summary>
+        public enum ActionMenu
+        {
+            NAVIGATION = 1,
+            BOTH = 2
+        }
+
+        /// <summary>
+        /// Sort indexes of the record groups among the top-level actions.
+        /// </summary>
+        public static class EnumRecordActions
+        {
+            public const int Edit = 2;
+            public const int Search = 3;
+        }
+
+        /// <summary>
+        /// Sort indexes of further top-level groups.
+        /// </summary>
+        public enum GroupIds
+        {
+            Localization = 4
+        }
+
+        /// <summary>
+        /// The part of the application an action belongs to.
+        /// </summary>
+        public enum EnumActionsBool
+        {
+            SecurityActions,
+            SystemActions
+        }
+
+        private readonly EnumActionsBool _ActionContext;
+
+        /// <summary>
+        /// The context given by the constructor that takes one; SecurityActions otherwise.
+        /// </summary>
+        public EnumActionsBool ActionContext
+        {
+            get { return _ActionContext; }
+        }
+
         #endregion
 
         #region Abstract Methods

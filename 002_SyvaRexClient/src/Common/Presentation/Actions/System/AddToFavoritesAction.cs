@@ -2,7 +2,6 @@ using System;
 using SyvaRex.Client.Common.Core.Generators;
 using SyvaRex.Client.Common.Presentation.Actions.Groups;
 using SyvaRex.Client.Common.Presentation.Enumerations;
-using SyvaRex.Client.Helpers;
 using SyvaRex.Client.Properties;
 
 namespace SyvaRex.Client.Common.Presentation.Actions.System

@@ -3,7 +3,6 @@ using SyvaRex.Client.Common.Core.Generators;
 using SyvaRex.Client.Common.Presentation.Actions.Groups;
 using SyvaRex.Client.Common.Presentation.Enumerations;
 using SyvaRex.Client.Common.Presentation.Exceptions;
-using SyvaRex.Client.Helpers;
 using SyvaRex.Client.Properties;
 
 namespace SyvaRex.Client.Common.Presentation.Actions.System

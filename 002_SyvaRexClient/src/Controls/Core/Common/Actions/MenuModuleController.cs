@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using SyvaRex.Client.Common.Presentation.Actions;
 using SyvaRex.Client.Common.Presentation.Actions.System;
-using SyvaRex.Client.Common.Presentation.EventArguments.Core.Actions;
 using SyvaRex.Client.Common.Presentation.Forms;
 using log4net;
 

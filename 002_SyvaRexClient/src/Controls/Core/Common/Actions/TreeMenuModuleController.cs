@@ -1,11 +1,8 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using SyvaRex.Client.Common.Core.Constraints;
-using SyvaRex.Client.Common.Core.Resource;
 using SyvaRex.Client.Common.Core.ValueObjects;
 using SyvaRex.Client.Common.Presentation.Actions;
-using SyvaRex.Client.Common.Presentation.Actions.Enums;
 using SyvaRex.Client.Common.Presentation.Actions.System;
 using SyvaRex.Client.Common.Presentation.Forms;
 using log4net;

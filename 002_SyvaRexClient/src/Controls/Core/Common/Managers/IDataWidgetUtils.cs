@@ -3,7 +3,6 @@ namespace SyvaRex.Client.Controls.Core.Common.Managers
     using System;
     using System.Collections;
     using System.Windows.Forms;
-        using SyvaRex.Client.Common.Presentation.ValueObjects;
         using SyvaRex.Server.Common.Core.Collections;
         using SyvaRex.Server.Data.Core.Entity;
 

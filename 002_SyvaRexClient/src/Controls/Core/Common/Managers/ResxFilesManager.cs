@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Configuration;
 using System.IO;
-using Iesi.Collections.Generic;
 using System.Collections;
 
 namespace SyvaRex.Client.Controls.Core.Common.Managers
@@ -14,7 +13,7 @@ namespace SyvaRex.Client.Controls.Core.Common.Managers
     /// </summary>
     public class ResxFilesManager
     {
-        private readonly Iesi.Collections.Generic.ISet<string> _UniqueFileNames = new HashedSet<string>();
+        private readonly ISet<string> _UniqueFileNames = new HashSet<string>();
         private readonly String _ResourcesPath;
         private readonly String _FileNameWithoutLanguageAndExtension;
 
@@ -48,7 +47,7 @@ namespace SyvaRex.Client.Controls.Core.Common.Managers
             return files;
         }
 
-        public Iesi.Collections.Generic.ISet<string> UniqueFileNames
+        public ISet<string> UniqueFileNames
         {
             get { return _UniqueFileNames; }
         }

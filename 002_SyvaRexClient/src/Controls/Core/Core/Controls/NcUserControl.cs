@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
-using SyvaRex.Server.Common.Core.Configuration.Repositories;
 using SyvaRex.Server.Common.Core.Localization;
-using SyvaRex.Server.Common.Core.Utils.Config;
 using SyvaRex.Client.Common;
 using SyvaRex.Client.Common.Presentation.Exceptions;
 using SyvaRex.Client.Common.Presentation.Forms;

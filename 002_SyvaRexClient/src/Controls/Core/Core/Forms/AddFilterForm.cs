@@ -14,7 +14,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using SyvaRex.Client.Presenters.Core.Presenters;
 using SyvaRex.Server.Data.Core.SearchFilter;
-using SyvaRex.Server.Data.Core.EntityFeatures;
 using SyvaRex.Server.Data.Core.Entity;
 using SyvaRex.Server.Common.Core.Localization;
 

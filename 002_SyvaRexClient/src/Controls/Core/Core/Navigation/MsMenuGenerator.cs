@@ -14,7 +14,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using SyvaRex.Server.Data.Core.Utils;
 using SyvaRex.Client.Common.Utils;
-using SyvaRex.Client.Utils.Exceptions;
 using SyvaRex.Server.Data.Security.DTO;
 
 

@@ -1,12 +1,7 @@
 using System;
 using System.Windows.Forms;
-using SyvaRex.Server.Common.Core.Configuration.Repositories;
 using SyvaRex.Server.Common.Core.Localization;
-using SyvaRex.Server.Common.Core.Utils.Config;
 using SyvaRex.Server.Data.SystemData.Exceptions;
-using SyvaRex.Server.Data.SystemData.Dto;
-using SyvaRex.Server.Data.SystemData.Entities;
-using SyvaRex.Server.Data.SystemData.Services;
 using SyvaRex.Client.Common;
 using SyvaRex.Client.Common.Security.Controls;
 using SyvaRex.Client.Common.Security.Forms;
@@ -14,7 +9,6 @@ using SyvaRex.Client.Common.Presentation.Exceptions;
 using SyvaRex.Client.Common.Presentation.Forms;
 using SyvaRex.Client.Controls.Dx.Core.Forms;
 using SyvaRex.Client.Presenters.Security.Presenters;
-using SyvaRex.Server.Data.SystemData.Criteria;
 using SyvaRex.Server.Data.SystemData;
 
 namespace SyvaRex.Client.Controls.Core.Security.Controls

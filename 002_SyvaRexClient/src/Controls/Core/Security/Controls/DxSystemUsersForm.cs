@@ -9,8 +9,6 @@ using SyvaRex.Client.Common.Security.Forms;
 using SyvaRex.Client.Controls.Dx.Core.Forms;
 using SyvaRex.Client.Presenters.Security.Presenters;
 using SyvaRex.Server.Common.Core.Localization;
-using SyvaRex.Server.Common.DataTransferObject.Security;
-using SyvaRex.Server.Data.Core.Entities.Security.Entities;
 using SyvaRex.Server.Data.SystemData.Exceptions;
 
 namespace SyvaRex.Client.Controls.Core.Security.Controls

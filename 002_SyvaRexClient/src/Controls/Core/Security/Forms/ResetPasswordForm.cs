@@ -1,5 +1,4 @@
 using System;
-using SyvaRex.Client.Common.Presentation.EventArguments.Core.Actions;
 using SyvaRex.Client.Controls.Dx.Core.Forms;
 using SyvaRex.Client.Presenters.Security.Presenters;
 using SyvaRex.Client.Common.Presentation.Exceptions;

@@ -7,10 +7,8 @@ namespace SyvaRex.Client.Controls.Core.Security.Forms
     using SyvaRex.Client.Common;
     using SyvaRex.Client.Common.ApplicationEngine;
     using SyvaRex.Client.Common.Presentation.Context;
-    using SyvaRex.Client.Common.Presentation.Context.Mediator;
     using SyvaRex.Client.Common.Presentation.Exceptions;
     using SyvaRex.Client.Common.Presentation.Forms;
-    using SyvaRex.Client.Common.Resources;
     using SyvaRex.Client.Common.Security.Forms;
     using SyvaRex.Client.Controls.Core.Common.Forms;
     using SyvaRex.Client.Presenters.Security.Presenters;

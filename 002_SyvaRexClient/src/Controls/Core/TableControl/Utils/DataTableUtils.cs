@@ -271,20 +271,20 @@ namespace SyvaRex.Client.Controls.Core.TableControl.Utils {
                     switch(formatType) {
                         case CoreEnums.FormatType.None :
                             continue;
-                        case CoreEnums.FormatType.DateTimeShortPattern :
+                        case CoreEnums.FormatType.GeneralDateShortTime :
                             // Standard .NET format strings, resolved with the current culture.
                             column.DefaultCellStyle.Format = "g";
                             continue;
-                        case CoreEnums.FormatType.DateLongPattern :
+                        case CoreEnums.FormatType.DateLong :
                             column.DefaultCellStyle.Format = "D";
                             continue;
-                        case CoreEnums.FormatType.DateShortPattern :
+                        case CoreEnums.FormatType.DateShort :
                             column.DefaultCellStyle.Format = "d";
                             continue;
-                        case CoreEnums.FormatType.TimeShortPattern :
+                        case CoreEnums.FormatType.Time :
                             column.DefaultCellStyle.Format = "t";
                             continue;
-                        case CoreEnums.FormatType.Number :
+                        case CoreEnums.FormatType.Numeric :
                             column.DefaultCellStyle.Format = "N";
                             continue;
                         default :

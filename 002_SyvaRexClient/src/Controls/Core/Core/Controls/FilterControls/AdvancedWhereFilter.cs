@@ -662,7 +662,7 @@ namespace SyvaRex.Client.Controls.Core.Core.Controls.FilterControls
                 }
             }
             // True selects AND, false selects the other operator.
-            _Owner.SetLogicalOperator(filterDescription.Operator == SearchOperator.AndOperator);
+            _Owner.SetLogicalOperator(filterDescription.Operator == SearchOperator.And);
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using SyvaRex.Client.Common;
 using SyvaRex.Client.Common.Core.Generators;
 using SyvaRex.Client.Common.Presentation.Actions.System;
-using SyvaRex.Client.Controls.Core.Presentation.Pages.Administration.System;
 using SyvaRex.Client.Properties;
 
 namespace SyvaRex.Client.Controls.Core.Presentation.Actions.Groups

@@ -1,24 +1,14 @@
 using DevExpress.Utils;
 using DevExpress.XtraGrid.Columns;
 using SyvaRex.Client.Common.Core.Generators;
-using SyvaRex.Client.Common.NcGridState;
-using SyvaRex.Client.Common.NcGridState.Decorators;
 using SyvaRex.Client.Common.Presentation.Actions.Custom;
-using SyvaRex.Client.Common.Utils.Grid;
-using SyvaRex.Client.Common.Utils.GUI;
 using SyvaRex.Client.Controls.Core.Presentation.Actions.Groups;
 using SyvaRex.Client.Controls.Dx.Core.Controls;
 using SyvaRex.Client.Properties;
 using SyvaRex.Server.Common.Attributes;
-using SyvaRex.Server.Common.Core.Activity;
-using SyvaRex.Server.Common.Core.ActivityCRUD;
-using SyvaRex.Server.Common.Core.Type;
-using SyvaRex.Server.Common.Core.ValueObjects.InternalQuery;
 using SyvaRex.Server.Data.Audit.DTO;
 using SyvaRex.Server.Data.Audit.Entity;
 using SyvaRex.Server.Data.Core.DTO;
-using SyvaRex.Server.Data.ValueObjects.InternalQuery;
-using SyvaRex.Server.Data.ValueObjects.InternalQuery.Restrictions;
 
 namespace SyvaRex.Client.Controls.Core.Presentation.Actions.System
 {

@@ -11,7 +11,6 @@ using SyvaRex.Client.Common;
 using SyvaRex.Client.Common.Presentation.Exceptions;
 using SyvaRex.Client.Common.Presentation.Forms;
 using SyvaRex.Client.Common.Presentation.UserControls;
-using SyvaRex.Client.Common.Service;
 using SyvaRex.Client.Properties;
 using SyvaRex.Server.Common.Attributes.Validation;
 using SyvaRex.Server.Common.Core.Collections;

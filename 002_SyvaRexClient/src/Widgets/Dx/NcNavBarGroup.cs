@@ -1,6 +1,5 @@
 using DevExpress.XtraNavBar;
 using SyvaRex.Client.Common.Presentation.Actions.System;
-using SyvaRex.Server.Common.Core.Authorization.System;
 
 namespace SyvaRex.Client.Widgets.Dx
 {

@@ -9,7 +9,6 @@ using SyvaRex.Server.Common.Attributes.Validation;
 using SyvaRex.Server.Common.Core.Collections;
 using SyvaRex.Server.Data.Core.Entity;
 using SyvaRex.Server.Data.Core.Utils;
-using SyvaRex.Server.Data.Helper.ValueObjects;
 
 namespace SyvaRex.Client.Widgets.Dx
 {

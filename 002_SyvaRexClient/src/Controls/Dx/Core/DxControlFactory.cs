@@ -21,7 +21,7 @@ namespace SyvaRex.Client.Controls.Dx.Core
     /// a subclass. CreateLabel, CreateRichTextEditForm, the Control overload of CreateLookupForm
     /// and the message box methods cannot.
     /// </summary>
-    public class DxControlFactory : Common.Core.Controls.IControlsFactory
+    public class DxControlFactory : global::SyvaRex.Client.Common.Core.Controls.IControlsFactory
     {
         public virtual ILoginForm CreateLoginForm(System.Drawing.Image headerImage)
         {
@@ -186,7 +186,7 @@ namespace SyvaRex.Client.Controls.Dx.Core
         /// <summary>
         /// Creates RTF text edit form
         /// </summary>
-        public Common.Presentation.Forms.ITextEditForm CreateRichTextEditForm(string rtfText)
+        public global::SyvaRex.Client.Common.Presentation.Forms.ITextEditForm CreateRichTextEditForm(string rtfText)
         {
             // RichText is assigned through the object initializer, after the constructor has run.
             return new SyvaRex.Client.Widgets.Dx.DxTextEditForm() { RichText = rtfText };            
@@ -196,7 +196,7 @@ namespace SyvaRex.Client.Controls.Dx.Core
         /// Creates lookup form
         /// </summary>
         /// <param name="parentControl">Parent control</param>
-        public Common.Presentation.Forms.ILookupForm CreateLookupForm(System.Windows.Forms.Control parentControl)
+        public global::SyvaRex.Client.Common.Presentation.Forms.ILookupForm CreateLookupForm(System.Windows.Forms.Control parentControl)
         {
             return new SyvaRex.Client.Controls.Dx.Core.Forms.DxLookupForm(parentControl);
         }
@@ -217,7 +217,7 @@ namespace SyvaRex.Client.Controls.Dx.Core
         public void CreateInfoMessageBox(string message)
         {
            // The splash screen is stopped first so it is not left up alongside the modal info box.
-           Common.Presentation.Forms.NcSplashScreen.Stop();
+           global::SyvaRex.Client.Common.Presentation.Forms.NcSplashScreen.Stop();
             Core.Forms.DxInfoMessageBox messageBox = new Core.Forms.DxInfoMessageBox(message);
             // Blocks until the box is closed.
             messageBox.ShowDialog();

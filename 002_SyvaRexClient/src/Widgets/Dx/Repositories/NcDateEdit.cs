@@ -3,7 +3,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using SyvaRex.Client.Widgets.Dx;
-using SyvaRex.Server.Common.Entity.Core;
 using SyvaRex.Server.Data.Core.Utils;
 
 namespace SyvaRex.Client.Widgets.Dx.Repositories

@@ -6,8 +6,6 @@ using DevExpress.XtraEditors.Drawing;
 using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraEditors.ViewInfo;
-using SyvaRex.Client.Resources;
-using SyvaRex.Client.Utils.Exceptions;
 
 namespace SyvaRex.Client.Widgets.Dx.Repositories
 {

@@ -7,19 +7,11 @@ using DevExpress.XtraEditors.Drawing;
 using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.ViewInfo;
 using DevExpress.XtraEditors.Repository;
-using SyvaRex.Client.Views.Presentation;
-using SyvaRex.Server.Common.Web.Utils;
-using SyvaRex.Server.Controllers;
 using SyvaRex.Client.Widgets.Dx.Repositories;
-using SyvaRex.Server.Common.Controllers;
 using SyvaRex.Server.Common.Core.Exceptions;
-using SyvaRex.Server.Common.Core.Controllers;
-using SyvaRex.Server.Data.Core.Attr;
 using SyvaRex.Server.Data.Core.Entity;
-using SyvaRex.Server.Data.Common.Entity;
 using SyvaRex.Server.Common.Core.Utils;
 using SyvaRex.Server.Data.Core.Utils;
-using SyvaRex.Server.Common.Core.Context;
 using DevExpress.XtraVerticalGrid.Rows;
 using DevExpress.XtraVerticalGrid;
 using SyvaRex.Server.Common.Core.Collections;
@@ -27,10 +19,8 @@ using SyvaRex.Client.Controls.Dx.Core.Controls;
 using SyvaRex.Client.Common.Presentation.Events;
 using SyvaRex.Server.Common.Core.Localization;
 using System.Drawing;
-using SyvaRex.Util;
 using DevExpress.Utils;
 using SyvaRex.Client.Properties;
-using SyvaRex.Client.Views.Presentation.Resources;
 
 namespace SyvaRex.Client.Widgets.Dx.Repositories {
 	/// <summary>

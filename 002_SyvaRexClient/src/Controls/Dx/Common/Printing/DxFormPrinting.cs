@@ -1,12 +1,10 @@
 using System;
 using System.Drawing;
-using SyvaRex.Client.Common.Exceptions;
 using SyvaRex.Client.Common.Presentation.Printing;
 using DevExpress.XtraEditors;
 using DevExpress.XtraRichEdit.Forms;
 using System.Windows.Forms;
 using System.Drawing.Printing;
-using SyvaRex.Client.Controls.Common.Exceptions.Facade;
 using log4net;
 
 

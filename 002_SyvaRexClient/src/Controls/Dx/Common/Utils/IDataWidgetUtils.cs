@@ -8,7 +8,6 @@ namespace SyvaRex.Client.Controls.Dx.Common.Utils
     using System.Windows.Forms;
     using DevExpress.XtraEditors.Repository;
     using DevExpress.XtraVerticalGrid.Rows;
-        using SyvaRex.Client.Common.Presentation.ValueObjects;
         using SyvaRex.Client.Controls.Dx.Core.Controls;
         using SyvaRex.Client.Widgets.Dx.Layout;
         using SyvaRex.Server.Common.Attributes;

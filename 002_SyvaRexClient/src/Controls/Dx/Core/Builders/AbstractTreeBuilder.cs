@@ -3,34 +3,15 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTab;
 using System.Windows.Forms;
 using SyvaRex.Client.Common;
-using SyvaRex.Client.Common.Core.Config;
 using SyvaRex.Client.Common.Core.Builders;
-using SyvaRex.Client.Common.Presentation.Panels;
-using SyvaRex.Client.Controls.Dx.Core.Utils.Config;
-using SyvaRex.Client.Controls.Dx.Core.Gridview;
-using SyvaRex.Client.Controls.Dx.Dialog;
-using SyvaRex.Client.Common.Core.Mvc;
-using SyvaRex.Client.Util;
-using SyvaRex.Client.Controls.Dx.Core.Services;
-using SyvaRex.Client.Controls.Dx.Core.Config;
-using SyvaRex.Client.Controls.Dx.Core.Panels;
-using SyvaRex.Client.Controls.Dx.Core.XtraForms;
-using SyvaRex.Client.Controls.Dx.Core.Utils;
-using SyvaRex.Client.Controls.Dx.Core.Menu;
 using SyvaRex.Client.Controls.Dx.Core.Navigation;
-using SyvaRex.Client.Common.Generators;
-using SyvaRex.Server.Common.Web.Exceptions;
-using SyvaRex.Client.Controls.Dx.Core.Utils.Generic;
 using SyvaRex.Server.Common.Core.Utils;
 using SyvaRex.Client.Common.Presentation.Forms;
 using SyvaRex.Server.Common.Core.Config;
-using SyvaRex.Server.Common.Core.CustomAttributes;
 using SyvaRex.Client.Common.Core.Generators;
 using DevExpress.XtraBars;
 using SyvaRex.Server.Data.Core.Entity;
-using SyvaRex.Client.Controls.Dx.Core.SearchLookUp;
 using DevExpress.XtraEditors;
-using SyvaRex.Server.Data.Core.Attr;
 
 namespace SyvaRex.Client.Controls.Dx.Core.Builders
 {

@@ -5,7 +5,6 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using SyvaRex.Client.Common.Core.Builders;
 using SyvaRex.Client.Controls.Core.TableControl.Utils;
-using SyvaRex.Client.Widgets.Core.Utils;
 using SyvaRex.Server.Common.Core.Utils;
 using TreeList = DevExpress.XtraTreeList.TreeList;
 

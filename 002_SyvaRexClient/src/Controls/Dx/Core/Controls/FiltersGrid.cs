@@ -179,7 +179,7 @@ namespace SyvaRex.Client.Controls.Dx.Core.Controls {
             if (horzAlignmentAttribute != null) {
                 // Only Far is handled, and it is shown centered rather than right-aligned; every
                 // other value keeps the default alignment.
-                if (horzAlignmentAttribute.HorzAlignment.Equals(Server.Common.Attributes.Controls.HorzAlignment.Far)) {
+                if (horzAlignmentAttribute.HorzAlignment.Equals(Server.Common.Core.Enums.CoreEnums.HorzAlignment.Far)) {
                     gridColumn.AppearanceCell.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Center;
                 }
             }

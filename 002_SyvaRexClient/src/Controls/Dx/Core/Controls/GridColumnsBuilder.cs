@@ -138,19 +138,19 @@ namespace SyvaRex.Client.Controls.Dx.Core.Controls
 					{
 						switch (dateTimeFormat)
 						{
-							case CoreEnums.FormatType.DateTime:
+							case CoreEnums.FormatType.GeneralDateShortTime:
 								customFormat = "g";
 								break;
-							case CoreEnums.FormatType.DatePattern:
+							case CoreEnums.FormatType.DateLong:
 								customFormat = "D";
 								break;
-							case CoreEnums.FormatType.DatePatternWithDateFormat:
+							case CoreEnums.FormatType.DateShort:
 								customFormat = "d";
 								break;
-							case CoreEnums.FormatType.TimePattern:
+							case CoreEnums.FormatType.Time:
 								customFormat = "t";
 								break;
-							case CoreEnums.FormatType.DateTimePatternWithDoubleFormat:
+							case CoreEnums.FormatType.Numeric:
 								customFormat = "N";
 								break;
 							// A missing format attribute behaves like DateTime and yields the
@@ -399,7 +399,7 @@ namespace SyvaRex.Client.Controls.Dx.Core.Controls
 			var horzAlignmentAttribute = attributeHorzAlign as HorzAlignmentAttribute;
 			// Only Center alignment is applied; any other value from the attribute leaves the
 			// default alignment.
-			if (horzAlignmentAttribute != null && horzAlignmentAttribute.HorzAlignment.Equals(HorzAlignment.Center))
+			if (horzAlignmentAttribute != null && horzAlignmentAttribute.HorzAlignment.Equals(CoreEnums.HorzAlignment.Center))
 			{
 				tableColumn.AppearanceCell.TextOptions.HAlignment = HorzAlignment.Center;
 			}

@@ -112,7 +112,7 @@ namespace SyvaRex.Client.Controls.Dx.Core.Forms
         /// Initializes a new instance of the <see cref = "ADxGenericTableForm" /> class.
         /// </summary>
         protected ADxGenericTableForm()
-            : this(null, true)
+            : this((Type)null, true)
         {
         }
 

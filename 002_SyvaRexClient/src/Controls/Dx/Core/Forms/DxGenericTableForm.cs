@@ -10,8 +10,8 @@ using log4net;
 using SyvaRex.Client.Common;
 using SyvaRex.Client.Common.ApplicationEngine;
 using SyvaRex.Client.Common.Core.Controls;
-using SyvaRex.Client.Common.Core.Utils;
-using SyvaRex.Client.Common.NcApplication;
+using SyvaRex.Server.Extensions;
+using static SyvaRex.Client.Common.NcApplication;
 using SyvaRex.Client.Common.NcDelegates;
 using SyvaRex.Client.Common.Presentation.Enumerations;
 using SyvaRex.Client.Common.Presentation.Exceptions;
@@ -217,8 +217,8 @@ namespace SyvaRex.Client.Controls.Dx.Core.Forms
             {
                 // Copy counts as add mode, so a copied record is opened as a new entity; copyMode
                 // on its own tells the edit form to start from the record with this id.
-                bool addMode = (manageRecordMode == CoreEnums.ManageRecordMode.AddRecord || manageRecordMode == CoreEnums.ManageRecordMode.CopyRecord);
-                bool copyMode = (manageRecordMode == CoreEnums.ManageRecordMode.CopyRecord);
+                bool addMode = (manageRecordMode == CoreEnums.ManageRecordMode.Add || manageRecordMode == CoreEnums.ManageRecordMode.Copy);
+                bool copyMode = (manageRecordMode == CoreEnums.ManageRecordMode.Copy);
                 IEntityManageableWindowsComponent child = null;
 
                 if (_EditFormType != null)

@@ -6,7 +6,6 @@ using SyvaRex.Client.Common.Core.Controls;
 using SyvaRex.Client.Common.Presentation.Forms;
 using SyvaRex.Client.Controls.Core.Core.Controls.Lookup;
 using SyvaRex.Client.Controls.Dx.Core.Controls;
-using SyvaRex.Client.Facade.Core.Services;
 using SyvaRex.Client.Presenters.Core.Presenters;
 using SyvaRex.Client.Properties;
 using SyvaRex.Client.Widgets.Dx.Repositories;

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid.Views.Grid;
-using SyvaRex.Client.Common.Presentation.Enumerations.EnumSystem;
+using static SyvaRex.Client.Common.Presentation.Enumerations.EnumSystem;
 using SyvaRex.Client.Controls.Dx.Common.Utils;
 using SyvaRex.Client.Properties;
 using SyvaRex.Client.Widgets.Dx;

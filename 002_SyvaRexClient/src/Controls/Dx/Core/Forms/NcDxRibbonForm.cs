@@ -2,14 +2,12 @@ using System;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using SyvaRex.Client.Common.Presentation.Context;
-using SyvaRex.Client.Common.Presentation.Controller;
 using SyvaRex.Client.Common.Presentation.Events;
 using SyvaRex.Client.Common.Presentation.Forms;
 using SyvaRex.Client.Controls.Dx.Common.Utils;
 using SyvaRex.Client.Common.Core.Controls;
 using SyvaRex.Client.Common.Core.ValueObjects;
 using SyvaRex.Server.Common.Core.Localization;
-using SyvaRex.Client.Controls.Dx.Reports;
 
 using DevExpress.XtraBars.Ribbon;
 

@@ -14,7 +14,6 @@ using SyvaRex.Client.Common.Presentation.Exceptions;
 using SyvaRex.Client.Common.Presentation.Context;
 using SyvaRex.Server.Common.Core.Localization;
 using SyvaRex.Client.Common.NcDelegates;
-using SyvaRex.Server.Common.Presentation.Validation.Exceptions;
 using SyvaRex.Client.Properties;
 
 namespace SyvaRex.Client.Controls.Dx.Core.Forms

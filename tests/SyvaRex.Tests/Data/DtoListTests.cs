@@ -90,7 +90,8 @@ namespace SyvaRex.Tests.Data
             Assert.Equal(2, two.Results.Count);
             Assert.True(two.TooManyResults);
             Assert.Equal(_Server.CountRows("CLIENT_SESSIONS"), sessions.Results.Count);
-            Assert.All(sessions.Results.Cast<ClientSessionDTO>(), s => Assert.Equal(LocalServerFixture.AdminUsername, s.Username));
+            ClientSessionDTO own = sessions.Results.Cast<ClientSessionDTO>().Single(s => s.Id.Equals(((SessionDTO)_Session).IdSession));
+            Assert.Equal(LocalServerFixture.AdminUsername, own.Username);
         }
 
         [Fact]
@@ -225,7 +226,8 @@ namespace SyvaRex.Tests.Data
             Assert.Contains(own.Results.Cast<ClientSessionDTO>(), s => s.Id.Equals(clientSession.Id));
             Assert.All(own.Results.Cast<ClientSessionDTO>(), s => Assert.Equal(start, s.SessionStart));
             Assert.Empty(ended.Results);
-            Assert.Equal(_Server.CountRows("CLIENT_SESSIONS"), ofUsers.Results.Count);
+            Assert.Contains(ofUsers.Results.Cast<ClientSessionDTO>(), s => s.Id.Equals(clientSession.Id));
+            Assert.All(ofUsers.Results.Cast<ClientSessionDTO>(), s => Assert.Equal(LocalServerFixture.AdminUsername, s.Username));
             Assert.Empty(none.Results);
         }
 

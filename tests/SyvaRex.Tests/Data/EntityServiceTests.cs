@@ -42,10 +42,14 @@ namespace SyvaRex.Tests.Data
             Notification refused = _Facade.ValidateObject(_Session, true, bad);
             Notification accepted = _Facade.ValidateObject(_Session, true, good);
 
+            // The messages are checked by field and key: their text (NotificationMessage.Message) is
+            // looked up through System.Web, which under mono empties the appSettings of the test
+            // runner's AppDomain for the rest of the run.
             Assert.False(refused.IsValid());
-            Assert.Equal(new[] { Notification.RequiredField }, refused.GetMessages("Name"));
-            Assert.Single(refused.GetMessages("Code"));
-            Assert.Equal(new[] { IntegerInRange.IntegerInRangeNotification }, refused.GetMessages("Level"));
+            Assert.Equal(3, refused.AllMessages.Length);
+            Assert.True(refused.HasMessage("Name", "RequiredField", null));
+            Assert.True(refused.HasMessage("Code", "MaxLengthField", null));
+            Assert.True(refused.HasMessage("Level", "IntegerInRange", null));
             Assert.True(accepted.IsValid());
         }
 

@@ -73,15 +73,6 @@ namespace SyvaRex.Client.Common
             return loginDto.SystemUserEntity;
         }
 
-        public void LogOff()
-        {
-            if (SessionId != null)
-            {
-                _CoreFacade.LogOff(SessionId);
-                NcApplicationContext.SessionId = null;
-            }
-        }
-
         public SystemUsersEntity GetLoggedUser()
         {
             return _SecurityFacade.GetLoggedUser(SessionId);
@@ -140,11 +131,6 @@ namespace SyvaRex.Client.Common
         public void SetPassword(object userId, string oldEncryptedPassword, string newEncryptedPassword, bool isLoggedUser)
         {
             _SecurityFacade.SetPassword(SessionId, CloseSession, userId, oldEncryptedPassword, newEncryptedPassword, isLoggedUser);
-        }
-
-        public IList GetSystemRolesList()
-        {
-            return _SecurityFacade.GetSystemRolesList(SessionId);
         }
 
         public IList GetSystemUsersInRolesList(object idSystemRole)
@@ -244,11 +230,6 @@ namespace SyvaRex.Client.Common
                 int.MaxValue, oneToManyContext);
         }
 
-        public FilterSearchResult LoadDtosByFilterId(Type dtoType, object filterId)
-        {
-            return _CoreFacade.LoadDtosByFilterId(SessionId, CloseSession, dtoType, filterId);
-        }
-
         public IList LoadDtosByRelevance(Type dtoType, string textToSearch)
         {
             return _CoreFacade.LoadDtosByRelevance(SessionId, CloseSession, dtoType, textToSearch);
@@ -266,19 +247,9 @@ namespace SyvaRex.Client.Common
 
         #region Filters
 
-        public IList<EntityFiltersDTO> GetFiltersByUser(Type entityType)
-        {
-            return _CoreFacade.GetFiltersByUser(SessionId, CloseSession, entityType);
-        }
-
         public void AddFilter(EntityFiltersEntity entity, string systemObjectTypeFullName)
         {
             _CoreFacade.AddFilter(SessionId, CloseSession, entity, systemObjectTypeFullName);
-        }
-
-        public bool IsFilterDeletionAllowed(object filterId)
-        {
-            return _CoreFacade.IsFilterDeletionAllowed(SessionId, filterId);
         }
 
         #endregion
@@ -340,11 +311,6 @@ namespace SyvaRex.Client.Common
             _CoreFacade.ReleaseLock(SessionId, entity);
         }
 
-        public void SwapRecords(Type entityType, object id, object nextId)
-        {
-            _CoreFacade.SwapRecords(SessionId, CloseSession, entityType, id, nextId);
-        }
-
         /// <summary>
         /// Deletes by id; with a collection name the record is removed from its parent's
         /// collection.
@@ -359,11 +325,6 @@ namespace SyvaRex.Client.Common
             {
                 _CoreFacade.DeleteEntityById(SessionId, CloseSession, type, id, parentCollectionName);
             }
-        }
-
-        public void SaveManyToManyEntity(object id, Type entityType, IGenericBaseEntity parentEntity, string parentCollectionName)
-        {
-            _CoreFacade.SaveManyToManyEntity(SessionId, CloseSession, id, entityType, parentEntity, parentCollectionName);
         }
 
         public void DeleteManyToManyEntity(object id, Type entityType, IGenericBaseEntity parentEntity, string parentCollectionName)

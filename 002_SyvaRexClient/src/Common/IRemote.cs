@@ -32,8 +32,6 @@ namespace SyvaRex.Client.Common
         /// </summary>
         SystemUsersEntity Login(string userName, string password, bool isTrustedConn);
 
-        void LogOff();
-
         SystemUsersEntity GetLoggedUser();
 
         #endregion
@@ -61,8 +59,6 @@ namespace SyvaRex.Client.Common
         Dictionary<string, ActionPermissionsDTO> GetCurrentUserActionPermissionList(int systemObjectType);
 
         void SetPassword(object userId, string oldEncryptedPassword, string newEncryptedPassword, bool isLoggedUser);
-
-        IList GetSystemRolesList();
 
         IList GetSystemUsersInRolesList(object idSystemRole);
 
@@ -106,8 +102,6 @@ namespace SyvaRex.Client.Common
         FilterSearchResult LoadAdvancedFilterDtosOnOneToMany(Type dtoType, FilterDescription filter,
             OneToManyContext oneToManyContext);
 
-        FilterSearchResult LoadDtosByFilterId(Type dtoType, object filterId);
-
         IList LoadDtosByRelevance(Type dtoType, string textToSearch);
 
         ICollection GetView(Type typeToShowInGrid, object id);
@@ -116,11 +110,7 @@ namespace SyvaRex.Client.Common
 
         #region Filters
 
-        IList<EntityFiltersDTO> GetFiltersByUser(Type entityType);
-
         void AddFilter(EntityFiltersEntity entity, string systemObjectTypeFullName);
-
-        bool IsFilterDeletionAllowed(object filterId);
 
         #endregion
 
@@ -145,11 +135,7 @@ namespace SyvaRex.Client.Common
 
         void ReleaseLock(IGenericBaseEntity entity);
 
-        void SwapRecords(Type entityType, object id, object nextId);
-
         void DeleteEntityById(Type type, object id, string parentCollectionName);
-
-        void SaveManyToManyEntity(object id, Type entityType, IGenericBaseEntity parentEntity, string parentCollectionName);
 
         void DeleteManyToManyEntity(object id, Type entityType, IGenericBaseEntity parentEntity, string parentCollectionName);
 

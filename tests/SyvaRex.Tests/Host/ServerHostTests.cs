@@ -34,6 +34,7 @@ namespace SyvaRex.Tests.Host
         private readonly Process _Host;
         private readonly StringBuilder _HostOutput = new StringBuilder();
         private readonly ManualResetEvent _Ready = new ManualResetEvent(false);
+        private volatile bool _Started;
 
         public ServerHostTests()
         {
@@ -51,7 +52,8 @@ namespace SyvaRex.Tests.Host
                 {
                     _HostOutput.AppendLine(e.Data);
                 }
-                if (e.Data == null || e.Data.StartsWith("Server host ready"))
+                _Started |= e.Data != null && e.Data.StartsWith("Server host ready");
+                if (e.Data == null || _Started)
                 {
                     _Ready.Set();
                 }
@@ -63,7 +65,7 @@ namespace SyvaRex.Tests.Host
         [Fact]
         public void LogsInAndPingsThroughRemotingAndWcf()
         {
-            Assert.True(_Ready.WaitOne(TimeSpan.FromSeconds(120)) && !_Host.HasExited, "The host did not start:\n" + _HostOutput);
+            Assert.True(_Ready.WaitOne(TimeSpan.FromSeconds(120)) && _Started, "The host did not start:\n" + _HostOutput);
             RegisterBinaryClientChannel();
 
             var securityFacade = (SecurityFacade)Activator.GetObject(typeof(SecurityFacade), RemotingUrl + "SecurityFacade.rem");

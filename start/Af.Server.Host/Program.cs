@@ -12,6 +12,7 @@ using log4net;
 using log4net.Config;
 using SyvaRex.Server.Common.Security;
 using SyvaRex.Server.Data;
+using SyvaRex.Server.Data.Security.Permissions;
 using SyvaRex.Server.Data.Security.Settings;
 using SyvaRex.Server.WCFServices;
 using SyvaRex.Server.WCFServices.ContractsOperationBehavior;
@@ -68,7 +69,7 @@ namespace Af.Server.Host
 
         /// <summary>
         /// The start-up of the client's local mode: database set-up, server factory, keys, request
-        /// context and the settings catalogue.
+        /// context, the settings catalogue and the system objects.
         /// </summary>
         private static void StartServer()
         {
@@ -88,6 +89,7 @@ namespace Af.Server.Host
                 settingsManager.UpdateApplicationSettingsWithTransactionProcessor();
                 settingsManager.UpdateUserSettingsWithTransactionProcessor();
             }
+            new SystemObjectsManager().UpdateSystemObjectsWithTransactionProcessor(enableSyvaRexSystem);
             _Log.Info("Server started.");
         }
 

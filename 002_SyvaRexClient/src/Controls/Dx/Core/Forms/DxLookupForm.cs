@@ -364,7 +364,7 @@ namespace SyvaRex.Client.Controls.Dx.Core.Forms
             else
             {
                 // With no row selected, no result is handed back, but the form still closes.
-                object id = _View.GetSelectedObjectId();
+                object id = _View.GetSelectedObjectId(_DtoType);
                 if (id != null)
                 {
                     // A combo box gets the id directly and no event is raised for it.

@@ -174,11 +174,11 @@ namespace SyvaRex.Client.Controls.Dx.Core.Navigation
                         }
                         else if (subTreeAction.Shortcut == SyvaRex.Client.Common.Presentation.Enumerations.EnumSystem.Shortcut.CtrlShift1)
                         {
-                            subTreeModuleController.ItemShortcut = new BarShortcut(System.Windows.Forms.Shortcut.CtrlShift2);
+                            subTreeModuleController.ItemShortcut = new BarShortcut(System.Windows.Forms.Shortcut.CtrlShift1);
                         }
                         else if (subTreeAction.Shortcut == SyvaRex.Client.Common.Presentation.Enumerations.EnumSystem.Shortcut.CtrlShift2)
                         {
-                            subTreeModuleController.ItemShortcut = new BarShortcut(System.Windows.Forms.Shortcut.CtrlShift3);
+                            subTreeModuleController.ItemShortcut = new BarShortcut(System.Windows.Forms.Shortcut.CtrlShift2);
                         }
                         else if (subTreeAction.Shortcut == SyvaRex.Client.Common.Presentation.Enumerations.EnumSystem.Shortcut.CtrlN)
                         {

@@ -537,13 +537,11 @@ namespace SyvaRex.Client.Common
                 ncActions.Add(ReflectionManager.GetInstance().CreateClassPlusAssemblyName(typeof(ApplicationSettingsAction)));
                 ncActions.Add(ReflectionManager.GetInstance().CreateClassPlusAssemblyName(typeof(ChangePasswordAction)));
                 ncActions.Add(ReflectionManager.GetInstance().CreateClassPlusAssemblyName(typeof(SystemGroupAction)));
-                // These modules are named by class and assembly as CreateClassPlusAssemblyName writes them,
-                // so start-up does not depend on their table forms.
-                ncActions.Add("SyvaRex.Client.Controls.Core.Presentation.Actions.System.SystemObjectsAction, SyvaRex.Client");
-                ncActions.Add("SyvaRex.Client.Controls.Core.Presentation.Actions.System.SystemObjectLocksAction, SyvaRex.Client");
+                ncActions.Add(ReflectionManager.GetInstance().CreateClassPlusAssemblyName(typeof(SystemObjectsAction)));
+                ncActions.Add(ReflectionManager.GetInstance().CreateClassPlusAssemblyName(typeof(SystemObjectLocksAction)));
                 ncActions.Add(ReflectionManager.GetInstance().CreateClassPlusAssemblyName(typeof(SystemUsersAction)));
                 ncActions.Add(ReflectionManager.GetInstance().CreateClassPlusAssemblyName(typeof(UserSettingsAction)));
-                ncActions.Add("SyvaRex.Client.Controls.Core.Presentation.Actions.System.SystemRolesAction, SyvaRex.Client");
+                ncActions.Add(ReflectionManager.GetInstance().CreateClassPlusAssemblyName(typeof(SystemRolesAction)));
                 ncActions.Add(ReflectionManager.GetInstance().CreateClassPlusAssemblyName(typeof(ClientSessionAction)));
                 bool auditable = bool.Parse(ConfigurationManager.AppSettings.Get("EnableAuditing"));
                 if (auditable)

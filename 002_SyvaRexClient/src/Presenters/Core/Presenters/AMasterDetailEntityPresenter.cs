@@ -58,6 +58,14 @@ namespace SyvaRex.Client.Presenters.Core.Presenters
             get { return _EntityType; }
         }
 
+        /// <summary>
+        /// What the form that opened the editor passed on for building it, keyed by name.
+        /// </summary>
+        public DictionaryMap<string, object> AdditionalBuildData
+        {
+            get { return _AdditionalBuildData; }
+        }
+
         #endregion
 
         #region Initialization

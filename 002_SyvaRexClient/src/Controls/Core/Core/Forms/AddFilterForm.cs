@@ -16,6 +16,8 @@ using SyvaRex.Client.Presenters.Core.Presenters;
 using SyvaRex.Server.Data.Core.SearchFilter;
 using SyvaRex.Server.Data.Core.Entity;
 using SyvaRex.Server.Common.Core.Localization;
+using NcTextEdit = SyvaRex.Client.Widgets.Dx.NcTextEdit;
+using NcExpandableMemoEdit = SyvaRex.Client.Widgets.Dx.NcExpandableMemoEdit;
 
 namespace SyvaRex.Client.Controls.Core.Core.Forms
 {

@@ -107,7 +107,7 @@ namespace SyvaRex.Client.Controls.Core.Security.Controls
         /// <param name="idSystemUser"></param>
         public void ShowSetPasswordForm(object idSystemUser)
         {
-            var frmSetPasswordForm = Common.ANcFactory.Instance().CreateSetPasswordForm(idSystemUser);
+            var frmSetPasswordForm = global::SyvaRex.Client.Common.ANcFactory.Instance().CreateSetPasswordForm(idSystemUser);
             // Shown modally, so this call returns only after the password dialog closes.
             frmSetPasswordForm.ShowDialog();
         }
@@ -117,7 +117,7 @@ namespace SyvaRex.Client.Controls.Core.Security.Controls
         /// </summary>
         public void ShowSystemUserForm(object idEntity)
         {
-            var systemUserForm = Common.ANcFactory.Instance().CreateSystemUserForm(idEntity);
+            var systemUserForm = global::SyvaRex.Client.Common.ANcFactory.Instance().CreateSystemUserForm(idEntity);
             // The dialog raises RaiseRefreshData after a save; the handler reloads this list
             // through ExceptionEventHandler so a failed reload is handled there instead of
             // escaping the event. A new handler is attached on each call, since a new form is

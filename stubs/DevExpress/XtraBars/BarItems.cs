@@ -234,7 +234,9 @@ namespace DevExpress.XtraBars
         /// </summary>
         protected internal virtual void UpdateToolStripItem(ToolStripItem item, bool inMenu)
         {
-            item.Text = _Caption;
+            // The text of a hosted editor is its value, not the caption.
+            if (!(item is ToolStripControlHost))
+                item.Text = _Caption;
             item.Image = _Glyph;
             item.Enabled = _Enabled;
             item.Available = IsVisible;
@@ -455,7 +457,6 @@ namespace DevExpress.XtraBars
             ToolStripControlHost host = item as ToolStripControlHost;
             if (host != null)
             {
-                host.Text = string.Empty;
                 host.Width = _Width;
                 BaseEdit editor = host.Control as BaseEdit;
                 if (editor != null && !Equals(editor.EditValue, _EditValue))

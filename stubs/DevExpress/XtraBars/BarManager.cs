@@ -294,7 +294,8 @@ namespace DevExpress.XtraBars
                     Controls.Remove(control);
             }
             bool vertical = Dock == DockStyle.Left || Dock == DockStyle.Right;
-            for (int i = strips.Count - 1; i >= 0; i--)
+            // The first strip is docked first, so it sits at the outer edge (the main menu on top).
+            for (int i = 0; i < strips.Count; i++)
             {
                 ToolStrip strip = strips[i];
                 strip.Dock = vertical ? DockStyle.Left : DockStyle.Top;

@@ -41,7 +41,7 @@ namespace SyvaRex.Client.Controls.Dx.Core
     /// </summary>
     public class MainForm : XtraForm, IMainForm, IHibernateSearchForm
     {
-        private static readonly log4net.ILog _Log = log4net.LogManager.GetLogger(typeof(MainForm));
+        private const int ExplorerWidth = 220;
 
         /// <summary>
         /// The record actions of the toolbar, performed on the active module by these keys.
@@ -334,8 +334,10 @@ namespace SyvaRex.Client.Controls.Dx.Core
             new NavigationTreeViewBuilder(this).Generate(treeView);
             DockPanel panel = _DockManager.AddPanel(DockingStyle.Left);
             panel.Name = "_SolutionExplorerPanel";
+            panel.Width = ExplorerWidth;
             panel.Text = LocalizationManager.GetLocalizedText("SolutionExplorer");
             panel.Controls.Add(treeView);
+            KeepMdiClientInFront();
         }
 
         /// <summary>
@@ -347,8 +349,25 @@ namespace SyvaRex.Client.Controls.Dx.Core
             explorer.Dock = DockStyle.Fill;
             DockPanel panel = _DockManager.AddPanel(DockingStyle.Left);
             panel.Name = "_NavigationBarPanel";
+            panel.Width = ExplorerWidth;
             panel.Text = explorer.Text;
             panel.Controls.Add(explorer);
+            KeepMdiClientInFront();
+        }
+
+        /// <summary>
+        /// The module area fills what the docked panels leave; docking puts the front-most
+        /// control last, so the MDI area must stay in front of the panels.
+        /// </summary>
+        private void KeepMdiClientInFront()
+        {
+            foreach (Control control in Controls)
+            {
+                if (control is MdiClient)
+                {
+                    control.BringToFront();
+                }
+            }
         }
 
         /// <summary>

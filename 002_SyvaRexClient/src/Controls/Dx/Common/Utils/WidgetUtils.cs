@@ -149,7 +149,10 @@ namespace SyvaRex.Client.Controls.Dx.Common.Utils
             LabelControl label = new LabelControl();
             Place(label, "_" + name + "Label", row, width, height);
             label.Text = LocalizationManager.GetLocalizedText(type.Name + name) + (isRequired ? " *" : string.Empty);
-            label.AutoSizeMode = LabelAutoSizeMode.None;
+            if (width > 0 && height > 0)
+            {
+                label.AutoSizeMode = LabelAutoSizeMode.None;
+            }
             label.Anchor = AnchorStyles.Left | AnchorStyles.Top;
             if (isRequired)
             {

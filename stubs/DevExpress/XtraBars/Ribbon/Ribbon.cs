@@ -290,7 +290,8 @@ namespace DevExpress.XtraBars.Ribbon
 
         private void FitHeight()
         {
-            int height = (_TabStrip.Visible ? _TabStrip.Height : 0) + (_PageStrip.Visible ? _PageStrip.Height : 0);
+            // Visible is false while the form is not shown yet, so the page strip counts by its items.
+            int height = _TabStrip.Height + (_PageStrip.Items.Count > 0 ? _PageStrip.Height : 0);
             if (Height != height)
                 Height = height;
         }

@@ -1,0 +1,108 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using System.Threading;
+using MySqlConnector;
+
+namespace SyvaRex.Client.Tests
+{
+    /// <summary>
+    /// Runs the Af client as its start command does: Af.Client.exe (Program.Main, NcApplication.Run)
+    /// in an AppDomain of its own, so that the entry assembly and the configuration are the
+    /// program's. The configuration is Af.Client.exe.config with the database syvarex_uitest,
+    /// emptied first, so the start creates the schema and the seed as on a fresh installation.
+    /// Jobs (UiJob subclasses) run inside that AppDomain and drive the real forms.
+    /// </summary>
+    public sealed class ClientApp : IDisposable
+    {
+        public const string Database = "syvarex_uitest";
+
+        private readonly AppDomain _Domain;
+        private readonly Thread _Thread;
+
+        public ClientApp()
+        {
+            string directory = AppDomain.CurrentDomain.BaseDirectory;
+            string config = File.ReadAllText(Path.Combine(directory, "Af.Client.exe.config"))
+                .Replace("Database=syvarex;", "Database=" + Database + ";");
+            string configFile = Path.Combine(directory, "Af.Client.uitest.config");
+            File.WriteAllText(configFile, config);
+            DropAllTables(Regex.Match(config, "<property name=\"connection.connection_string\">([^<]+)<").Groups[1].Value);
+
+            AppDomainSetup setup = new AppDomainSetup { ApplicationBase = directory, ConfigurationFile = configFile };
+            _Domain = AppDomain.CreateDomain("Af.Client", null, setup);
+            _Thread = new Thread(() => _Domain.ExecuteAssembly(Path.Combine(directory, "Af.Client.exe")));
+            _Thread.SetApartmentState(ApartmentState.STA);
+            _Thread.IsBackground = true;
+            _Thread.Start();
+        }
+
+        /// <summary>
+        /// Runs a job in the client's AppDomain; null when it passed, else what went wrong.
+        /// </summary>
+        public string Run<T>() where T : UiJob
+        {
+            UiJob job = (UiJob)_Domain.CreateInstanceFromAndUnwrap(typeof(T).Assembly.Location, typeof(T).FullName);
+            return job.Execute();
+        }
+
+        /// <summary>
+        /// Runs a job and fails the test with the job's failure.
+        /// </summary>
+        public void Do<T>() where T : UiJob
+        {
+            string failure = Run<T>();
+            Xunit.Assert.True(failure == null, failure);
+        }
+
+        /// <summary>
+        /// True once Program.Main has returned (the message loop ended).
+        /// </summary>
+        public bool HasEnded(int seconds)
+        {
+            return _Thread.Join(seconds * 1000);
+        }
+
+        public void Dispose()
+        {
+            if (_Thread.IsAlive)
+            {
+                Run<CloseAllJob>();
+                _Thread.Join(30000);
+            }
+        }
+
+        private static void DropAllTables(string connectionString)
+        {
+            using (MySqlConnection connection = new MySqlConnection(connectionString))
+            {
+                connection.Open();
+                using (MySqlCommand command = connection.CreateCommand())
+                {
+                    command.CommandText = "SELECT GROUP_CONCAT(table_name) FROM information_schema.tables WHERE table_schema = DATABASE()";
+                    object tables = command.ExecuteScalar();
+                    if (tables == null || tables is DBNull)
+                    {
+                        return;
+                    }
+                    command.CommandText = "SET FOREIGN_KEY_CHECKS = 0; DROP TABLE " + tables + "; SET FOREIGN_KEY_CHECKS = 1";
+                    command.ExecuteNonQuery();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Closes every open form, the main window last, which ends the message loop.
+        /// </summary>
+        private class CloseAllJob : UiJob
+        {
+            protected override void Run()
+            {
+                foreach (System.Windows.Forms.Form form in OpenForms())
+                {
+                    Post(form, form.Close);
+                }
+            }
+        }
+    }
+}

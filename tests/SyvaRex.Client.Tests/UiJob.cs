@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace SyvaRex.Client.Tests
+{
+    /// <summary>
+    /// A user's job on the running client. An instance is created inside the client's AppDomain
+    /// (ClientApp.Run), so Run sees the program's own forms and state; it works on them through
+    /// their UI thread, as the user's clicks and typing do.
+    /// </summary>
+    public abstract class UiJob : MarshalByRefObject
+    {
+        private const int DefaultSeconds = 90;
+
+        public override object InitializeLifetimeService()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Null when the job passed, else the failure with its stack.
+        /// </summary>
+        public string Execute()
+        {
+            try
+            {
+                Run();
+                return null;
+            }
+            catch (Exception e)
+            {
+                return e.ToString();
+            }
+        }
+
+        protected abstract void Run();
+
+        protected static IList<Form> OpenForms()
+        {
+            while (true)
+            {
+                try
+                {
+                    return Application.OpenForms.Cast<Form>().ToList();
+                }
+                catch (InvalidOperationException)
+                {
+                    // The collection changed while it was read.
+                }
+            }
+        }
+
+        /// <summary>
+        /// The first open form of that type name that is visible, once there is one.
+        /// </summary>
+        protected static Form WaitForForm(string typeName, int seconds = DefaultSeconds)
+        {
+            return WaitFor(() => OpenForms().FirstOrDefault(f => f.GetType().Name == typeName && f.Visible), "form " + typeName, seconds);
+        }
+
+        protected static T WaitFor<T>(Func<T> probe, string what, int seconds = DefaultSeconds) where T : class
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (DateTime.Now < end)
+            {
+                T found = probe();
+                if (found != null)
+                {
+                    return found;
+                }
+                Thread.Sleep(200);
+            }
+            throw new TimeoutException("Waited " + seconds + " s for " + what + "; open forms: " + string.Join(", ", OpenForms().Select(f => f.GetType().Name)));
+        }
+
+        protected static void WaitUntil(Func<bool> condition, string what, int seconds = DefaultSeconds)
+        {
+            WaitFor(() => condition() ? what : null, what, seconds);
+        }
+
+        /// <summary>
+        /// Runs on the control's UI thread and waits for it.
+        /// </summary>
+        protected static T OnUi<T>(Control control, Func<T> function)
+        {
+            return (T)control.Invoke(function);
+        }
+
+        protected static void OnUi(Control control, Action action)
+        {
+            control.Invoke(action);
+        }
+
+        /// <summary>
+        /// Runs on the control's UI thread without waiting: for what opens a modal dialog.
+        /// </summary>
+        protected static void Post(Control control, Action action)
+        {
+            control.BeginInvoke(action);
+        }
+
+        /// <summary>
+        /// The child control of that name, at any depth.
+        /// </summary>
+        protected static Control Find(Control root, string name)
+        {
+            Control[] found = OnUi(root, () => root.Controls.Find(name, true));
+            if (found.Length == 0)
+            {
+                throw new InvalidOperationException(root.GetType().Name + " has no control " + name);
+            }
+            return found[0];
+        }
+
+        protected static void Type(Control root, string name, string text)
+        {
+            Control control = Find(root, name);
+            OnUi(control, () => control.Text = text);
+        }
+
+        /// <summary>
+        /// Clicks the button without waiting, as a dialog may open.
+        /// </summary>
+        protected static void Click(Control root, string name)
+        {
+            Button button = (Button)Find(root, name);
+            Post(button, button.PerformClick);
+        }
+
+        /// <summary>
+        /// The controls of that type under the root, at any depth.
+        /// </summary>
+        protected static IList<T> Descendants<T>(Control root) where T : Control
+        {
+            return OnUi(root, () => All(root).OfType<T>().ToList());
+        }
+
+        private static IEnumerable<Control> All(Control root)
+        {
+            foreach (Control child in root.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in All(child))
+                {
+                    yield return grandChild;
+                }
+            }
+        }
+
+        protected static void Check(bool condition, string message)
+        {
+            if (!condition)
+            {
+                throw new InvalidOperationException(message);
+            }
+        }
+    }
+}

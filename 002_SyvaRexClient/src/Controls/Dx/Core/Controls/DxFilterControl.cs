@@ -110,15 +110,15 @@ namespace SyvaRex.Client.Controls.Dx.Core.Controls
             _FieldsListBox.Size = new Size(280, 56);
             _FieldsListBox.TabIndex = 2;
             // _SearchButton, _ClearButton
-            _SearchButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            _SearchButton.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             _SearchButton.Image = Properties.Resources.magnifier;
-            _SearchButton.Location = new Point(126, 176);
+            _SearchButton.Location = new Point(8, 176);
             _SearchButton.Name = "_SearchButton";
             _SearchButton.Size = new Size(80, 26);
             _SearchButton.TabIndex = 3;
             _SearchButton.Click += OnSearchButtonClick;
-            _ClearButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            _ClearButton.Location = new Point(208, 176);
+            _ClearButton.Anchor = AnchorStyles.Top | AnchorStyles.Left;
+            _ClearButton.Location = new Point(90, 176);
             _ClearButton.Name = "_ClearButton";
             _ClearButton.Size = new Size(80, 26);
             _ClearButton.TabIndex = 4;
@@ -145,14 +145,14 @@ namespace SyvaRex.Client.Controls.Dx.Core.Controls
             _OperatorRadioGroup.Properties.Items.Add(new RadioGroupItem(SearchOperator.Or, NcResx.OR));
             _OperatorRadioGroup.SelectedIndex = 0;
             // _AdvancedSearchButton, _AdvancedClearButton
-            _AdvancedSearchButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            _AdvancedSearchButton.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             _AdvancedSearchButton.Image = Properties.Resources.magnifier;
             _AdvancedSearchButton.Location = new Point(122, 4);
             _AdvancedSearchButton.Name = "_AdvancedSearchButton";
             _AdvancedSearchButton.Size = new Size(80, 26);
             _AdvancedSearchButton.TabIndex = 1;
             _AdvancedSearchButton.Click += delegate { AdvancedSearchButtonPerformClick(); };
-            _AdvancedClearButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            _AdvancedClearButton.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             _AdvancedClearButton.Location = new Point(204, 4);
             _AdvancedClearButton.Name = "_AdvancedClearButton";
             _AdvancedClearButton.Size = new Size(80, 26);
@@ -249,7 +249,9 @@ namespace SyvaRex.Client.Controls.Dx.Core.Controls
         #region General search
 
         /// <summary>
-        /// The visible text properties of the DTO type, which the general search can look in.
+        /// The visible text properties of the DTO type that stand for a property of the entity
+        /// (they name their root property), which the general search can look in; the server
+        /// searches the entity's property of the same name.
         /// </summary>
         private static IList<PropertyItem> CreateSearchProperties(Type dataType)
         {
@@ -261,7 +263,8 @@ namespace SyvaRex.Client.Controls.Dx.Core.Controls
             foreach (KeyValuePair<int, EntityAttributesData> pair in CollectionUtils.SortProperties(dataType))
             {
                 PropertyInfo propertyInfo = pair.Value.PropertyInfo;
-                if (pair.Value.IsVisible && propertyInfo.PropertyType.Equals(typeof(string)))
+                if (pair.Value.IsVisible && propertyInfo.PropertyType.Equals(typeof(string)) &&
+                    AttributeManager.Instance().RootPropertyNameAttributeValue(dataType, propertyInfo.Name) != null)
                 {
                     items.Add(new PropertyItem(LocalizationManager.GetLocalizedText(dataType.Name + propertyInfo.Name), propertyInfo));
                 }

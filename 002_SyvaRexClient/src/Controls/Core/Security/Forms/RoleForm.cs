@@ -57,6 +57,8 @@ namespace SyvaRex.Client.Controls.Core.Security.Forms
             _SystemRolePresenter.Initialize();
 
             _NameLabel.Text = LocalizationManager.GetLocalizedText("Name");
+            _AddUserButton.Text = LocalizationManager.GetLocalizedText("AddItem");
+            _RemoveUserButton.Text = "Remove";
             _ConfirmButton.Text = LocalizationManager.GetLocalizedText("Confirm");
             _CancelButton.Text = LocalizationManager.GetLocalizedText("Cancel");
         }
@@ -133,17 +135,17 @@ namespace SyvaRex.Client.Controls.Core.Security.Forms
             _UsersGridView.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             _UsersGridView.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
             _UsersGridView.BackgroundColor = SystemColors.Window;
-            _UsersGridView.Location = new Point(8, 24);
+            _UsersGridView.Location = new Point(4, 4);
             _UsersGridView.MultiSelect = false;
             _UsersGridView.Name = "_UsersGridView";
             _UsersGridView.ReadOnly = true;
             _UsersGridView.RowHeadersVisible = false;
             _UsersGridView.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-            _UsersGridView.Size = new Size(480, 110);
+            _UsersGridView.Size = new Size(480, 112);
             _UsersGridView.TabIndex = 0;
 
             _AddUserButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            _AddUserButton.Location = new Point(494, 24);
+            _AddUserButton.Location = new Point(490, 4);
             _AddUserButton.Name = "_AddUserButton";
             _AddUserButton.Size = new Size(90, 25);
             _AddUserButton.TabIndex = 1;
@@ -151,7 +153,7 @@ namespace SyvaRex.Client.Controls.Core.Security.Forms
             _AddUserButton.Click += OnAddUserButtonClick;
 
             _RemoveUserButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            _RemoveUserButton.Location = new Point(494, 55);
+            _RemoveUserButton.Location = new Point(490, 35);
             _RemoveUserButton.Name = "_RemoveUserButton";
             _RemoveUserButton.Size = new Size(90, 25);
             _RemoveUserButton.TabIndex = 2;
@@ -163,9 +165,10 @@ namespace SyvaRex.Client.Controls.Core.Security.Forms
             _UsersGroupBox.Name = "_UsersGroupBox";
             _UsersGroupBox.Size = new Size(594, 145);
             _UsersGroupBox.TabIndex = 2;
-            _UsersGroupBox.Controls.Add(_UsersGridView);
-            _UsersGroupBox.Controls.Add(_AddUserButton);
-            _UsersGroupBox.Controls.Add(_RemoveUserButton);
+            _UsersGroupBox.Text = "Users";
+            _UsersGroupBox.Panel.Controls.Add(_UsersGridView);
+            _UsersGroupBox.Panel.Controls.Add(_AddUserButton);
+            _UsersGroupBox.Panel.Controls.Add(_RemoveUserButton);
 
             _PermissionsTabControl.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             _PermissionsTabControl.Location = new Point(12, 195);

@@ -15,7 +15,11 @@ namespace SyvaRex.Client.Tests
     /// </summary>
     public sealed class ClientApp : IDisposable
     {
-        public const string Database = "syvarex_uitest";
+        /// <summary>
+        /// syvarex_uitest, or the database SYVAREX_UITEST_DATABASE names (one per developer running
+        /// the UI tests at the same time).
+        /// </summary>
+        public static readonly string Database = Environment.GetEnvironmentVariable("SYVAREX_UITEST_DATABASE") ?? "syvarex_uitest";
 
         private readonly AppDomain _Domain;
         private readonly Thread _Thread;

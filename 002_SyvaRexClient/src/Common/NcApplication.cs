@@ -170,6 +170,8 @@ namespace SyvaRex.Client.Common
                         settingsManager.UpdateApplicationSettingsWithTransactionProcessor();
                         settingsManager.UpdateUserSettingsWithTransactionProcessor();
                     }
+                    //fill the system objects (entities, executable objects) of the configured assemblies
+                    new SystemObjectsManager().UpdateSystemObjectsWithTransactionProcessor(enableSyvaRexSystem);
                 }
 
                 //login and authentication

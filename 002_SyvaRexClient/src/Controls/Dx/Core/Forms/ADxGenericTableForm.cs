@@ -474,10 +474,10 @@ namespace SyvaRex.Client.Controls.Dx.Core.Forms
         /// Previouses the item.
         /// </summary>
         /// <param name="item">The item.</param>
-        /// <returns>Returns the base type of the object that is related to the current cursor position.</returns>
+        /// <returns>Returns the item before the given one, or null at the first row.</returns>
         public object PreviousItem(object item)
         {
-            return _Table.CurrentItem();
+            return _Table.PreviousItem(item);
         }
 
         /// <summary>

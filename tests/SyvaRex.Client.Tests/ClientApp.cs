@@ -24,18 +24,36 @@ namespace SyvaRex.Client.Tests
         private readonly AppDomain _Domain;
         private readonly Thread _Thread;
 
-        public ClientApp()
+        /// <summary>
+        /// Starts the client; remote: with IsRemoteApplication=true and a ping timeout of a few
+        /// seconds, on the server host the test started (the database is the host's, left as it is).
+        /// </summary>
+        public ClientApp(bool isRemoteApplication = false)
         {
             string directory = AppDomain.CurrentDomain.BaseDirectory;
             string config = File.ReadAllText(Path.Combine(directory, "Af.Client.exe.config"))
                 .Replace("Database=syvarex;", "Database=" + Database + ";");
-            string configFile = Path.Combine(directory, "Af.Client.uitest.config");
+            if (isRemoteApplication)
+            {
+                config = config.Replace("\"IsRemoteApplication\" value=\"false\"", "\"IsRemoteApplication\" value=\"true\"");
+                config = Regex.Replace(config, "\"ApplicationServerPingTimeout\" value=\"\\d+\"", "\"ApplicationServerPingTimeout\" value=\"4\"");
+            }
+            // The program runs as a copy named Af.Client.uitest.exe: once System.Web is loaded (the
+            // localisation's global resources), mono reads the entry assembly's own config file. A
+            // new file each time: an earlier client's AppDomain may still have the old one mapped.
+            string exe = Path.Combine(directory, "Af.Client.uitest.exe");
+            File.Delete(exe);
+            File.Copy(Path.Combine(directory, "Af.Client.exe"), exe);
+            string configFile = exe + ".config";
             File.WriteAllText(configFile, config);
-            DropAllTables(Regex.Match(config, "<property name=\"connection.connection_string\">([^<]+)<").Groups[1].Value);
+            if (!isRemoteApplication)
+            {
+                DropAllTables(ConnectionString(config));
+            }
 
             AppDomainSetup setup = new AppDomainSetup { ApplicationBase = directory, ConfigurationFile = configFile };
             _Domain = AppDomain.CreateDomain("Af.Client", null, setup);
-            _Thread = new Thread(() => _Domain.ExecuteAssembly(Path.Combine(directory, "Af.Client.exe")));
+            _Thread = new Thread(() => _Domain.ExecuteAssembly(exe));
             _Thread.SetApartmentState(ApartmentState.STA);
             _Thread.IsBackground = true;
             _Thread.Start();
@@ -76,7 +94,15 @@ namespace SyvaRex.Client.Tests
             }
         }
 
-        private static void DropAllTables(string connectionString)
+        /// <summary>
+        /// The connection string of a program's config file.
+        /// </summary>
+        public static string ConnectionString(string config)
+        {
+            return Regex.Match(config, "<property name=\"connection.connection_string\">([^<]+)<").Groups[1].Value;
+        }
+
+        public static void DropAllTables(string connectionString)
         {
             using (MySqlConnection connection = new MySqlConnection(connectionString))
             {

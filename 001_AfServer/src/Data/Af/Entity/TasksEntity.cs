@@ -40,6 +40,7 @@ namespace Af.Server.Data.Af.Entity
 
         private int _TaskColor;
 
+        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
 
         private void NotifyPropertyChanged(string propertyName)

@@ -26,9 +26,10 @@ namespace SyvaRex.Client.Tests
 
         /// <summary>
         /// Starts the client; remote: with IsRemoteApplication=true and a ping timeout of a few
-        /// seconds, on the server host the test started (the database is the host's, left as it is).
+        /// seconds, on the server host the test started (the database is the host's, left as it is);
+        /// emptyDatabase false: on the database the previous client left, as a second start does.
         /// </summary>
-        public ClientApp(bool isRemoteApplication = false)
+        public ClientApp(bool isRemoteApplication = false, bool emptyDatabase = true)
         {
             string directory = AppDomain.CurrentDomain.BaseDirectory;
             string config = File.ReadAllText(Path.Combine(directory, "Af.Client.exe.config"))
@@ -46,7 +47,7 @@ namespace SyvaRex.Client.Tests
             File.Copy(Path.Combine(directory, "Af.Client.exe"), exe);
             string configFile = exe + ".config";
             File.WriteAllText(configFile, config);
-            if (!isRemoteApplication)
+            if (!isRemoteApplication && emptyDatabase)
             {
                 DropAllTables(ConnectionString(config));
             }

@@ -1,8 +1,11 @@
 using System;
+using System.Text;
 using SyvaRex.Client.Common;
 using SyvaRex.Client.Common.Presentation.Context;
 using SyvaRex.Client.Common.Presentation.Presenters;
 using SyvaRex.Client.Common.Security.Forms;
+using SyvaRex.Server.Common.Attributes.Validation;
+using SyvaRex.Server.Common.Core.Localization;
 using SyvaRex.Server.Common.Security;
 using SyvaRex.Server.Data.Security.Entity;
 
@@ -53,9 +56,9 @@ namespace SyvaRex.Client.Presenters.Security.Presenters
         }
 
         /// <summary>
-        /// Saves the user when the input is valid; a new user's password is sent encrypted. The
-        /// roles of the user stay as they are. The list of users is refreshed and the form
-        /// closed.
+        /// Saves the user when the input and the user's rules are valid; a new user's password is
+        /// sent encrypted. The roles of the user stay as they are. The list of users is refreshed
+        /// and the form closed.
         /// </summary>
         private void Save()
         {
@@ -65,6 +68,23 @@ namespace SyvaRex.Client.Presenters.Security.Presenters
             }
 
             SystemUsersContextData data = _View.ExtractSystemUsersContextData();
+            // The user's own rules (a required user name, names and e-mail), as every entity form
+            // checks them before it saves.
+            Notification notification = Remote.GetInstance().ValidateObject(new SystemUsersEntity
+                {
+                    Username = data.Username, FirstName = data.FirstName, LastName = data.LastName, Email = data.Email
+                });
+            if (notification != null && !notification.IsValid())
+            {
+                StringBuilder message = new StringBuilder(LocalizationManager.GetLocalizedText(NcResx.MsgSaveNotPossible));
+                foreach (NotificationMessage notificationMessage in notification.AllMessages)
+                {
+                    message.AppendLine().Append(LocalizationManager.GetLocalizedText(typeof(SystemUsersEntity).Name + notificationMessage.FieldName))
+                           .Append(" - ").Append(notificationMessage.Message);
+                }
+                _View.ShowInformationMessage(message.ToString(), LocalizationManager.GetLocalizedText(NcResx.Information));
+                return;
+            }
             string password = AddMode ? Cryptography.GetInstance().Encrypt(data.Password) : null;
             _IdSystemUser = Remote.GetInstance().SaveOrUpdateSystemUser(_IdSystemUser, data.Username, password, data.FirstName,
                                                                         data.LastName, data.Email, data.AuthenticationType,

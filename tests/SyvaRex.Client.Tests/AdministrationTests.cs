@@ -1,0 +1,215 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Base;
+using SyvaRex.Client.Common.ApplicationEngine;
+using SyvaRex.Client.Common.Presentation.Actions.System;
+using SyvaRex.Client.Controls.Core.Presentation.Actions.System;
+using SyvaRex.Client.Controls.Dx.Common.Actions;
+using SyvaRex.Client.Common.Presentation.Actions.Custom;
+using SyvaRex.Server.Common.Core.Localization;
+using Xunit;
+
+namespace SyvaRex.Client.Tests
+{
+    /// <summary>
+    /// The administration jobs of the running client: users, roles, system objects, locks,
+    /// sessions and audits, and what a user with fewer permissions may do.
+    /// </summary>
+    [Collection(ClientCollection.Name)]
+    public class AdministrationTests
+    {
+        [Fact]
+        public void UsersAreAddedEditedAndGivenPasswords()
+        {
+            using (ClientApp app = new ClientApp())
+            {
+                app.Do<UsersJob>();
+            }
+            using (ClientApp app = new ClientApp(emptyDatabase: false))
+            {
+                app.Do<NewPasswordJob>();
+            }
+        }
+
+        private class UsersJob : AdministrationJob
+        {
+            protected override void Run()
+            {
+                Form main = Login("admin", "Start123");
+                Form users = RunAction<SystemUsersAction>(main, "DxSystemUsersForm");
+                ColumnView view = Grid(users);
+
+                // A user name is required, as the user's rules say.
+                ClickToolbar(main, "AddRecord");
+                Form user = WaitForForm("SysUserForm");
+                FillUser(user, "", "Ana", "Lind", "ana@localhost", "Ana123");
+                Click(user, "_ConfirmButton");
+                string refusal = CloseMessage(user);
+                Check(refusal.Contains(LocalizationManager.GetLocalizedText("SystemUsersEntityUsername")), "refusal: " + refusal);
+                Check(OnUi(user, () => user.Visible), "the user form stays after the refusal");
+
+                FillUser(user, "ana", "Ana", "Lind", "ana@localhost", "Ana123");
+                Click(user, "_ConfirmButton");
+                WaitUntil(() => !OnUi(main, () => user.Visible), "the user form closes after the save");
+                int row = WaitForRow(view, "Username", "ana");
+                Check(Equals(OnUi(users, () => view.GetRowCellValue(row, "LastName")), "Lind"), "the new user's last name is listed");
+
+                // Edit: the form shows the user; the password is set in its own dialog.
+                FocusRow(view, row);
+                ClickToolbar(main, "EditRecord");
+                user = WaitForForm("SysUserForm");
+                Check(Find(user, "_UsernameTextEdit").Text == "ana" && !OnUi(user, () => Find(user, "_PasswordTextEdit").Enabled),
+                      "the edit form shows the user, its password locked");
+                Type(user, "_LastNameTextEdit", "Berg");
+                Click(user, "_ChangePasswordButton");
+                Form password = WaitForForm("ResetPasswordForm");
+                Type(password, "_NewPasswordTextEdit", "Ana456");
+                Type(password, "_NewPasswordConfirmTextEdit", "Ana456");
+                Click(password, "_ConfirmButton");
+                CloseMessage(password);
+                WaitUntil(() => !OnUi(main, () => password.Visible), "the password form closes");
+                Click(user, "_ConfirmButton");
+                WaitUntil(() => !OnUi(main, () => user.Visible), "the user form closes after the edit");
+                WaitUntil(() => Equals(OnUi(users, () => view.GetRowCellValue(WaitForRow(view, "Username", "ana"), "LastName")), "Berg"),
+                          "the edited last name is listed");
+                Post(main, main.Close);
+            }
+        }
+
+        private class NewPasswordJob : AdministrationJob
+        {
+            protected override void Run()
+            {
+                Form main = Login("ana", "Ana456");
+                Check(OnUi(main, () => NcApplicationContext.LoggedUser.LastName) == "Berg", "ana is logged in with the password the administrator set");
+            }
+        }
+    }
+
+    /// <summary>
+    /// Steps the administration jobs share.
+    /// </summary>
+    public abstract class AdministrationJob : UiJob
+    {
+        protected static Form Login(string username, string password)
+        {
+            Form login = WaitForForm("LoginForm");
+            Type(login, "_UsernameTextEdit", username);
+            Type(login, "_PasswordTextEdit", password);
+            Click(login, "_ConfirmBasicSimpleButton");
+            return WaitForForm("MainForm");
+        }
+
+        /// <summary>
+        /// Runs the action as its menu item does and waits for its module form. The security
+        /// actions have no menu item in local mode (AAction.SetSecurityActionsVisible): their item
+        /// is made here as the menu generator makes it, without showing it.
+        /// </summary>
+        protected static Form RunAction<T>(Form main, string formName) where T : AAction
+        {
+            AAction action = OnUi(main, () => NcApplicationContext.MenuManager.GetAction(typeof(T)));
+            Check(action != null, typeof(T).Name + " is not among the logged user's actions");
+            Post(main, () =>
+            {
+                DxMenuModuleController item = action.Component as DxMenuModuleController;
+                if (item == null)
+                {
+                    item = new DxMenuModuleController();
+                    item.Name = typeof(T).Name;
+                    item.ShowDialog = action.ShowDialog;
+                    AModuleAction moduleAction = action as AModuleAction;
+                    if (moduleAction != null && moduleAction.ModuleType != null)
+                    {
+                        item.ModuleType = moduleAction.ModuleType;
+                        item.DtoType = moduleAction.DtoType;
+                        item.RecordsPerPage = moduleAction.RecordsPerPage;
+                    }
+                    item.Action = action;
+                    action.MainForm = (SyvaRex.Client.Common.Presentation.Forms.IMainForm)main;
+                    action.Component = item;
+                }
+                action.Execute(item, EventArgs.Empty);
+            });
+            return WaitForForm(formName);
+        }
+
+        /// <summary>
+        /// Clicks the button of the main window's record toolbar that performs that action.
+        /// </summary>
+        protected static void ClickToolbar(Form main, string actionKey)
+        {
+            string caption = LocalizationManager.GetLocalizedText(actionKey);
+            ToolStripItem button = OnUi(main, () => Descendants<ToolStrip>(main).SelectMany(s => s.Items.Cast<ToolStripItem>())
+                .FirstOrDefault(i => i.Text == caption));
+            Check(button != null, "the record toolbar has no button " + caption);
+            WaitUntil(() => OnUi(main, () => button.Enabled && button.Available), "the toolbar button " + caption + " is enabled");
+            Post(main, button.PerformClick);
+        }
+
+        /// <summary>
+        /// Fills the user form as a user types.
+        /// </summary>
+        protected static void FillUser(Form user, string username, string firstName, string lastName, string email, string password)
+        {
+            Type(user, "_UsernameTextEdit", username);
+            Type(user, "_FirstNameTextEdit", firstName);
+            Type(user, "_LastNameTextEdit", lastName);
+            Type(user, "_EmailTextEdit", email);
+            Type(user, "_PasswordTextEdit", password);
+            Type(user, "_PasswordConfirmTextEdit", password);
+        }
+
+        /// <summary>
+        /// Waits for the message box the form opens, closes it and gives its texts.
+        /// </summary>
+        protected static string CloseMessage(Form owner)
+        {
+            Form[] before = { owner };
+            Form box = WaitFor(() => OpenForms().FirstOrDefault(f => f.Visible && f.Modal && f != owner
+                && f.GetType().Name != "SysUserForm" && f.GetType().Name != "ResetPasswordForm" && f.GetType().Name != "RoleForm"
+                && f.GetType().Name != "SelectionForm" && f.GetType().Name != "SysObjectForm"), "a message of " + owner.Name);
+            // A plain message box draws its text: it is read from the box's own fields.
+            string text = OnUi(box, () => box.Text + " " + string.Join(" ", All(box).Select(c => c.Text)) + " " + string.Join(" ",
+                box.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly)
+                    .Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(box))));
+            Post(box, box.Close);
+            WaitUntil(() => !OnUi(owner, () => box.Visible), "the message closes");
+            return text;
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> All(Control root)
+        {
+            foreach (Control child in root.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in All(child))
+                {
+                    yield return grandChild;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The handle of the first row whose field has that value, once there is one.
+        /// </summary>
+        protected static int WaitForRow(ColumnView view, string field, object value)
+        {
+            Control grid = view.GridControl;
+            return (int)WaitFor(() => OnUi(grid, () => (object)Enumerable.Range(0, view.RowCount)
+                .Cast<int?>().FirstOrDefault(r => Equals(view.GetRowCellValue(r.Value, field), value))), "a row with " + field + " " + value);
+        }
+
+        protected static void FocusRow(ColumnView view, int row)
+        {
+            OnUi(view.GridControl, () => view.FocusedRowHandle = row);
+        }
+
+        protected static ColumnView Grid(Form form)
+        {
+            GridControl grid = WaitFor(() => Descendants<GridControl>(form).FirstOrDefault(), "the grid of " + form.Name);
+            return (ColumnView)OnUi(form, () => grid.MainView);
+        }
+    }
+}

@@ -48,7 +48,7 @@ namespace SyvaRex.Client.Presenters.Security.Presenters
             string encryptedNewPassword = Cryptography.GetInstance().Encrypt(_View.GetNewPassword);
             Remote.GetInstance().SetPassword(_IdSystemUser, encryptedOldPassword, encryptedNewPassword, isLoggedUser);
 
-            _View.ShowInformationMessage(NcResx.PasswordChangedSuccess, LocalizationManager.GetLocalizedText(NcResx.Information));
+            _View.ShowInformationMessage(LocalizationManager.GetLocalizedText(NcResx.PasswordChangedSuccess), LocalizationManager.GetLocalizedText(NcResx.Information));
             _View.Close();
         }
     }

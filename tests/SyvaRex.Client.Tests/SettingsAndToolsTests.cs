@@ -1,0 +1,170 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using SyvaRex.Client.Common;
+using SyvaRex.Client.Common.ApplicationEngine;
+using SyvaRex.Client.Common.Presentation.Actions.System;
+using SyvaRex.Server.Data.Settings;
+using Xunit;
+
+namespace SyvaRex.Client.Tests
+{
+    /// <summary>
+    /// The small jobs of the File, Accessories, Language and Help menus on the running client:
+    /// password, settings, language, log out and exit, about, the accessories, connection setup,
+    /// the error box and the welcome page.
+    /// </summary>
+    [Collection(ClientCollection.Name)]
+    public class SettingsAndToolsTests
+    {
+        [Fact]
+        public void PasswordChangeRefusesAWrongOldPasswordAndTakesTheRightOne()
+        {
+            using (ClientApp app = new ClientApp())
+            {
+                app.Do<PasswordJob>();
+            }
+        }
+
+        [Fact]
+        public void ApplicationAndUserSettingsAreSavedAndReadBack()
+        {
+            using (ClientApp app = new ClientApp())
+            {
+                app.Do<SettingsJob>();
+            }
+        }
+
+        /// <summary>
+        /// A job on the main window of the superuser.
+        /// </summary>
+        public abstract class LoggedInJob : UiJob
+        {
+            protected Form Main;
+
+            protected override void Run()
+            {
+                Form login = WaitForForm("LoginForm");
+                Type(login, "_UsernameTextEdit", "admin");
+                Type(login, "_PasswordTextEdit", "Start123");
+                Click(login, "_ConfirmBasicSimpleButton");
+                Main = WaitForForm("MainForm");
+                Work();
+            }
+
+            protected abstract void Work();
+
+            /// <summary>
+            /// Runs the action as its menu item does; the action may open a modal dialog.
+            /// </summary>
+            protected void Execute<T>() where T : AAction
+            {
+                AAction action = OnUi(Main, () => NcApplicationContext.MenuManager.GetAction(typeof(T)));
+                Check(action != null, typeof(T).Name + " is not among the actions");
+                Post(Main, () => action.Execute(Main, EventArgs.Empty));
+            }
+
+            /// <summary>
+            /// True once the form is closed (a closed dialog is only hidden).
+            /// </summary>
+            protected static bool Gone(Form form)
+            {
+                return form.IsDisposed || !form.Visible || !OpenForms().Contains(form);
+            }
+
+            /// <summary>
+            /// The message box that opens next (the client's information box or a WinForms one):
+            /// its text, after it was closed with that button.
+            /// </summary>
+            protected static string Answer(string button)
+            {
+                Form box = WaitFor(() => OpenForms().FirstOrDefault(f => f.Visible && (f.GetType().Name == "MessageBoxForm" || f.GetType().Name == "DxInfoMessageBox")), "a message box");
+                Control label = box.GetType().Name == "DxInfoMessageBox" ? Find(box, "_MessageLabel") : null;
+                string text = label != null
+                                  ? OnUi(label, () => label.Text)
+                                  : OnUi(box, () => (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+                Button answer = Descendants<Button>(box).First(b => b.Text == button);
+                Post(answer, answer.PerformClick);
+                WaitUntil(() => Gone(box), "the message box to close");
+                return text;
+            }
+        }
+
+        private class PasswordJob : LoggedInJob
+        {
+            protected override void Work()
+            {
+                Execute<ChangePasswordAction>();
+                Form form = WaitForForm("ResetPasswordForm");
+                Type(form, "_CurrentPasswordTextEdit", "wrong");
+                Type(form, "_NewPasswordTextEdit", "Secret456");
+                Type(form, "_NewPasswordConfirmTextEdit", "Secret456");
+                Click(form, "_ConfirmButton");
+                string refusal = Answer("OK");
+                Check(refusal.Contains("old password is incorrect"), "refusal: " + refusal);
+                Check(OnUi(form, () => form.Visible), "the password form stays after a wrong old password");
+
+                Type(form, "_CurrentPasswordTextEdit", "Start123");
+                Click(form, "_ConfirmButton");
+                string success = Answer("OK");
+                Check(success == "The password has been changed.", "success: " + success);
+                WaitUntil(() => Gone(form), "the password form to close");
+
+                // The new password is the current one now: changing it back takes it.
+                Execute<ChangePasswordAction>();
+                form = WaitForForm("ResetPasswordForm");
+                Type(form, "_CurrentPasswordTextEdit", "Secret456");
+                Type(form, "_NewPasswordTextEdit", "Start123");
+                Type(form, "_NewPasswordConfirmTextEdit", "Start123");
+                Click(form, "_ConfirmButton");
+                Check(Answer("OK") == success, "the second change succeeds");
+                WaitUntil(() => Gone(form), "the password form to close");
+            }
+        }
+
+        private class SettingsJob : LoggedInJob
+        {
+            protected override void Work()
+            {
+                // A changed value is saved; Cancel then drops the client's copy, so the next
+                // opening reads the settings from the server.
+                const string Layout = "DisableGenericEntityFormLayoutChanges";
+                bool layout = (bool)EditSettings<ApplicationSettingsAction>(Layout, v => !(bool)v, "_ConfirmButton");
+                EditSettings<ApplicationSettingsAction>(Layout, null, "_CancelButton");
+                Check(!layout == (bool)EditSettings<ApplicationSettingsAction>(Layout, null, "_CancelButton"), "the application setting was read back");
+
+                const string Records = "DefaultMaxNumberOfRecordsToShowInGrid";
+                int records = (int)EditSettings<UserSettingsAction>(Records, v => (int)v + 23, "_ConfirmButton");
+                EditSettings<UserSettingsAction>(Records, null, "_CancelButton");
+                Check(records + 23 == (int)EditSettings<UserSettingsAction>(Records, null, "_CancelButton"), "the user setting was read back");
+            }
+
+            /// <summary>
+            /// Opens the settings in the property grid, changes the property as the grid's editor
+            /// does, closes the form with the button and gives the value shown on opening.
+            /// </summary>
+            private object EditSettings<T>(string property, Func<object, object> change, string button) where T : AAction
+            {
+                Execute<T>();
+                Form form = WaitForForm("PropertyGridForm");
+                PropertyGrid grid = Descendants<PropertyGrid>(form).First();
+                object shown = OnUi(grid, () =>
+                                              {
+                                                  PropertyDescriptor descriptor = TypeDescriptor.GetProperties(grid.SelectedObject)[property];
+                                                  object value = descriptor.GetValue(grid.SelectedObject);
+                                                  if (change != null)
+                                                  {
+                                                      descriptor.SetValue(grid.SelectedObject, change(value));
+                                                      grid.Refresh();
+                                                  }
+                                                  return value;
+                                              });
+                Click(form, button);
+                WaitUntil(() => Gone(form), "the settings form to close");
+                return shown;
+            }
+        }
+    }
+}

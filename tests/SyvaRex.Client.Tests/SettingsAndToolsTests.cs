@@ -1,7 +1,9 @@
 using System;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using SyvaRex.Client.Common;
 using SyvaRex.Client.Common.ApplicationEngine;
@@ -37,6 +39,49 @@ namespace SyvaRex.Client.Tests
             }
         }
 
+        [Fact]
+        public void AboutShowsTheProgramAndItsVersion()
+        {
+            using (ClientApp app = new ClientApp())
+            {
+                app.Do<AboutJob>();
+            }
+        }
+
+        [Fact]
+        public void CalculatorNotepadAndExplorerStartTheirPrograms()
+        {
+            // The stand-ins of stubs/bin record their start in the file SYVAREX_STARTED_LOG names.
+            string log = Path.Combine(Path.GetTempPath(), "syvarex-started-" + Guid.NewGuid() + ".log");
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", StubsBin() + Path.PathSeparator + path);
+            Environment.SetEnvironmentVariable("SYVAREX_STARTED_LOG", log);
+            try
+            {
+                using (ClientApp app = new ClientApp())
+                {
+                    app.Do<AccessoriesJob>();
+                    DateTime end = DateTime.Now.AddSeconds(30);
+                    while (DateTime.Now < end && (!File.Exists(log) || File.ReadAllLines(log).Length < 3))
+                    {
+                        System.Threading.Thread.Sleep(200);
+                    }
+                    Assert.Equal(new[] { "calc.exe", "explorer.exe", "notepad.exe" }, File.ReadAllLines(log).Select(l => l.Trim()).OrderBy(l => l));
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+                Environment.SetEnvironmentVariable("SYVAREX_STARTED_LOG", null);
+                File.Delete(log);
+            }
+        }
+
+        private static string StubsBin([CallerFilePath] string source = null)
+        {
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(source), "..", "..", "stubs", "bin"));
+        }
+
         /// <summary>
         /// A job on the main window of the superuser.
         /// </summary>
@@ -64,6 +109,18 @@ namespace SyvaRex.Client.Tests
                 AAction action = OnUi(Main, () => NcApplicationContext.MenuManager.GetAction(typeof(T)));
                 Check(action != null, typeof(T).Name + " is not among the actions");
                 Post(Main, () => action.Execute(Main, EventArgs.Empty));
+            }
+
+            /// <summary>
+            /// Clicks the item of the main menu as the user does; it may open a modal dialog.
+            /// </summary>
+            protected void ClickMenu(string group, string item)
+            {
+                MenuStrip menu = Descendants<MenuStrip>(Main).First();
+                ToolStripItem found = OnUi(menu, () => menu.Items.OfType<ToolStripMenuItem>().First(i => i.Text == group)
+                                                           .DropDownItems.Cast<ToolStripItem>().FirstOrDefault(i => i.Text == item));
+                Check(found != null, "no menu item " + group + " > " + item);
+                Post(menu, found.PerformClick);
             }
 
             /// <summary>
@@ -121,6 +178,31 @@ namespace SyvaRex.Client.Tests
                 Click(form, "_ConfirmButton");
                 Check(Answer("OK") == success, "the second change succeeds");
                 WaitUntil(() => Gone(form), "the password form to close");
+            }
+        }
+
+        private class AboutJob : LoggedInJob
+        {
+            protected override void Work()
+            {
+                ClickMenu("Help", "About");
+                Form about = WaitForForm("AboutForm");
+                Control version = Find(about, "_VersionNameLabel");
+                Control project = Find(about, "_ProjectNameLabel");
+                Check(OnUi(version, () => version.Text) == NcApplicationContext.Version, "version: " + OnUi(version, () => version.Text));
+                Check(OnUi(project, () => project.Text) == OnUi(Main, () => Main.Text), "project: " + OnUi(project, () => project.Text));
+                Click(about, "_OKButton");
+                WaitUntil(() => Gone(about), "the about form to close");
+            }
+        }
+
+        private class AccessoriesJob : LoggedInJob
+        {
+            protected override void Work()
+            {
+                ClickMenu("Accessories", "Calculator");
+                ClickMenu("Accessories", "Notepad");
+                ClickMenu("Accessories", "Explorer");
             }
         }
 

@@ -10,6 +10,7 @@ using SyvaRex.Client.Common.Presentation.Forms;
 using SyvaRex.Client.Controls.Dx.Common.Actions;
 using SyvaRex.Client.Controls.Core.Presentation.Actions.System;
 using SyvaRex.Client.Controls.Dx.Core.Controls;
+using SyvaRex.Server.Common.Core.Localization;
 using Xunit;
 
 namespace SyvaRex.Client.Tests
@@ -64,6 +65,112 @@ namespace SyvaRex.Client.Tests
                 WaitForFocusedRow(grid, matches[0], "Find next from the last match (wraps to the first)");
             }
         }
+
+        [Fact]
+        public void ExportWritesTheRowsOfTheTableInEachFormatOfTheExportDialog()
+        {
+            using (ClientApp app = new ClientApp())
+            {
+                app.Do<ExportJob>();
+            }
+        }
+
+        /// <summary>
+        /// The system objects table: the toolbar's Export opens the export dialog; each of its
+        /// links asks for a file name and writes the rows of the table there.
+        /// </summary>
+        private class ExportJob : ModuleTableJob
+        {
+            private static readonly string[][] Formats =
+                {
+                    new[] { "_ExportToExcelNCLinkLabel", ".xls" }, new[] { "_ExportToExcel2007NCLinkLabel", ".xlsx" },
+                    new[] { "_ExportToTxtNCLinkLabel", ".txt" }, new[] { "_ExportToHtmlNCLinkLabel", ".html" },
+                    new[] { "_ExportToMhtNCLinkLabel", ".mht" }, new[] { "_ExportToXmlNCLinkLabel", ".xml" },
+                    new[] { "_ExportToRtfNCLinkLabel", ".rtf" }, new[] { "_ExportToPdfNCLinkLabel", ".pdf" }
+                };
+
+            protected override void Run()
+            {
+                Form main = LogIn();
+                Form table = OpenModule(main, typeof(SystemObjectsAction), "DxSystemObjectListForm");
+                string[] rows = ShortestColumnTexts(Descendants<NcXtraGrid>(table).First());
+                Check(rows.Length > 10, "the table shows " + rows.Length + " rows");
+                string folder = Path.Combine(Path.GetTempPath(), "syvarex-export-" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(folder);
+                try
+                {
+                    ClickToolbar(main, "Export");
+                    Form export = WaitForForm("GridViewExportForm");
+                    foreach (string[] format in Formats)
+                    {
+                        DevExpress.XtraEditors.HyperLinkEdit link = (DevExpress.XtraEditors.HyperLinkEdit)Find(export, format[0]);
+                        Post(link, link.ShowBrowser);
+                        string file = Path.Combine(folder, "SystemObjects" + format[1]);
+                        SaveAs(file);
+                        WaitUntil(() => File.Exists(file) && new FileInfo(file).Length > 0, format[1] + " file written", 30);
+                        string content = ReadExport(file);
+                        string[] missing = rows.Where(r => content.IndexOf(r, StringComparison.Ordinal) < 0).ToArray();
+                        Check(missing.Length == 0, format[1] + " export lacks the rows " + string.Join(", ", missing));
+                    }
+                    Click(export, "_CloseButton");
+                    WaitUntil(() => !OpenForms().Any(f => f == export && f.Visible), "the export dialog closed");
+                }
+                finally
+                {
+                    Directory.Delete(folder, true);
+                }
+            }
+
+            /// <summary>
+            /// The texts of a column that tells the rows apart, the one whose longest text is the
+            /// shortest (each fits in the narrowest format, the PDF page), one per row.
+            /// </summary>
+            private static string[] ShortestColumnTexts(NcXtraGrid grid)
+            {
+                return OnUi(grid, () =>
+                {
+                    string[][] columns = Enumerable.Range(0, grid.ColumnsCount)
+                        .Select(c => Enumerable.Range(0, grid.RowCount).Select(r => Convert.ToString(grid.GetCellValueAt(r, c))).ToArray())
+                        .Where(texts => texts.All(t => t.Length > 3) && texts.Distinct().Count() == texts.Length)
+                        .ToArray();
+                    return columns.OrderBy(texts => texts.Max(t => t.Length)).First();
+                });
+            }
+
+            private static string ReadExport(string file)
+            {
+                if (file.EndsWith(".xlsx"))
+                {
+                    // The workbook's parts, read through System.IO.Compression's ZipFile (the test
+                    // project does not reference that assembly).
+                    System.Type zipFile = System.Type.GetType("System.IO.Compression.ZipFile, System.IO.Compression.FileSystem, " +
+                                                              "Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089", true);
+                    IDisposable zip = (IDisposable)zipFile.GetMethod("OpenRead").Invoke(null, new object[] { file });
+                    using (zip)
+                    {
+                        StringBuilder parts = new StringBuilder();
+                        foreach (object entry in (System.Collections.IEnumerable)zip.GetType().GetProperty("Entries").GetValue(zip, null))
+                        {
+                            using (StreamReader reader = new StreamReader((Stream)entry.GetType().GetMethod("Open").Invoke(entry, null)))
+                            {
+                                parts.Append(reader.ReadToEnd());
+                            }
+                        }
+                        return parts.ToString();
+                    }
+                }
+                string content = File.ReadAllText(file, Encoding.GetEncoding(1252));
+                if (file.EndsWith(".mht"))
+                {
+                    // The page is the base64 body of the first part.
+                    string[] lines = content.Split(new[] { "\r\n" }, StringSplitOptions.None);
+                    int start = Array.FindIndex(lines, l => l.StartsWith("Content-Location")) + 2;
+                    int end = Array.FindIndex(lines, start, l => l.Length == 0);
+                    content += Encoding.UTF8.GetString(Convert.FromBase64String(string.Concat(lines.Skip(start).Take(end - start))));
+                }
+                return content;
+            }
+        }
     }
 
     /// <summary>
@@ -95,6 +202,31 @@ namespace SyvaRex.Client.Tests
                 .DropDownItems.Cast<ToolStripItem>().First(i => i.Text == item));
             Check(OnUi(menu, () => menuItem.Enabled), group + " > " + item + " is disabled");
             Post(menu, menuItem.PerformClick);
+        }
+
+        /// <summary>
+        /// Clicks the button of the main window's record toolbar that performs that action.
+        /// </summary>
+        protected static void ClickToolbar(Form main, string actionKey)
+        {
+            string caption = LocalizationManager.GetLocalizedText(actionKey);
+            ToolStripItem button = OnUi(main, () => Descendants<ToolStrip>(main).Where(s => !(s is MenuStrip))
+                .SelectMany(s => s.Items.Cast<ToolStripItem>()).First(i => i.Text == caption));
+            Check(OnUi(main, () => button.Enabled), "the toolbar button " + caption + " is disabled");
+            Post(main, button.PerformClick);
+        }
+
+        /// <summary>
+        /// Answers the save file dialog with the file name and its Save button.
+        /// </summary>
+        protected static void SaveAs(string file)
+        {
+            Form dialog = WaitForForm("DialogForm");
+            ComboBox fileName = Descendants<ComboBox>(dialog).First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle != ComboBoxStyle.DropDownList);
+            OnUi(fileName, () => fileName.Text = file);
+            Button save = Descendants<Button>(dialog).First(b => b.Text == "Save");
+            Post(save, save.PerformClick);
+            WaitUntil(() => !OpenForms().Any(f => f == dialog && f.Visible), "the save file dialog closed");
         }
 
         protected static void WaitForFocusedRow(NcXtraGrid grid, int row, string what)

@@ -198,7 +198,7 @@ namespace SyvaRex.Client.Common.Presentation.Presenters
 
         /// <summary>
         /// The events every managed table raises besides add, edit and delete: the searches of
-        /// its filter.
+        /// its filter, and preview, print and export.
         /// </summary>
         protected void SubscribeToCommonTableViewEvents()
         {
@@ -208,6 +208,31 @@ namespace SyvaRex.Client.Common.Presentation.Presenters
                 table.RaiseRefreshDataOnTextSearch += OnRefreshDataOnTextSearch;
                 table.RaiseRefreshDataOnAdvancedWhereFilterSearch += OnRefreshDataOnAdvancedWhereFilterSearch;
             }
+            // Preview, print and export of the record toolbar act on the table itself.
+            if (_View is IPrintable)
+            {
+                ((IPrintable)_View).RaisePreview += OnPreview;
+                ((IPrintable)_View).RaisePrint += OnPrint;
+            }
+            if (_View is IOfficeExportable)
+            {
+                ((IOfficeExportable)_View).RaiseExport += OnExport;
+            }
+        }
+
+        private void OnPreview(object sender, EventArgs e)
+        {
+            ((IPrintable)_View).Preview(_DtoType.Name);
+        }
+
+        private void OnPrint(object sender, EventArgs e)
+        {
+            ((IPrintable)_View).Print(_DtoType.Name);
+        }
+
+        private void OnExport(object sender, EventArgs e)
+        {
+            ((IOfficeExportable)_View).Export(_DtoType.Name);
         }
 
         private void OnRefreshDataOnTextSearch(object sender, EventArgs e)

@@ -3,6 +3,8 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
+using System.Xml;
+using DevExpress.XtraGrid.Columns;
 using SyvaRex.Client.Common.ApplicationEngine;
 using SyvaRex.Client.Common.Presentation.Actions.Custom;
 using SyvaRex.Client.Common.Presentation.Actions.System;
@@ -171,6 +173,68 @@ namespace SyvaRex.Client.Tests
                 return content;
             }
         }
+
+        [Fact]
+        public void TheGridLayoutIsSavedOnClosingRestoredOnOpeningAndReset()
+        {
+            using (ClientApp app = new ClientApp())
+            {
+                app.Do<LayoutJob>();
+            }
+        }
+
+        /// <summary>
+        /// The system objects table: a column the user moved to the front and widened stays so
+        /// when the table is closed (the layout goes to the XML file of its DTO type in the
+        /// application data folder) and opened again; Reset grid layout deletes the file and
+        /// puts the columns back as the DTO type defines them.
+        /// </summary>
+        private class LayoutJob : ModuleTableJob
+        {
+            protected override void Run()
+            {
+                Form main = LogIn();
+                Form table = OpenModule(main, typeof(SystemObjectsAction), "DxSystemObjectListForm");
+                NcXtraGrid grid = Descendants<NcXtraGrid>(table).First();
+                RunAction(main, typeof(ResetGridLayoutAction));
+                string file = OnUi(grid, () => grid.GetFileName());
+                string[] defaultOrder = VisibleColumns(grid);
+                Check(defaultOrder.Length >= 3 && !File.Exists(file), "default layout: " + string.Join(", ", defaultOrder));
+
+                string moved = defaultOrder[defaultOrder.Length - 1];
+                OnUi(grid, () =>
+                {
+                    GridColumn column = grid.GridView.Columns[moved];
+                    column.VisibleIndex = 0;
+                    column.Width = 333;
+                });
+                string[] userOrder = VisibleColumns(grid);
+                Check(userOrder[0] == moved, "moved column: " + string.Join(", ", userOrder));
+
+                Post(table, table.Close);
+                WaitUntil(() => File.Exists(file), "the layout file " + file, 30);
+                XmlElement saved = new XmlDocument { InnerXml = File.ReadAllText(file) }.DocumentElement
+                    .GetElementsByTagName("Column").Cast<XmlElement>().First(c => c.GetAttribute("FieldName") == moved);
+                Check(saved.GetAttribute("VisibleIndex") == "0" && saved.GetAttribute("Width") == "333", "saved layout: " + saved.OuterXml);
+
+                table = OpenModule(main, typeof(SystemObjectsAction), "DxSystemObjectListForm");
+                grid = Descendants<NcXtraGrid>(table).First();
+                NcXtraGrid reopened = grid;
+                WaitUntil(() => OnUi(reopened, () => reopened.RowCount) > 0, "the reopened table's rows");
+                string[] restored = VisibleColumns(grid);
+                Check(restored.SequenceEqual(userOrder) && OnUi(reopened, () => reopened.GridView.Columns[moved].Width) == 333,
+                      "restored layout: " + string.Join(", ", restored));
+
+                RunAction(main, typeof(ResetGridLayoutAction));
+                string[] reset = VisibleColumns(grid);
+                Check(reset.SequenceEqual(defaultOrder) && !File.Exists(file), "reset layout: " + string.Join(", ", reset));
+            }
+
+            private static string[] VisibleColumns(NcXtraGrid grid)
+            {
+                return OnUi(grid, () => grid.GridView.GetVisibleColumns().Select(c => c.FieldName).ToArray());
+            }
+        }
     }
 
     /// <summary>
@@ -227,6 +291,16 @@ namespace SyvaRex.Client.Tests
             Button save = Descendants<Button>(dialog).First(b => b.Text == "Save");
             Post(save, save.PerformClick);
             WaitUntil(() => !OpenForms().Any(f => f == dialog && f.Visible), "the save file dialog closed");
+        }
+
+        /// <summary>
+        /// Runs an action of the logged user's menu as its menu item does.
+        /// </summary>
+        protected static void RunAction(Form main, System.Type actionType)
+        {
+            AAction action = OnUi(main, () => NcApplicationContext.MenuManager.GetAction(actionType));
+            Check(action != null, actionType.Name + " is not among the logged user's actions");
+            OnUi(main, () => action.Execute(main, EventArgs.Empty));
         }
 
         protected static void WaitForFocusedRow(NcXtraGrid grid, int row, string what)

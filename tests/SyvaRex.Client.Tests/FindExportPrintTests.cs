@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -233,6 +235,76 @@ namespace SyvaRex.Client.Tests
             private static string[] VisibleColumns(NcXtraGrid grid)
             {
                 return OnUi(grid, () => grid.GridView.GetVisibleColumns().Select(c => c.FieldName).ToArray());
+            }
+        }
+
+        [Fact]
+        public void PreviewShowsThePagesOfTheTableAndPrintAsksForAPrinter()
+        {
+            using (ClientApp app = new ClientApp())
+            {
+                app.Do<PreviewAndPrintJob>();
+            }
+        }
+
+        /// <summary>
+        /// The system objects table: the toolbar's Preview shows the table's pages (header and
+        /// every row drawn as the printer gets them; this machine has no printer, so the preview
+        /// is the grid's own page drawing) and Print opens the print dialog with the printers mono
+        /// knows (none here, so the dialog is cancelled and nothing is printed).
+        /// </summary>
+        private class PreviewAndPrintJob : ModuleTableJob
+        {
+            protected override void Run()
+            {
+                Form main = LogIn();
+                Form table = OpenModule(main, typeof(SystemObjectsAction), "DxSystemObjectListForm");
+                NcXtraGrid grid = Descendants<NcXtraGrid>(table).First();
+                int rows = OnUi(grid, () => grid.RowCount);
+                bool hasPrinter = PrinterSettings.InstalledPrinters.Count > 0;
+
+                ClickToolbar(main, "Preview");
+                Form preview = WaitForForm(hasPrinter ? "PrintPreviewDialog" : "TablePreviewForm");
+                if (!hasPrinter)
+                {
+                    Bitmap[] pages = Descendants<PictureBox>(preview).Select(p => (Bitmap)p.Image).ToArray();
+                    int[] rowsOnPages = OnUi(preview, () => pages.Select(CountTableRows).ToArray());
+                    Check(pages.Length > 0 && rowsOnPages.Sum() == rows,
+                          rows + " rows in the table, on the preview's pages: " + string.Join(", ", rowsOnPages));
+                }
+                Post(preview, preview.Close);
+                WaitUntil(() => !OpenForms().Any(f => f == preview && f.Visible), "the preview closed");
+
+                ClickToolbar(main, "Print");
+                Form print = WaitForForm("DialogForm");
+                Check(print.Text == "Print", "the dialog " + print.Text);
+                ComboBox printers = Descendants<ComboBox>(print).First();
+                string[] listed = OnUi(printers, () => printers.Items.Cast<object>().Select(Convert.ToString).ToArray());
+                Check(listed.SequenceEqual(PrinterSettings.InstalledPrinters.Cast<string>()), "printers: " + string.Join(", ", listed));
+                Button cancel = Descendants<Button>(print).First(b => b.Text == "Cancel");
+                Post(cancel, cancel.PerformClick);
+                WaitUntil(() => !OpenForms().Any(f => f == print && f.Visible), "the print dialog closed");
+                Check(OpenForms().Count(f => f.Visible) == 2, "open forms: " + string.Join(", ", OpenForms().Select(f => f.Name)));
+            }
+
+            /// <summary>
+            /// The rows of the table drawn on a page: its cells are framed in dark gray, so a
+            /// line down the first column crosses one frame more than the rows and the header.
+            /// </summary>
+            private static int CountTableRows(Bitmap page)
+            {
+                int frames = 0;
+                bool onFrame = false;
+                for (int y = 0; y < page.Height; y++)
+                {
+                    bool frame = page.GetPixel(101, y).ToArgb() == Color.DarkGray.ToArgb();
+                    if (frame && !onFrame)
+                    {
+                        frames++;
+                    }
+                    onFrame = frame;
+                }
+                return Math.Max(0, frames - 2);
             }
         }
     }

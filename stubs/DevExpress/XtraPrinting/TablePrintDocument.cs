@@ -1,7 +1,9 @@
 // A small replacement for the DevExpress WinForms controls, written for this project; it is not the
 // vendor's code. Prints a table (column headers, rows, group captions) with
-// System.Drawing.Printing.PrintDocument, page by page, and shows it in a PrintPreviewDialog.
+// System.Drawing.Printing.PrintDocument, page by page, and shows it in a PrintPreviewDialog (or,
+// where no printer is installed, in a TablePreviewForm of the pages it draws itself).
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
@@ -112,18 +114,56 @@ namespace DevExpress.XtraPrinting
         }
 
         /// <summary>
-        /// Shows the print preview dialog for the table.
+        /// Shows the print preview dialog for the table. Like the vendor's preview it needs no
+        /// printer: mono's preview dialog runs only for an installed (CUPS) printer, so without
+        /// one the pages are drawn here and shown in a preview form of their own.
         /// </summary>
         public static void ShowPreview(TableData table, IWin32Window owner)
         {
             using (TablePrintDocument document = new TablePrintDocument(table))
-            using (PrintPreviewDialog dialog = new PrintPreviewDialog())
             {
-                dialog.Document = document;
-                dialog.Width = 800;
-                dialog.Height = 600;
-                dialog.ShowDialog(owner);
+                if (PrinterSettings.InstalledPrinters.Count == 0)
+                {
+                    using (TablePreviewForm form = new TablePreviewForm(document.DocumentName, document.RenderPages()))
+                        form.ShowDialog(owner);
+                    return;
+                }
+                using (PrintPreviewDialog dialog = new PrintPreviewDialog())
+                {
+                    dialog.Document = document;
+                    dialog.Width = 800;
+                    dialog.Height = 600;
+                    dialog.ShowDialog(owner);
+                }
             }
+        }
+
+        /// <summary>
+        /// Draws the pages as a printer would, on A4 pages at 100 dots per inch (the unit of
+        /// printer coordinates) with one-inch margins.
+        /// </summary>
+        public IList<Bitmap> RenderPages()
+        {
+            const int width = 827, height = 1169, margin = 100;
+            List<Bitmap> pages = new List<Bitmap>();
+            OnBeginPrint(new PrintEventArgs());
+            bool hasMorePages = true;
+            while (hasMorePages)
+            {
+                Bitmap page = new Bitmap(width, height);
+                page.SetResolution(100, 100);
+                using (Graphics g = Graphics.FromImage(page))
+                {
+                    g.Clear(Color.White);
+                    PrintPageEventArgs e = new PrintPageEventArgs(g, new Rectangle(margin, margin, width - 2 * margin, height - 2 * margin),
+                                                                  new Rectangle(0, 0, width, height), DefaultPageSettings);
+                    OnPrintPage(e);
+                    hasMorePages = e.HasMorePages;
+                }
+                pages.Add(page);
+            }
+            OnEndPrint(new PrintEventArgs());
+            return pages;
         }
 
         /// <summary>

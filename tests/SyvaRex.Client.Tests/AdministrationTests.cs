@@ -86,6 +86,72 @@ namespace SyvaRex.Client.Tests
                 Check(OnUi(main, () => NcApplicationContext.LoggedUser.LastName) == "Berg", "ana is logged in with the password the administrator set");
             }
         }
+
+        [Fact]
+        public void RolesHoldUsersAndPermissions()
+        {
+            using (ClientApp app = new ClientApp())
+            {
+                app.Do<RolesJob>();
+            }
+        }
+
+        private class RolesJob : AdministrationJob
+        {
+            protected override void Run()
+            {
+                Form main = Login("admin", "Start123");
+                Form roles = RunAction<SystemRolesAction>(main, "DxSystemRoleListForm");
+                ColumnView view = Grid(roles);
+
+                ClickToolbar(main, "AddRecord");
+                Form role = WaitForForm("RoleForm");
+                Type(role, "_NameTextEdit", "Readers");
+                Click(role, "_AddUserButton");
+                Form selection = WaitForForm("SelectionForm");
+                ColumnView candidates = Grid(selection);
+                int admin = WaitForRow(candidates, "Username", "admin");
+                OnUi(selection, () => candidates.SelectRow(admin));
+                Click(selection, "_ConfirmButton");
+                WaitUntil(() => !OnUi(main, () => selection.Visible), "the selection closes");
+                DataGridView members = (DataGridView)Find(role, "_UsersGridView");
+                Check(OnUi(role, () => members.Rows.Count == 1 && Equals(members.Rows[0].Cells["Username"].Value, "admin")), "admin is in the role");
+
+                // Permissions: the role may read the tasks and run the calculator from the menu.
+                SelectTab(role, "_PermissionsTabControl", 0);
+                Tick(role, "_GenericBaseEntityPermissionsGridView", "TasksEntity", "OperationTypeRead");
+                SelectTab(role, "_PermissionsTabControl", 2);
+                Tick(role, "_ActionPermissionsGridView", "CalculatorAction", "OperationTypeVisibleInMenu", "OperationTypeEnabledInMenu");
+                Click(role, "_ConfirmButton");
+                WaitUntil(() => !OnUi(main, () => role.Visible), "the role form closes after the save");
+                int readers = WaitForRow(view, "Name", "Readers");
+
+                // The role form shows what was saved; a user taken out of the role leaves it.
+                FocusRow(view, readers);
+                ClickToolbar(main, "EditRecord");
+                role = WaitForForm("RoleForm");
+                members = (DataGridView)Find(role, "_UsersGridView");
+                Check(OnUi(role, () => members.Rows.Count == 1 && Equals(members.Rows[0].Cells["Username"].Value, "admin")), "admin is saved in the role");
+                Check(Ticked(role, "_GenericBaseEntityPermissionsGridView", "TasksEntity") == "OperationTypeRead", "the entity permissions are saved: "
+                      + Ticked(role, "_GenericBaseEntityPermissionsGridView", "TasksEntity"));
+                Check(Ticked(role, "_ActionPermissionsGridView", "CalculatorAction") == "OperationTypeEnabledInMenu OperationTypeVisibleInMenu",
+                      "the action permissions are saved: " + Ticked(role, "_ActionPermissionsGridView", "CalculatorAction"));
+                OnUi(role, () => members.CurrentCell = members.Rows[0].Cells["Username"]);
+                Click(role, "_RemoveUserButton");
+                WaitUntil(() => OnUi(role, () => members.Rows.Count == 0), "admin leaves the users list");
+                Click(role, "_ConfirmButton");
+                WaitUntil(() => !OnUi(main, () => role.Visible), "the role form closes after the second save");
+
+                FocusRow(view, WaitForRow(view, "Name", "Readers"));
+                ClickToolbar(main, "EditRecord");
+                role = WaitForForm("RoleForm");
+                members = (DataGridView)Find(role, "_UsersGridView");
+                Check(OnUi(role, () => members.Rows.Count == 0), "the role is saved without users");
+                Check(Ticked(role, "_GenericBaseEntityPermissionsGridView", "TasksEntity") == "OperationTypeRead", "the permissions stay");
+                Click(role, "_CancelButton");
+                WaitUntil(() => !OnUi(main, () => role.Visible), "the role form closes");
+            }
+        }
     }
 
     /// <summary>
@@ -146,6 +212,51 @@ namespace SyvaRex.Client.Tests
             Check(button != null, "the record toolbar has no button " + caption);
             WaitUntil(() => OnUi(main, () => button.Enabled && button.Available), "the toolbar button " + caption + " is enabled");
             Post(main, button.PerformClick);
+        }
+
+        /// <summary>
+        /// The row of a role form's permission grid whose system object name has the class name.
+        /// </summary>
+        private static DataGridViewRow PermissionRow(DataGridView grid, string className)
+        {
+            return grid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => Convert.ToString(r.Cells["SystemObjectName"].Value).Split(',')[0].EndsWith("." + className));
+        }
+
+        /// <summary>
+        /// Ticks the boxes of the system object's row in a role form's permission grid, as a
+        /// click in each does.
+        /// </summary>
+        protected static void Tick(Form form, string gridName, string className, params string[] columns)
+        {
+            DataGridView grid = (DataGridView)Find(form, gridName);
+            OnUi(grid, () =>
+            {
+                DataGridViewRow row = PermissionRow(grid, className);
+                Check(row != null, gridName + " has no row for " + className);
+                foreach (string column in columns)
+                {
+                    DataGridViewCheckBoxCell cell = (DataGridViewCheckBoxCell)row.Cells[column];
+                    grid.CurrentCell = cell;
+                    grid.BeginEdit(false);
+                    cell.EditingCellFormattedValue = true;
+                    grid.NotifyCurrentCellDirty(true);
+                    grid.EndEdit();
+                }
+            });
+        }
+
+        /// <summary>
+        /// The ticked columns of the system object's row, by name, in order.
+        /// </summary>
+        protected static string Ticked(Form form, string gridName, string className)
+        {
+            DataGridView grid = (DataGridView)Find(form, gridName);
+            return OnUi(grid, () =>
+            {
+                DataGridViewRow row = PermissionRow(grid, className);
+                return row == null ? "no row" : string.Join(" ", grid.Columns.Cast<DataGridViewColumn>()
+                    .Where(c => c is DataGridViewCheckBoxColumn && Equals(row.Cells[c.Index].Value, true)).Select(c => c.Name).OrderBy(n => n));
+            });
         }
 
         /// <summary>

@@ -17,6 +17,7 @@ namespace SyvaRex.Client.Controls.Core.Security.Forms
     using SyvaRex.Server.Common.Attributes.Validation;
     using SyvaRex.Server.Common.Core.Localization;
     using SyvaRex.Server.Data.Core.DTO;
+    using SyvaRex.Server.Data.Security.DTO;
     using SyvaRex.Server.Data.Security.Entity;
 
     /// <summary>
@@ -78,7 +79,8 @@ namespace SyvaRex.Client.Controls.Core.Security.Forms
         }
 
         /// <summary>
-        /// Only the tick boxes can be changed; the id of the system object is not shown.
+        /// Only the tick boxes can be changed; the id of the system object is not shown and its
+        /// name comes first.
         /// </summary>
         private static void OnPermissionsDataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e)
         {
@@ -90,6 +92,11 @@ namespace SyvaRex.Client.Controls.Core.Security.Forms
                 {
                     column.Visible = false;
                 }
+            }
+            DataGridViewColumn nameColumn = gridView.Columns[BasePermissionsDTO.SystemObjectNameProperty];
+            if (nameColumn != null)
+            {
+                nameColumn.DisplayIndex = 0;
             }
         }
 

@@ -214,6 +214,12 @@ namespace SyvaRex.Client.Tests
             Post(main, button.PerformClick);
         }
 
+        protected static void SelectTab(Form form, string name, int index)
+        {
+            TabControl tabs = (TabControl)Find(form, name);
+            OnUi(tabs, () => tabs.SelectedIndex = index);
+        }
+
         /// <summary>
         /// The row of a role form's permission grid whose system object name has the class name.
         /// </summary>

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
+using DevExpress.XtraNavBar;
 using SyvaRex.Client.Common;
 using SyvaRex.Client.Common.ApplicationEngine;
 using SyvaRex.Client.Common.Presentation.Actions.System;
@@ -77,6 +78,15 @@ namespace SyvaRex.Client.Tests
             }
         }
 
+        [Fact]
+        public void AServerErrorShowsTheErrorBoxWithItsDetails()
+        {
+            using (ClientApp app = new ClientApp())
+            {
+                app.Do<ErrorBoxJob>();
+            }
+        }
+
         private static string StubsBin([CallerFilePath] string source = null)
         {
             return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(source), "..", "..", "stubs", "bin"));
@@ -97,6 +107,8 @@ namespace SyvaRex.Client.Tests
                 Click(login, "_ConfirmBasicSimpleButton");
                 Main = WaitForForm("MainForm");
                 Work();
+                // The program ends with its main window.
+                Post(Main, Main.Close);
             }
 
             protected abstract void Work();
@@ -203,6 +215,35 @@ namespace SyvaRex.Client.Tests
                 ClickMenu("Accessories", "Calculator");
                 ClickMenu("Accessories", "Notepad");
                 ClickMenu("Accessories", "Explorer");
+            }
+        }
+
+        private class ErrorBoxJob : LoggedInJob
+        {
+            protected override void Work()
+            {
+                // A language longer than the settings' value column holds (a MariaDB text, 65535 bytes) fails in the
+                // database when the user settings are saved.
+                Execute<UserSettingsAction>();
+                Form form = WaitForForm("PropertyGridForm");
+                PropertyGrid grid = Descendants<PropertyGrid>(form).First();
+                OnUi(grid, () => TypeDescriptor.GetProperties(grid.SelectedObject)["DefaultLanguage"].SetValue(grid.SelectedObject, new string('x', 70000)));
+                Click(form, "_ConfirmButton");
+                Form box = WaitForForm("DxSuperMessageBox");
+
+                // "Show problem details" opens the details: the operating system, the message and
+                // the exception with its stack.
+                NavBarControl show = (NavBarControl)Find(box, "_ShowDetailsNavBarControl");
+                OnUi(show, () => show.Groups.First().Expanded = true);
+                Control details = Find(box, "_DetailsMemoEdit");
+                string text = OnUi(details, () => details.Visible ? details.Text : null);
+                Check(text != null && text.StartsWith("Operating system: ") && text.Contains("Data too long") && text.Contains(" at "), "details: " + text);
+
+                NavBarControl actions = (NavBarControl)Find(box, "navBarControl1");
+                NavBarItemLink close = OnUi(actions, () => actions.Groups.SelectMany(g => g.ItemLinks.Cast<NavBarItemLink>()).First(l => l.Caption == "Close this window"));
+                Post(actions, close.PerformClick);
+                WaitUntil(() => Gone(box), "the error box to close");
+                Check(OnUi(Main, () => Main.Visible), "the main window stays after the error");
             }
         }
 

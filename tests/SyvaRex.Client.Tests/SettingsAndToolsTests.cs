@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
+using System.Xml;
 using DevExpress.XtraNavBar;
 using SyvaRex.Client.Common;
 using SyvaRex.Client.Common.ApplicationEngine;
@@ -84,6 +85,15 @@ namespace SyvaRex.Client.Tests
             using (ClientApp app = new ClientApp())
             {
                 app.Do<ErrorBoxJob>();
+            }
+        }
+
+        [Fact]
+        public void ConnectionSetupWritesTheServerAddressIntoTheConfigFile()
+        {
+            using (ClientApp app = new ClientApp())
+            {
+                app.Do<ConnectionSetupJob>();
             }
         }
 
@@ -244,6 +254,29 @@ namespace SyvaRex.Client.Tests
                 Post(actions, close.PerformClick);
                 WaitUntil(() => Gone(box), "the error box to close");
                 Check(OnUi(Main, () => Main.Visible), "the main window stays after the error");
+            }
+        }
+
+        private class ConnectionSetupJob : LoggedInJob
+        {
+            protected override void Work()
+            {
+                // Shown in the menu of a remote client only; the program's config file gets the
+                // server's address in the URLs of the facades.
+                Execute<ConnectionSetupAction>();
+                Form form = WaitForForm("ConnectionSetupForm");
+                Type(form, "_ApplicationServerNameTextEdit", "appserver");
+                Type(form, "_ChannelPortTextEdit", "8123");
+                Click(form, "_ConfirmButton");
+                Answer("Yes");
+                // Not now: restarting would start the program anew.
+                Answer("No");
+                WaitUntil(() => Gone(form), "the connection setup form to close");
+
+                XmlDocument config = new XmlDocument();
+                config.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
+                string[] urls = config.SelectNodes("//system.runtime.remoting/application/client/wellknown").Cast<XmlElement>().Select(e => e.GetAttribute("url")).ToArray();
+                Check(urls.Length == 3 && urls.All(u => u.StartsWith("http://appserver:8123/")), "facades: " + string.Join(", ", urls));
             }
         }
 

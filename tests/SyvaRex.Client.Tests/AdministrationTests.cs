@@ -9,6 +9,7 @@ using SyvaRex.Client.Controls.Core.Presentation.Actions.System;
 using SyvaRex.Client.Controls.Dx.Common.Actions;
 using SyvaRex.Client.Common.Presentation.Actions.Custom;
 using SyvaRex.Server.Common.Core.Localization;
+using SyvaRex.Server.Data.Security.Enum;
 using Xunit;
 
 namespace SyvaRex.Client.Tests
@@ -150,6 +151,108 @@ namespace SyvaRex.Client.Tests
                 Check(Ticked(role, "_GenericBaseEntityPermissionsGridView", "TasksEntity") == "OperationTypeRead", "the permissions stay");
                 Click(role, "_CancelButton");
                 WaitUntil(() => !OnUi(main, () => role.Visible), "the role form closes");
+            }
+        }
+
+        [Fact]
+        public void SystemObjectsGetALockType()
+        {
+            using (ClientApp app = new ClientApp())
+            {
+                app.Do<SystemObjectsJob>();
+            }
+        }
+
+        private class SystemObjectsJob : AdministrationJob
+        {
+            protected override void Run()
+            {
+                Form main = Login("admin", "Start123");
+                Form objects = RunAction<SystemObjectsAction>(main, "DxSystemObjectListForm");
+                ColumnView view = Grid(objects);
+                string users = ClassName("SystemUsersEntity");
+                int row = WaitForRow(view, "Name", users);
+                Check(Equals(OnUi(objects, () => view.GetRowCellValue(row, "LockType")), 0), "a system object starts without a lock");
+
+                FocusRow(view, row);
+                ClickToolbar(main, "EditRecord");
+                Form systemObject = WaitForForm("SysObjectForm");
+                Check(Find(systemObject, "_NameTextEdit").Text == users, "the form shows the object");
+                ListBox lockTypes = (ListBox)Find(systemObject, "_LockTypeListBox");
+                OnUi(lockTypes, () => lockTypes.SelectedIndex = (int)SecurityEnums.SystemLockTypes.Pessimistic);
+                Type(systemObject, "_DescriptionTextEdit", "Users, locked while one is edited");
+                Click(systemObject, "_ConfirmButton");
+                WaitUntil(() => !OnUi(main, () => systemObject.Visible), "the system object form closes after the save");
+                WaitUntil(() => Equals(OnUi(objects, () => view.GetRowCellValue(WaitForRow(view, "Name", users), "LockType")),
+                                       (int)SecurityEnums.SystemLockTypes.Pessimistic), "the list shows the new lock type");
+
+                FocusRow(view, WaitForRow(view, "Name", users));
+                ClickToolbar(main, "EditRecord");
+                systemObject = WaitForForm("SysObjectForm");
+                lockTypes = (ListBox)Find(systemObject, "_LockTypeListBox");
+                Check(OnUi(lockTypes, () => lockTypes.SelectedIndex) == (int)SecurityEnums.SystemLockTypes.Pessimistic
+                      && Find(systemObject, "_DescriptionTextEdit").Text == "Users, locked while one is edited", "the form shows what was saved");
+                Click(systemObject, "_CancelButton");
+                WaitUntil(() => !OnUi(main, () => systemObject.Visible), "the system object form closes");
+            }
+        }
+
+        [Fact]
+        public void ALockIsSeenAndReleased()
+        {
+            using (ClientApp holder = new ClientApp())
+            {
+                holder.Do<LockHolderJob>();
+                using (ClientApp administrator = new ClientApp(emptyDatabase: false))
+                {
+                    administrator.Do<ReleaseLockJob>();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Client sessions are locked while one is edited: the first client edits its own.
+        /// </summary>
+        private class LockHolderJob : AdministrationJob
+        {
+            protected override void Run()
+            {
+                Form main = Login("admin", "Start123");
+                Form objects = RunAction<SystemObjectsAction>(main, "DxSystemObjectListForm");
+                ColumnView view = Grid(objects);
+                FocusRow(view, WaitForRow(view, "Name", ClassName("ClientSessionsEntity")));
+                ClickToolbar(main, "EditRecord");
+                Form systemObject = WaitForForm("SysObjectForm");
+                ListBox lockTypes = (ListBox)Find(systemObject, "_LockTypeListBox");
+                OnUi(lockTypes, () => lockTypes.SelectedIndex = (int)SecurityEnums.SystemLockTypes.Pessimistic);
+                Click(systemObject, "_ConfirmButton");
+                WaitUntil(() => !OnUi(main, () => systemObject.Visible), "the system object form closes after the save");
+
+                Form sessions = RunAction<ClientSessionAction>(main, "DxGenericTableForm");
+                view = Grid(sessions);
+                FocusRow(view, WaitForRow(view, "Username", "admin"));
+                ClickToolbar(main, "EditRecord");
+                WaitForForm("GenericEntityForm");
+            }
+        }
+
+        /// <summary>
+        /// A second client sees the lock in the locks module and deletes it, which releases it.
+        /// </summary>
+        private class ReleaseLockJob : AdministrationJob
+        {
+            protected override void Run()
+            {
+                Form main = Login("admin", "Start123");
+                Form locks = RunAction<SystemObjectLocksAction>(main, "DxSystemObjectLocksForm");
+                ColumnView view = Grid(locks);
+                int row = WaitForRow(view, "SystemObject", ClassName("ClientSessionsEntity"));
+                Check(OnUi(locks, () => Equals(view.GetRowCellValue(row, "SystemUser"), "admin") && Equals(view.GetRowCellValue(row, "IdObjectInstance"), "1")),
+                      "the lock names its user and record");
+                FocusRow(view, row);
+                ClickToolbar(main, "DeleteRecord");
+                Answer(main, LocalizationManager.GetLocalizedText("Yes"));
+                WaitUntil(() => OnUi(locks, () => view.RowCount == 0), "the lock leaves the list");
             }
         }
     }
@@ -309,6 +412,17 @@ namespace SyvaRex.Client.Tests
         }
 
         /// <summary>
+        /// Waits for the question the form asks and clicks the button of that answer.
+        /// </summary>
+        protected static void Answer(Form owner, string answer)
+        {
+            Button button = WaitFor(() => OpenForms().Where(f => f.Visible && f.Modal && f != owner)
+                .SelectMany(f => OnUi(f, () => All(f).OfType<Button>().ToList())).FirstOrDefault(b => b.Text.Replace("&", "") == answer),
+                "a question with the answer " + answer);
+            Post(button, button.PerformClick);
+        }
+
+        /// <summary>
         /// The handle of the first row whose field has that value, once there is one.
         /// </summary>
         protected static int WaitForRow(ColumnView view, string field, object value)
@@ -321,6 +435,14 @@ namespace SyvaRex.Client.Tests
         protected static void FocusRow(ColumnView view, int row)
         {
             OnUi(view.GridControl, () => view.FocusedRowHandle = row);
+        }
+
+        /// <summary>
+        /// The system object name of a framework security entity: class and assembly.
+        /// </summary>
+        protected static string ClassName(string entity)
+        {
+            return "SyvaRex.Server.Data.Security.Entity." + entity + ", SyvaRex.Server";
         }
 
         protected static ColumnView Grid(Form form)

@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml;
 using DevExpress.XtraNavBar;
@@ -97,6 +99,60 @@ namespace SyvaRex.Client.Tests
             }
         }
 
+        [Fact]
+        public void ExitEndsTheProgramAndLogOutStartsItAnewAtTheLoginForm()
+        {
+            using (ClientApp app = new ClientApp())
+            {
+                app.Do<ExitJob>();
+                Assert.True(app.HasEnded(30), "File > Exit ends the program");
+            }
+            using (ClientApp app = new ClientApp())
+            {
+                app.Do<LogOutJob>();
+                Assert.True(app.HasEnded(30), "logging out ends this run of the program");
+                // The program starts anew from its executable (the test's copy of Af.Client.exe),
+                // as a process of its own, and shows the login form.
+                string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Af.Client.uitest.exe");
+                int pid = 0;
+                try
+                {
+                    DateTime end = DateTime.Now.AddSeconds(90);
+                    while (DateTime.Now < end && (pid == 0 || !XWindows.Names().Contains("User name")))
+                    {
+                        System.Threading.Thread.Sleep(500);
+                        pid = pid != 0 ? pid : Directory.GetDirectories("/proc").Select(d => Path.GetFileName(d)).Where(d => d.All(char.IsDigit))
+                                                        .Select(int.Parse).FirstOrDefault(p => p != System.Diagnostics.Process.GetCurrentProcess().Id && CommandLine(p).Contains(exe));
+                    }
+                    Assert.True(pid != 0, "the program was started anew");
+                    Assert.Contains("User name", XWindows.Names());
+                }
+                finally
+                {
+                    if (pid != 0)
+                    {
+                        System.Diagnostics.Process.GetProcessById(pid).Kill();
+                    }
+                }
+            }
+        }
+
+        private static string CommandLine(int pid)
+        {
+            try
+            {
+                return File.ReadAllText("/proc/" + pid + "/cmdline").Replace('\0', ' ');
+            }
+            catch (IOException)
+            {
+                return "";
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return "";
+            }
+        }
+
         private static string StubsBin([CallerFilePath] string source = null)
         {
             return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(source), "..", "..", "stubs", "bin"));
@@ -118,7 +174,10 @@ namespace SyvaRex.Client.Tests
                 Main = WaitForForm("MainForm");
                 Work();
                 // The program ends with its main window.
-                Post(Main, Main.Close);
+                if (!Gone(Main))
+                {
+                    Post(Main, Main.Close);
+                }
             }
 
             protected abstract void Work();
@@ -277,6 +336,100 @@ namespace SyvaRex.Client.Tests
                 config.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
                 string[] urls = config.SelectNodes("//system.runtime.remoting/application/client/wellknown").Cast<XmlElement>().Select(e => e.GetAttribute("url")).ToArray();
                 Check(urls.Length == 3 && urls.All(u => u.StartsWith("http://appserver:8123/")), "facades: " + string.Join(", ", urls));
+            }
+        }
+
+        private class ExitJob : LoggedInJob
+        {
+            protected override void Work()
+            {
+                ClickMenu("File", "Exit");
+                WaitUntil(() => Gone(Main), "the main window to close");
+            }
+        }
+
+        private class LogOutJob : LoggedInJob
+        {
+            protected override void Work()
+            {
+                ClickMenu("File", "Log out");
+                WaitUntil(() => Gone(Main), "the main window to close");
+            }
+        }
+
+        /// <summary>
+        /// The names of the windows on the X display (each control of a mono WinForms program is
+        /// one), for a program running in another process.
+        /// </summary>
+        private static class XWindows
+        {
+            private delegate int ErrorHandler(IntPtr display, IntPtr error);
+
+            [DllImport("libX11")]
+            private static extern IntPtr XOpenDisplay(IntPtr name);
+
+            [DllImport("libX11")]
+            private static extern int XCloseDisplay(IntPtr display);
+
+            [DllImport("libX11")]
+            private static extern IntPtr XDefaultRootWindow(IntPtr display);
+
+            [DllImport("libX11")]
+            private static extern int XQueryTree(IntPtr display, IntPtr window, out IntPtr root, out IntPtr parent, out IntPtr children, out int count);
+
+            [DllImport("libX11")]
+            private static extern int XFetchName(IntPtr display, IntPtr window, out IntPtr name);
+
+            [DllImport("libX11")]
+            private static extern int XFree(IntPtr data);
+
+            [DllImport("libX11")]
+            private static extern IntPtr XSetErrorHandler(IntPtr handler);
+
+            // A window may go while the tree is read; its errors are ignored.
+            private static readonly ErrorHandler IgnoreErrors = (display, error) => 0;
+
+            public static List<string> Names()
+            {
+                List<string> names = new List<string>();
+                IntPtr previous = XSetErrorHandler(Marshal.GetFunctionPointerForDelegate(IgnoreErrors));
+                IntPtr display = XOpenDisplay(IntPtr.Zero);
+                try
+                {
+                    Collect(display, XDefaultRootWindow(display), names);
+                }
+                finally
+                {
+                    XCloseDisplay(display);
+                    XSetErrorHandler(previous);
+                }
+                return names;
+            }
+
+            private static void Collect(IntPtr display, IntPtr window, List<string> names)
+            {
+                IntPtr name;
+                if (XFetchName(display, window, out name) != 0 && name != IntPtr.Zero)
+                {
+                    names.Add(Marshal.PtrToStringAnsi(name));
+                    XFree(name);
+                }
+                IntPtr root, parent, children;
+                int count;
+                if (XQueryTree(display, window, out root, out parent, out children, out count) == 0)
+                {
+                    return;
+                }
+                IntPtr[] list = new IntPtr[count];
+                if (children != IntPtr.Zero)
+                {
+                    Marshal.Copy(children, list, 0, count);
+                    XFree(children);
+                }
+                foreach (IntPtr child in list)
+                {
+                    Collect(display, child, names);
+                }
             }
         }
 

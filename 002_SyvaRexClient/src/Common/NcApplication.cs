@@ -727,7 +727,11 @@ namespace SyvaRex.Client.Common
 
         public static void Restart()
         {
-            Application.Restart();
+            // Ends this run and starts the program's executable anew, as .NET's Application.Restart
+            // does; mono's runs the process's command line again, which is the host's when the
+            // program runs in an application domain of a host (the client's UI tests).
+            Application.Exit();
+            System.Diagnostics.Process.Start(System.Reflection.Assembly.GetEntryAssembly().Location);
         }
 
         public static string GetControlsClientModule()

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraGrid;
@@ -255,6 +256,46 @@ namespace SyvaRex.Client.Tests
                 WaitUntil(() => OnUi(locks, () => view.RowCount == 0), "the lock leaves the list");
             }
         }
+
+        [Fact]
+        public void SessionsAndAuditsAreListed()
+        {
+            using (ClientApp app = new ClientApp())
+            {
+                app.Do<SessionsAndAuditsJob>();
+            }
+        }
+
+        private class SessionsAndAuditsJob : AdministrationJob
+        {
+            protected override void Run()
+            {
+                Form main = Login("admin", "Start123");
+                Form sessions = RunAction<ClientSessionAction>(main, "DxGenericTableForm");
+                ColumnView view = Grid(sessions);
+                int row = WaitForRow(view, "Username", "admin");
+                Check(OnUi(sessions, () => view.GetRowCellValue(row, "SessionStart") is DateTime
+                      && DateTime.Now - (DateTime)view.GetRowCellValue(row, "SessionStart") < TimeSpan.FromMinutes(5)
+                      && Convert.ToString(view.GetRowCellValue(row, "SessionEnd")) == ""), "the session of this login is listed, still open");
+
+                // With auditing on, adding a user leaves an audit.
+                Form users = RunAction<SystemUsersAction>(main, "DxSystemUsersForm");
+                ColumnView userView = Grid(users);
+                ClickToolbar(main, "AddRecord");
+                Form user = WaitForForm("SysUserForm");
+                FillUser(user, "ana", "Ana", "Lind", "ana@localhost", "Ana123");
+                Click(user, "_ConfirmButton");
+                WaitUntil(() => !OnUi(main, () => user.Visible), "the user form closes after the save");
+                string id = Convert.ToString(OnUi(users, () => userView.GetRowCellValue(WaitForRow(userView, "Username", "ana"), "Id")));
+
+                Form audits = RunAction<EntityAuditsAction>(main, "DxGenericTableForm");
+                view = Grid(audits);
+                row = WaitForRow(view, "IdObjectInstance", id);
+                Check(OnUi(audits, () => Equals(view.GetRowCellValue(row, "OperationType"), "Insert")
+                      && Equals(view.GetRowCellValue(row, "SystemObjectName"), ClassName("SystemUsersEntity"))
+                      && Equals(view.GetRowCellValue(row, "Username"), "admin")), "the audit of the new user: " + Dump(view));
+            }
+        }
     }
 
     /// <summary>
@@ -272,12 +313,13 @@ namespace SyvaRex.Client.Tests
         }
 
         /// <summary>
-        /// Runs the action as its menu item does and waits for its module form. The security
+        /// Runs the action as its menu item does and waits for its new module form. The security
         /// actions have no menu item in local mode (AAction.SetSecurityActionsVisible): their item
         /// is made here as the menu generator makes it, without showing it.
         /// </summary>
         protected static Form RunAction<T>(Form main, string formName) where T : AAction
         {
+            IList<Form> before = OpenForms();
             AAction action = OnUi(main, () => NcApplicationContext.MenuManager.GetAction(typeof(T)));
             Check(action != null, typeof(T).Name + " is not among the logged user's actions");
             Post(main, () =>
@@ -301,7 +343,7 @@ namespace SyvaRex.Client.Tests
                 }
                 action.Execute(item, EventArgs.Empty);
             });
-            return WaitForForm(formName);
+            return WaitFor(() => OpenForms().FirstOrDefault(f => f.GetType().Name == formName && f.Visible && !before.Contains(f)), "the module " + formName);
         }
 
         /// <summary>
@@ -443,6 +485,12 @@ namespace SyvaRex.Client.Tests
         protected static string ClassName(string entity)
         {
             return "SyvaRex.Server.Data.Security.Entity." + entity + ", SyvaRex.Server";
+        }
+
+        protected static string Dump(ColumnView view)
+        {
+            return OnUi(view.GridControl, () => string.Join(" | ", Enumerable.Range(0, view.RowCount).Select(r => view.GetDataRow(r) == null ? "?" : string.Join(";",
+                view.GetDataRow(r).Table.Columns.Cast<System.Data.DataColumn>().Select(c => c.ColumnName + "=" + view.GetDataRow(r)[c])))));
         }
 
         protected static ColumnView Grid(Form form)

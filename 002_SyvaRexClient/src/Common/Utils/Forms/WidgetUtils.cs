@@ -292,6 +292,7 @@ namespace SyvaRex.Client.Common.Utils.Forms
             Place(selector, propertyInfo.Name, row, 0, 0);
             selector.FromAllowNull = true;
             selector.ToAllowNull = true;
+            selector.Clear();
             return selector;
         }
 

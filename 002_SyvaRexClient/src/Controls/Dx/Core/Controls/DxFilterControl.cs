@@ -60,7 +60,7 @@ namespace SyvaRex.Client.Controls.Dx.Core.Controls
             _EntityType = entityType;
             InitializeComponent();
             LocalizeText(title);
-            BuildSearchPropertiesList(CreateSearchProperties(dataType));
+            BuildSearchPropertiesList(CreateSearchProperties(dataType, entityType));
         }
 
         #region Designer
@@ -249,11 +249,11 @@ namespace SyvaRex.Client.Controls.Dx.Core.Controls
         #region General search
 
         /// <summary>
-        /// The visible text properties of the DTO type that stand for a property of the entity
-        /// (they name their root property), which the general search can look in; the server
-        /// searches the entity's property of the same name.
+        /// The visible text properties of the DTO type that stand for a text property of the
+        /// entity (their root property), which the general search can look in; the server
+        /// searches the property it is given on the entity, so the entity's property is given.
         /// </summary>
-        private static IList<PropertyItem> CreateSearchProperties(Type dataType)
+        private static IList<PropertyItem> CreateSearchProperties(Type dataType, Type entityType)
         {
             List<PropertyItem> items = new List<PropertyItem>();
             if (dataType == null)
@@ -263,10 +263,12 @@ namespace SyvaRex.Client.Controls.Dx.Core.Controls
             foreach (KeyValuePair<int, EntityAttributesData> pair in CollectionUtils.SortProperties(dataType))
             {
                 PropertyInfo propertyInfo = pair.Value.PropertyInfo;
+                string rootName = AttributeManager.Instance().RootPropertyNameAttributeValue(dataType, propertyInfo.Name);
+                PropertyInfo rootProperty = rootName == null ? null : entityType == null ? propertyInfo : entityType.GetProperty(rootName);
                 if (pair.Value.IsVisible && propertyInfo.PropertyType.Equals(typeof(string)) &&
-                    AttributeManager.Instance().RootPropertyNameAttributeValue(dataType, propertyInfo.Name) != null)
+                    rootProperty != null && rootProperty.PropertyType.Equals(typeof(string)))
                 {
-                    items.Add(new PropertyItem(LocalizationManager.GetLocalizedText(dataType.Name + propertyInfo.Name), propertyInfo));
+                    items.Add(new PropertyItem(LocalizationManager.GetLocalizedText(dataType.Name + propertyInfo.Name), rootProperty));
                 }
             }
             return items;

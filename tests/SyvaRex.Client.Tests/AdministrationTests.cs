@@ -296,6 +296,87 @@ namespace SyvaRex.Client.Tests
                       && Equals(view.GetRowCellValue(row, "Username"), "admin")), "the audit of the new user: " + Dump(view));
             }
         }
+
+        [Fact]
+        public void AUserWithFewerPermissionsSeesFewerMenusAndIsRefusedAForbiddenEdit()
+        {
+            using (ClientApp app = new ClientApp())
+            {
+                app.Do<ClerkRoleJob>();
+            }
+            using (ClientApp app = new ClientApp(emptyDatabase: false))
+            {
+                app.Do<ClerkJob>();
+            }
+        }
+
+        /// <summary>
+        /// The administrator adds the user ana in the role Clerks, which may see the users, run the
+        /// calculator and leave the program, and nothing else.
+        /// </summary>
+        private class ClerkRoleJob : AdministrationJob
+        {
+            protected override void Run()
+            {
+                Form main = Login("admin", "Start123");
+                Check(MenuGroups(main).Length > 2, "the superuser's menu: " + string.Join(", ", MenuGroups(main)));
+                RunAction<SystemUsersAction>(main, "DxSystemUsersForm");
+                ClickToolbar(main, "AddRecord");
+                Form user = WaitForForm("SysUserForm");
+                FillUser(user, "ana", "Ana", "Lind", "ana@localhost", "Ana123");
+                Click(user, "_ConfirmButton");
+                WaitUntil(() => !OnUi(main, () => user.Visible), "the user form closes after the save");
+
+                RunAction<SystemRolesAction>(main, "DxSystemRoleListForm");
+                ClickToolbar(main, "AddRecord");
+                Form role = WaitForForm("RoleForm");
+                Type(role, "_NameTextEdit", "Clerks");
+                Click(role, "_AddUserButton");
+                Form selection = WaitForForm("SelectionForm");
+                ColumnView candidates = Grid(selection);
+                int ana = WaitForRow(candidates, "Username", "ana");
+                OnUi(selection, () => candidates.SelectRow(ana));
+                Click(selection, "_ConfirmButton");
+                WaitUntil(() => !OnUi(main, () => selection.Visible), "the selection closes");
+                SelectTab(role, "_PermissionsTabControl", 0);
+                Tick(role, "_GenericBaseEntityPermissionsGridView", "SystemUsersEntity", "OperationTypeRead");
+                SelectTab(role, "_PermissionsTabControl", 2);
+                foreach (string action in new[] { "FileGroupAction", "ExitAction", "AccessoriesGroupAction", "CalculatorAction", "SystemGroupAction", "SystemUsersAction" })
+                {
+                    Tick(role, "_ActionPermissionsGridView", action, "OperationTypeVisibleInMenu", "OperationTypeEnabledInMenu");
+                }
+                Click(role, "_ConfirmButton");
+                WaitUntil(() => !OnUi(main, () => role.Visible), "the role form closes after the save");
+                Post(main, main.Close);
+            }
+        }
+
+        /// <summary>
+        /// ana's menu holds only what her role allows; she may read the users but not change one.
+        /// </summary>
+        private class ClerkJob : AdministrationJob
+        {
+            protected override void Run()
+            {
+                Form main = Login("ana", "Ana123");
+                string[] groups = MenuGroups(main);
+                Check(groups.SequenceEqual(new[] { LocalizationManager.GetLocalizedText("FileGroupAction"), LocalizationManager.GetLocalizedText("AccessoriesGroupAction") }),
+                      "ana's menu: " + string.Join(", ", groups));
+
+                Form users = RunAction<SystemUsersAction>(main, "DxSystemUsersForm");
+                ColumnView view = Grid(users);
+                FocusRow(view, WaitForRow(view, "Username", "admin"));
+                ClickToolbar(main, "EditRecord");
+                Form user = WaitForForm("SysUserForm");
+                Type(user, "_LastNameTextEdit", "Changed");
+                Click(user, "_ConfirmButton");
+                string refusal = CloseMessage(user);
+                Check(refusal.Contains(LocalizationManager.GetLocalizedText("WritePermissionException")), "refusal: " + refusal);
+                Click(user, "_CancelButton");
+                WaitUntil(() => !OnUi(main, () => user.Visible), "the user form closes");
+                Check(Equals(OnUi(users, () => view.GetRowCellValue(WaitForRow(view, "Username", "admin"), "LastName")), "Administrator"), "admin is unchanged");
+            }
+        }
     }
 
     /// <summary>
@@ -454,17 +535,6 @@ namespace SyvaRex.Client.Tests
         }
 
         /// <summary>
-        /// Waits for the question the form asks and clicks the button of that answer.
-        /// </summary>
-        protected static void Answer(Form owner, string answer)
-        {
-            Button button = WaitFor(() => OpenForms().Where(f => f.Visible && f.Modal && f != owner)
-                .SelectMany(f => OnUi(f, () => All(f).OfType<Button>().ToList())).FirstOrDefault(b => b.Text.Replace("&", "") == answer),
-                "a question with the answer " + answer);
-            Post(button, button.PerformClick);
-        }
-
-        /// <summary>
         /// The handle of the first row whose field has that value, once there is one.
         /// </summary>
         protected static int WaitForRow(ColumnView view, string field, object value)
@@ -491,6 +561,15 @@ namespace SyvaRex.Client.Tests
         {
             return OnUi(view.GridControl, () => string.Join(" | ", Enumerable.Range(0, view.RowCount).Select(r => view.GetDataRow(r) == null ? "?" : string.Join(";",
                 view.GetDataRow(r).Table.Columns.Cast<System.Data.DataColumn>().Select(c => c.ColumnName + "=" + view.GetDataRow(r)[c])))));
+        }
+
+        /// <summary>
+        /// The captions of the main menu's groups.
+        /// </summary>
+        protected static string[] MenuGroups(Form main)
+        {
+            MenuStrip menu = Descendants<MenuStrip>(main).First();
+            return OnUi(menu, () => menu.Items.Cast<ToolStripItem>().Where(i => i.Available).Select(i => i.Text).ToArray());
         }
 
         protected static ColumnView Grid(Form form)

@@ -100,6 +100,24 @@ namespace SyvaRex.Client.Tests
         }
 
         [Fact]
+        public void GermanAndEnglishMenusAfterTheRestartTheLanguageChangeOffers()
+        {
+            using (ClientApp app = new ClientApp())
+            {
+                app.Do<GermanJob>();
+            }
+            // The restart was declined; the next start of the program is in German.
+            using (ClientApp app = new ClientApp(emptyDatabase: false))
+            {
+                app.Do<EnglishJob>();
+            }
+            using (ClientApp app = new ClientApp(emptyDatabase: false))
+            {
+                app.Do<EnglishMenusJob>();
+            }
+        }
+
+        [Fact]
         public void ExitEndsTheProgramAndLogOutStartsItAnewAtTheLoginForm()
         {
             using (ClientApp app = new ClientApp())
@@ -205,6 +223,18 @@ namespace SyvaRex.Client.Tests
             }
 
             /// <summary>
+            /// The texts of the main menu's groups and of one group's items, with the checked ones.
+            /// </summary>
+            protected string[] Menu(string group)
+            {
+                MenuStrip menu = Descendants<MenuStrip>(Main).First();
+                return OnUi(menu, () => menu.Items.OfType<ToolStripMenuItem>().Select(i => i.Text)
+                                            .Concat(menu.Items.OfType<ToolStripMenuItem>().First(i => i.Text == group).DropDownItems.OfType<ToolStripMenuItem>()
+                                                        .Select(i => i.Text + (i.Checked ? " (checked)" : "")))
+                                            .ToArray());
+            }
+
+            /// <summary>
             /// True once the form is closed (a closed dialog is only hidden).
             /// </summary>
             protected static bool Gone(Form form)
@@ -223,7 +253,7 @@ namespace SyvaRex.Client.Tests
                 string text = label != null
                                   ? OnUi(label, () => label.Text)
                                   : OnUi(box, () => (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
-                Button answer = Descendants<Button>(box).First(b => b.Text == button);
+                Button answer = Descendants<Button>(box).First(b => b.Text == button || b.DialogResult.ToString() == button);
                 Post(answer, answer.PerformClick);
                 WaitUntil(() => Gone(box), "the message box to close");
                 return text;
@@ -336,6 +366,38 @@ namespace SyvaRex.Client.Tests
                 config.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
                 string[] urls = config.SelectNodes("//system.runtime.remoting/application/client/wellknown").Cast<XmlElement>().Select(e => e.GetAttribute("url")).ToArray();
                 Check(urls.Length == 3 && urls.All(u => u.StartsWith("http://appserver:8123/")), "facades: " + string.Join(", ", urls));
+            }
+        }
+
+        private class GermanJob : LoggedInJob
+        {
+            protected override void Work()
+            {
+                Check(Menu("Language").Contains("English (checked)"), "English at first");
+                ClickMenu("Language", "German");
+                string question = Answer("No");
+                Check(question == "The application must be restarted for the change to take effect.\n\nDo you want to restart the application now?", "question: " + question);
+            }
+        }
+
+        private class EnglishJob : LoggedInJob
+        {
+            protected override void Work()
+            {
+                string[] menu = Menu("Sprache");
+                Check(new[] { "Datei", "Zubehör", "Sprache", "Hilfe", "Deutsch (checked)", "Englisch" }.All(menu.Contains), "German menus: " + string.Join(", ", menu));
+                ClickMenu("Sprache", "Englisch");
+                string question = Answer("No");
+                Check(question.StartsWith("Die Anwendung muss neu gestartet werden"), "question: " + question);
+            }
+        }
+
+        private class EnglishMenusJob : LoggedInJob
+        {
+            protected override void Work()
+            {
+                string[] menu = Menu("Language");
+                Check(new[] { "File", "Accessories", "Language", "Help", "English (checked)", "German" }.All(menu.Contains), "English menus: " + string.Join(", ", menu));
             }
         }
 

@@ -86,12 +86,17 @@ namespace SyvaRex.Client.Tests
         /// </summary>
         protected static T OnUi<T>(Control control, Func<T> function)
         {
-            return (T)control.Invoke(function);
+            // The job's thread does not hand on its context (its culture): what runs on the UI
+            // thread runs there as the program's own events do.
+            using (ExecutionContext.SuppressFlow())
+            {
+                return (T)control.Invoke(function);
+            }
         }
 
         protected static void OnUi(Control control, Action action)
         {
-            control.Invoke(action);
+            OnUi(control, () => { action(); return true; });
         }
 
         /// <summary>
@@ -99,7 +104,10 @@ namespace SyvaRex.Client.Tests
         /// </summary>
         protected static void Post(Control control, Action action)
         {
-            control.BeginInvoke(action);
+            using (ExecutionContext.SuppressFlow())
+            {
+                control.BeginInvoke(action);
+            }
         }
 
         /// <summary>
@@ -127,6 +135,17 @@ namespace SyvaRex.Client.Tests
         protected static void Click(Control root, string name)
         {
             Button button = (Button)Find(root, name);
+            Post(button, button.PerformClick);
+        }
+
+        /// <summary>
+        /// Waits for the question the form asks and clicks the button of that answer.
+        /// </summary>
+        protected static void Answer(Form owner, string answer)
+        {
+            Button button = WaitFor(() => OpenForms().Where(f => f.Visible && f.Modal && f != owner)
+                .SelectMany(f => OnUi(f, () => All(f).OfType<Button>().ToList())).FirstOrDefault(b => b.Text.Replace("&", "") == answer),
+                "a question with the answer " + answer);
             Post(button, button.PerformClick);
         }
 

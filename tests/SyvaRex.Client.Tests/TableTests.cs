@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Base;
 using SyvaRex.Client.Common.ApplicationEngine;
 using SyvaRex.Client.Common.Presentation.Actions.Custom;
@@ -9,6 +10,7 @@ using SyvaRex.Client.Controls.Core.Presentation.Actions.System;
 using SyvaRex.Client.Controls.Dx.Core.Controls;
 using DevExpress.XtraEditors;
 using SyvaRex.Client.Widgets.Core;
+using SyvaRex.Server.Common.Core.Localization;
 using Xunit;
 
 namespace SyvaRex.Client.Tests
@@ -31,6 +33,59 @@ namespace SyvaRex.Client.Tests
             using (ClientApp app = new ClientApp())
             {
                 app.Do<SearchJob>();
+            }
+        }
+
+        [Fact]
+        public void AnAdvancedFilterIsSavedListedLoadedByItsRowAndDeleted()
+        {
+            using (ClientApp app = new ClientApp())
+            {
+                app.Do<SavedFilterJob>();
+            }
+        }
+
+        /// <summary>
+        /// The search by fields Journal AND bob is saved in the add filter form and listed under
+        /// the saved filters; after the fields are cleared, a click on its row fills them and
+        /// searches again; its delete button asks and deletes it.
+        /// </summary>
+        private class SavedFilterJob : DataJob
+        {
+            protected override void Run()
+            {
+                Form main = LogIn();
+                Form audits = OpenAuditsWithSampleRecords(main);
+                ColumnView view = Grid(audits);
+                Type(audits, "SystemObjectName", "Journal");
+                Type(audits, "Username", "bob");
+                ClickFilter(audits, "_AdvancedSearchButton");
+                Expect(() => Pager(audits) + " " + Rows(view, "Username"), "1 / 1 (1) bob", "Journal AND bob");
+                ClickFilter(audits, "_SaveFilterButton");
+                Form add = WaitForForm("AddFilterForm");
+                Type(add, "Name", "Journal and bob");
+                Click(add, "_SaveAndCloseButton");
+                Expect(() => OnUi(main, () => add.Visible).ToString(), "False", "the add filter form closes");
+                GridControl filtersGrid = (GridControl)Find(Find(audits, "_FiltersGrid"), "_GridControl");
+                ColumnView filters = (ColumnView)OnUi(audits, () => filtersGrid.MainView);
+                Expect(() => Rows(filters, "Name"), "Journal and bob", "the saved filter");
+
+                ClickFilter(audits, "_AdvancedClearButton");
+                ClickFilter(audits, "_AdvancedSearchButton");
+                Expect(() => Pager(audits) + " " + Find(audits, "Username").Text, "1 / 4 (7) ", "the cleared search (the save of the filter was audited too)");
+                OnUi(audits, () => filters.FocusedRowHandle = GridControl.InvalidRowHandle);
+                OnUi(audits, () => filters.FocusedRowHandle = 0);
+                Expect(() => Pager(audits) + " " + Rows(view, "Username") + " " + Find(audits, "SystemObjectName").Text, "1 / 1 (1) bob Journal", "the search of the saved filter");
+
+                OnUi(audits, () =>
+                {
+                    filters.FocusedColumn = filters.Columns["Delete"];
+                    filters.ShowEditor();
+                    ButtonEdit delete = (ButtonEdit)filters.ActiveEditor;
+                    Post(delete, () => delete.PerformClick(delete.Properties.Buttons[0]));
+                });
+                Answer(audits, LocalizationManager.GetLocalizedText("Yes"));
+                Expect(() => Rows(filters, "Name"), "", "the filters after the delete");
             }
         }
 
@@ -414,18 +469,6 @@ namespace SyvaRex.Client.Tests
                     .SetValue(settings, false, null);
                 settings.Set("UseRibbonAndVerticalGrid", "true");
             });
-        }
-
-        protected static void Shot(string name)
-        {
-            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(1280, 1024))
-            {
-                using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
-                {
-                    graphics.CopyFromScreen(0, 0, 0, 0, bitmap.Size);
-                }
-                bitmap.Save("/tmp/u2/" + name + ".png");
-            }
         }
     }
 }

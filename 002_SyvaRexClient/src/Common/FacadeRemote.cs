@@ -252,6 +252,21 @@ namespace SyvaRex.Client.Common
             _CoreFacade.AddFilter(SessionId, CloseSession, entity, systemObjectTypeFullName);
         }
 
+        public IList<EntityFiltersDTO> GetFiltersByUser(Type entityType)
+        {
+            return _CoreFacade.GetFiltersByUser(SessionId, CloseSession, entityType);
+        }
+
+        public FilterSearchResult LoadDtosByFilterId(Type dtoType, object filterId)
+        {
+            return _CoreFacade.LoadDtosByFilterId(SessionId, CloseSession, dtoType, filterId);
+        }
+
+        public bool IsFilterDeletionAllowed(object filterId)
+        {
+            return _CoreFacade.IsFilterDeletionAllowed(SessionId, filterId);
+        }
+
         #endregion
 
         #region Entities

@@ -112,6 +112,12 @@ namespace SyvaRex.Client.Common
 
         void AddFilter(EntityFiltersEntity entity, string systemObjectTypeFullName);
 
+        IList<EntityFiltersDTO> GetFiltersByUser(Type entityType);
+
+        FilterSearchResult LoadDtosByFilterId(Type dtoType, object filterId);
+
+        bool IsFilterDeletionAllowed(object filterId);
+
         #endregion
 
         #region Entities

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Reflection;
@@ -9,11 +10,15 @@ using SyvaRex.Client.Common;
 using SyvaRex.Client.Common.Core.Controls;
 using SyvaRex.Client.Common.Core.ValueObjects;
 using SyvaRex.Client.Common.Presentation.Exceptions;
+using SyvaRex.Client.Common.Presentation.Forms;
 using SyvaRex.Client.Common.Presentation.UserControls;
+using SyvaRex.Client.Controls.Core.Common.Managers;
 using SyvaRex.Client.Controls.Core.Core.Controls.FilterControls;
 using SyvaRex.Server.Common.Attributes;
 using SyvaRex.Server.Common.Core.Collections;
 using SyvaRex.Server.Common.Core.Localization;
+using SyvaRex.Server.Data.Core.DTO;
+using SyvaRex.Server.Data.Core.Entity;
 using SyvaRex.Server.Data.Core.SearchFilter;
 
 namespace SyvaRex.Client.Controls.Dx.Core.Controls
@@ -24,11 +29,15 @@ namespace SyvaRex.Client.Controls.Dx.Core.Controls
     /// of them may hold it); the search by individual fields is the advanced filter of the entity
     /// type, its fields joined by the chosen logical operator. Each search is raised to the table
     /// with its search data as the event arguments: RaiseRefreshData with a SearchContext, the
-    /// advanced filter's RaiseRefreshData with a FilterDescription.
+    /// advanced filter's RaiseRefreshData with a FilterDescription. The search by individual
+    /// fields can be saved as a filter of the user (in the add filter form); the saved filters the
+    /// user may use, his own and the shared ones, are listed below it: choosing one loads it into
+    /// the fields and searches with it, and its delete button deletes a filter of the user's own.
     /// </summary>
     public class DxFilterControl : XtraUserControl, IWindowsFilter
     {
         private const int TextSearchGroupHeight = 210;
+        private const int SavedFiltersGroupHeight = 150;
 
         public event EventHandler RaiseTextSearch;
         public event EventHandler RaiseRefreshData;
@@ -52,6 +61,9 @@ namespace SyvaRex.Client.Controls.Dx.Core.Controls
         private RadioGroup _OperatorRadioGroup;
         private SimpleButton _AdvancedSearchButton;
         private SimpleButton _AdvancedClearButton;
+        private SimpleButton _SaveFilterButton;
+        private GroupControl _SavedFiltersGroup;
+        private FiltersGrid _FiltersGrid;
 
         public DxFilterControl(ISelectableTable table, Type dataType, Type entityType, string title)
         {
@@ -80,6 +92,9 @@ namespace SyvaRex.Client.Controls.Dx.Core.Controls
             _OperatorRadioGroup = new RadioGroup();
             _AdvancedSearchButton = new SimpleButton();
             _AdvancedClearButton = new SimpleButton();
+            _SaveFilterButton = new SimpleButton();
+            _SavedFiltersGroup = new GroupControl();
+            _FiltersGrid = new FiltersGrid();
             SuspendLayout();
 
             // _SearchStringLabel, _SearchTextEdit
@@ -158,10 +173,17 @@ namespace SyvaRex.Client.Controls.Dx.Core.Controls
             _AdvancedClearButton.Size = new Size(80, 26);
             _AdvancedClearButton.TabIndex = 2;
             _AdvancedClearButton.Click += delegate { ClearAdvancedFilter(); };
+            _SaveFilterButton.Anchor = AnchorStyles.Top | AnchorStyles.Left;
+            _SaveFilterButton.Location = new Point(286, 4);
+            _SaveFilterButton.Name = "_SaveFilterButton";
+            _SaveFilterButton.Size = new Size(90, 26);
+            _SaveFilterButton.TabIndex = 3;
+            _SaveFilterButton.Click += delegate { ExceptionEventHandler.Run(OnSaveFilterButtonClick, this, EventArgs.Empty); };
             // _AdvancedButtonsPanel
             _AdvancedButtonsPanel.Controls.Add(_OperatorRadioGroup);
             _AdvancedButtonsPanel.Controls.Add(_AdvancedSearchButton);
             _AdvancedButtonsPanel.Controls.Add(_AdvancedClearButton);
+            _AdvancedButtonsPanel.Controls.Add(_SaveFilterButton);
             _AdvancedButtonsPanel.Dock = DockStyle.Bottom;
             _AdvancedButtonsPanel.Name = "_AdvancedButtonsPanel";
             _AdvancedButtonsPanel.Size = new Size(292, 36);
@@ -170,9 +192,18 @@ namespace SyvaRex.Client.Controls.Dx.Core.Controls
             _AdvancedGroup.Dock = DockStyle.Fill;
             _AdvancedGroup.Name = "_AdvancedGroup";
             _AdvancedGroup.TabIndex = 1;
+            // _FiltersGrid, _SavedFiltersGroup
+            _FiltersGrid.Dock = DockStyle.Fill;
+            _FiltersGrid.Name = "_FiltersGrid";
+            _SavedFiltersGroup.Controls.Add(_FiltersGrid);
+            _SavedFiltersGroup.Dock = DockStyle.Bottom;
+            _SavedFiltersGroup.Name = "_SavedFiltersGroup";
+            _SavedFiltersGroup.Size = new Size(296, SavedFiltersGroupHeight);
+            _SavedFiltersGroup.TabIndex = 2;
 
             // DxFilterControl
             Controls.Add(_AdvancedGroup);
+            Controls.Add(_SavedFiltersGroup);
             Controls.Add(_TextSearchGroup);
             Name = "DxFilterControl";
             Size = new Size(296, 520);
@@ -190,6 +221,7 @@ namespace SyvaRex.Client.Controls.Dx.Core.Controls
             if (_EntityType == null)
             {
                 _AdvancedGroup.Visible = false;
+                _SavedFiltersGroup.Visible = false;
                 return;
             }
             _AdvancedWhereFilter = new AdvancedWhereFilter(this, _EntityType, NcApplication.Settings);
@@ -197,6 +229,11 @@ namespace SyvaRex.Client.Controls.Dx.Core.Controls
             _AdvancedWhereFilter.Name = "_AdvancedWhereFilter";
             _AdvancedGroup.Controls.Add(_AdvancedWhereFilter);
             _AdvancedWhereFilter.BringToFront();
+
+            // A filter is loaded when the user chooses its row, not when the list is first shown.
+            _FiltersGrid.InitGrid(typeof(EntityFiltersDTO), LoadSavedFilters());
+            _FiltersGrid.RaiseRecordSelected += OnSavedFilterSelected;
+            _FiltersGrid.RaiseDelete += OnSavedFilterDelete;
         }
 
         private void LocalizeText(string title)
@@ -215,6 +252,8 @@ namespace SyvaRex.Client.Controls.Dx.Core.Controls
             _OperatorRadioGroup.Properties.Items[1].Description = LocalizationManager.GetLocalizedText(NcResx.OR);
             _AdvancedSearchButton.Text = LocalizationManager.GetLocalizedText(NcResx.Search);
             _AdvancedClearButton.Text = LocalizationManager.GetLocalizedText(NcResx.Clear);
+            _SaveFilterButton.Text = LocalizationManager.GetLocalizedText("SaveFilter");
+            _SavedFiltersGroup.Text = LocalizationManager.GetLocalizedText("SavedFilters");
         }
 
         #endregion
@@ -388,6 +427,69 @@ namespace SyvaRex.Client.Controls.Dx.Core.Controls
         public void SetLogicalOperator(bool isOrChecked)
         {
             _OperatorRadioGroup.SelectedIndex = isOrChecked ? 1 : 0;
+        }
+
+        #endregion
+
+        #region Saved filters
+
+        private IList LoadSavedFilters()
+        {
+            return new List<EntityFiltersDTO>(Remote.GetInstance().GetFiltersByUser(_EntityType));
+        }
+
+        /// <summary>
+        /// Opens the add filter form on the search by individual fields as it stands; the saved
+        /// filter joins the list.
+        /// </summary>
+        private void OnSaveFilterButtonClick(object sender, EventArgs e)
+        {
+            DictionaryMap<string, object> buildData = new DictionaryMap<string, object>();
+            buildData.Put("FilterDescription", ExtractAdvancedWhereFilterData(_EntityType));
+            buildData.Put("SystemObjectType", _EntityType);
+            IEntityManageableWindowsComponent form = (IEntityManageableWindowsComponent)ANcFactory.Instance().CreateAddFilterForm(
+                typeof(EntityFiltersEntity), null, true, false, buildData);
+            form.RaiseRefreshData += delegate { _FiltersGrid.RefreshGridDataSourceAndSelectRow(LoadSavedFilters()); };
+            form.ShowDialog();
+        }
+
+        /// <summary>
+        /// Loads the chosen filter into the fields and searches with it.
+        /// </summary>
+        private void OnSavedFilterSelected(object sender, EventArgs e)
+        {
+            object filterId = _FiltersGrid.GetSelectedObjectId();
+            if (filterId == null)
+            {
+                return;
+            }
+            FilterSearchResult result = Remote.GetInstance().LoadDtosByFilterId(_DataType, filterId);
+            _AdvancedWhereFilter.LoadControls(result.FilterDescription);
+            _AdvancedWhereFilter.RefreshData(result.FilterDescription);
+        }
+
+        /// <summary>
+        /// Deletes the filter of the row after the user confirmed it; the filters of other users
+        /// (shared with him) are not his to delete.
+        /// </summary>
+        private void OnSavedFilterDelete(object sender, EventArgs e)
+        {
+            object filterId = _FiltersGrid.GetSelectedObjectId();
+            IMessageShowableComponent messages = _Table as IMessageShowableComponent;
+            if (filterId == null || messages == null)
+            {
+                return;
+            }
+            if (!Remote.GetInstance().IsFilterDeletionAllowed(filterId))
+            {
+                messages.ShowInformationMessage(LocalizationManager.GetLocalizedText("MsgFilterDeletionNotAllowed"),
+                                                LocalizationManager.GetLocalizedText(NcResx.Information));
+                return;
+            }
+            if (new DeleteManager().Delete(filterId, typeof(EntityFiltersEntity), messages.ShowYesNoMessageBox))
+            {
+                _FiltersGrid.RemoveDataGridViewRow();
+            }
         }
 
         #endregion

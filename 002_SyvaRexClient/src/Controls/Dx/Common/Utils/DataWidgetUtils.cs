@@ -84,7 +84,7 @@ namespace SyvaRex.Client.Controls.Dx.Common.Utils
         {
             WidgetUtils widgetUtils = WidgetUtils.GetInstance();
             Type propertyType = propertyInfo.PropertyType;
-            bool isReadOnly = attributesData.IsReadOnly || !attributesData.IsEditable;
+            bool isReadOnly = attributesData.IsReadOnly;
             bool isRequired = attributesData.IsRequired;
             int width = attributesData.EditControlWidth.HasValue ? attributesData.EditControlWidth.Value : 0;
             int height = 0;
@@ -180,7 +180,7 @@ namespace SyvaRex.Client.Controls.Dx.Common.Utils
         {
             WidgetUtils widgetUtils = WidgetUtils.GetInstance();
             Type propertyType = propertyInfo.PropertyType;
-            bool isReadOnly = attributesData.IsReadOnly || !attributesData.IsEditable;
+            bool isReadOnly = attributesData.IsReadOnly;
             bool isRequired = attributesData.IsRequired;
 
             RepositoryItem item;

@@ -1,0 +1,75 @@
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid.Views.Base;
+using SyvaRex.Client.Controls.Core.Presentation.Actions.System;
+using Xunit;
+
+namespace SyvaRex.Client.Tests
+{
+    [Collection(ClientCollection.Name)]
+    public class LookupTests
+    {
+        [Fact]
+        public void TheUserOfASessionIsChosenInItsRecordForm()
+        {
+            using (ClientApp app = new ClientApp())
+            {
+                app.Do<SessionUserJob>();
+            }
+        }
+
+        /// <summary>
+        /// The record form of a client session shows its user (a many-to-one property) in a
+        /// drop-down of all users: another user chosen there is saved with the session, and the
+        /// form shows it again when the session is opened anew.
+        /// </summary>
+        private class SessionUserJob : AdministrationJob
+        {
+            protected override void Run()
+            {
+                Form main = Login("admin", "Start123");
+                Form users = RunAction<SystemUsersAction>(main, "DxSystemUsersForm");
+                ClickToolbar(main, "AddRecord");
+                Form user = WaitForForm("SysUserForm");
+                FillUser(user, "ana", "Ana", "Lind", "ana@localhost", "Ana123");
+                Click(user, "_ConfirmButton");
+                WaitUntil(() => !OnUi(main, () => user.Visible), "the user form closes after the save");
+                WaitForRow(Grid(users), "Username", "ana");
+
+                Form sessions = RunAction<ClientSessionAction>(main, "DxGenericTableForm");
+                ColumnView view = Grid(sessions);
+                FocusRow(view, WaitForRow(view, "Username", "admin"));
+                ClickToolbar(main, "EditRecord");
+                Form session = WaitForForm("GenericEntityForm");
+                LookUpEdit lookup = (LookUpEdit)Find(Find(session, "User"), "_NcComboBox");
+                Check(OnUi(lookup, () => lookup.Text) == "admin", "the form shows the session's user");
+
+                // The drop-down lists the users; ana is chosen in it.
+                OnUi(lookup, lookup.ShowPopup);
+                Check(OnUi(lookup, () => lookup.IsPopupOpen), "the drop-down of the user opens");
+                string offered = OnUi(lookup, () =>
+                {
+                    ListView list = Descendants<ListView>((Control)typeof(PopupBaseEdit).GetField("_PopupForm",
+                        System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(lookup)).Single();
+                    string items = string.Join(",", list.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
+                    list.Items.Cast<ListViewItem>().Single(i => i.Text == "ana").Selected = true;
+                    lookup.ClosePopup();
+                    return items;
+                });
+                Check(offered == "admin,ana", "the drop-down offers the users: " + offered);
+                Check(OnUi(lookup, () => lookup.Text) == "ana", "ana is chosen");
+                Click(session, "_SaveAndCloseButton");
+                WaitUntil(() => !OnUi(main, () => session.Visible), "the form closes after Save and close");
+                int row = WaitForRow(view, "Username", "ana");
+                Check(OnUi(sessions, () => view.RowCount) == 1, "the session, now ana's, is listed once");
+
+                FocusRow(view, row);
+                ClickToolbar(main, "EditRecord");
+                session = WaitForForm("GenericEntityForm");
+                lookup = (LookUpEdit)Find(Find(session, "User"), "_NcComboBox");
+                Check(OnUi(lookup, () => lookup.Text) == "ana", "the form shows the saved user");
+            }
+        }
+    }
+}

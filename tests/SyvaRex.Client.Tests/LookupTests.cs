@@ -2,7 +2,9 @@ using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraVerticalGrid;
 using SyvaRex.Client.Controls.Core.Presentation.Actions.System;
+using SyvaRex.Client.Widgets.Dx.Repositories;
 using Xunit;
 
 namespace SyvaRex.Client.Tests
@@ -16,6 +18,15 @@ namespace SyvaRex.Client.Tests
             using (ClientApp app = new ClientApp())
             {
                 app.Do<SessionUserJob>();
+            }
+        }
+
+        [Fact]
+        public void TheUserOfASessionIsChosenInItsRibbonRecordForm()
+        {
+            using (ClientApp app = new ClientApp())
+            {
+                app.Do<RibbonSessionUserJob>();
             }
         }
 
@@ -69,6 +80,75 @@ namespace SyvaRex.Client.Tests
                 session = WaitForForm("GenericEntityForm");
                 lookup = (LookUpEdit)Find(Find(session, "User"), "_NcComboBox");
                 Check(OnUi(lookup, () => lookup.Text) == "ana", "the form shows the saved user");
+            }
+        }
+
+        /// <summary>
+        /// With the ribbon record forms, the record form of a client session shows its user in a
+        /// row of the vertical grid: a click on the row's drop-down button lists all users, another
+        /// user chosen there is saved with the session, and the row shows it again when the session
+        /// is opened anew.
+        /// </summary>
+        private class RibbonSessionUserJob : AdministrationJob
+        {
+            protected override void Run()
+            {
+                Form main = Login("admin", "Start123");
+                Form users = RunAction<SystemUsersAction>(main, "DxSystemUsersForm");
+                ClickToolbar(main, "AddRecord");
+                Form user = WaitForForm("SysUserForm");
+                FillUser(user, "ana", "Ana", "Lind", "ana@localhost", "Ana123");
+                Click(user, "_ConfirmButton");
+                WaitUntil(() => !OnUi(main, () => user.Visible), "the user form closes after the save");
+                WaitForRow(Grid(users), "Username", "ana");
+
+                UseRibbonForms(main);
+                Form sessions = RunAction<ClientSessionAction>(main, "DxGenericTableForm");
+                ColumnView view = Grid(sessions);
+                FocusRow(view, WaitForRow(view, "Username", "admin"));
+                ClickToolbar(main, "EditRecord");
+                Form session = WaitForForm("GenericEntityRibbonForm");
+                EntityLookUpEdit lookup = UserEditor(session);
+                Check(OnUi(lookup, () => lookup.Text) == "admin", "the row shows the session's user");
+
+                // The row's drop-down button lists the users; ana is chosen in the list.
+                OnUi(lookup, () => lookup.PerformClick(lookup.Properties.Buttons[0]));
+                Check(OnUi(lookup, () => lookup.IsPopupOpen), "the drop-down of the user opens");
+                string offered = OnUi(lookup, () =>
+                {
+                    ListView list = Descendants<ListView>((Control)typeof(PopupBaseEdit).GetField("_PopupForm",
+                        System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(lookup)).Single();
+                    string items = string.Join(",", list.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
+                    list.Items.Cast<ListViewItem>().Single(i => i.Text == "ana").Selected = true;
+                    lookup.ClosePopup();
+                    return items;
+                });
+                Check(offered == "admin,ana", "the drop-down offers the users: " + offered);
+                Check(OnUi(lookup, () => lookup.Text) == "ana", "ana is chosen");
+                ClickToolbar(session, "SaveAndClose");
+                WaitUntil(() => !OnUi(main, () => session.Visible), "the form closes after Save and close");
+                int row = WaitForRow(view, "Username", "ana");
+                Check(OnUi(sessions, () => view.RowCount) == 1, "the session, now ana's, is listed once");
+
+                FocusRow(view, row);
+                ClickToolbar(main, "EditRecord");
+                session = WaitForForm("GenericEntityRibbonForm");
+                lookup = UserEditor(session);
+                Check(OnUi(lookup, () => lookup.Text) == "ana", "the row shows the saved user");
+            }
+
+            /// <summary>
+            /// The editor of the vertical grid's User row, opened as a click on its value does.
+            /// </summary>
+            private static EntityLookUpEdit UserEditor(Form session)
+            {
+                VGridControl grid = (VGridControl)Find(session, "_VGridControl");
+                return OnUi(grid, () =>
+                {
+                    grid.FocusedRow = grid.Rows["User"];
+                    grid.ShowEditor();
+                    return (EntityLookUpEdit)grid.ActiveEditor;
+                });
             }
         }
     }

@@ -169,6 +169,23 @@ namespace SyvaRex.Client.Tests
             }
         }
 
+        /// <summary>
+        /// From now on the record forms are the ribbon forms with the vertical grid, as with
+        /// UseRibbonAndVerticalGrid=true in the program's configuration, which the program reads
+        /// whenever it opens a record form.
+        /// </summary>
+        protected static void UseRibbonForms(Form main)
+        {
+            OnUi(main, () =>
+            {
+                System.Collections.Specialized.NameValueCollection settings = System.Configuration.ConfigurationManager.AppSettings;
+                typeof(System.Collections.Specialized.NameObjectCollectionBase)
+                    .GetProperty("IsReadOnly", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .SetValue(settings, false, null);
+                settings.Set("UseRibbonAndVerticalGrid", "true");
+            });
+        }
+
         protected static void Check(bool condition, string message)
         {
             if (!condition)

@@ -285,6 +285,7 @@ namespace SyvaRex.Client.Widgets.Dx.Repositories {
 		}
 
 		public void SetValueId(EditorRow editor, IGenericBaseEntity manyToOneEntity) {
+			_EditorRow = editor;
 			editor.Properties.Value = manyToOneEntity == null ? (object)null : manyToOneEntity.Id;
 		}
 

@@ -21,6 +21,12 @@ namespace SyvaRex.Client.Tests
         /// </summary>
         public static readonly string Database = Environment.GetEnvironmentVariable("SYVAREX_UITEST_DATABASE") ?? "syvarex_uitest";
 
+        /// <summary>
+        /// The folder of the test assembly, which holds the programs' builds (the runner may run
+        /// the tests in the runner's AppDomain, -noappdomain in .ci/test, whose base folder is the runner's).
+        /// </summary>
+        public static readonly string BinDirectory = Path.GetDirectoryName(typeof(ClientApp).Assembly.Location);
+
         private readonly AppDomain _Domain;
         private readonly Thread _Thread;
 
@@ -31,7 +37,7 @@ namespace SyvaRex.Client.Tests
         /// </summary>
         public ClientApp(bool isRemoteApplication = false, bool emptyDatabase = true)
         {
-            string directory = AppDomain.CurrentDomain.BaseDirectory;
+            string directory = BinDirectory;
             string config = File.ReadAllText(Path.Combine(directory, "Af.Client.exe.config"))
                 .Replace("Database=syvarex;", "Database=" + Database + ";");
             if (isRemoteApplication)

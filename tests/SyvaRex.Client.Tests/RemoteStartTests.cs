@@ -110,7 +110,7 @@ namespace SyvaRex.Client.Tests
             public ServerHost()
             {
                 WaitForFreePorts();
-                string directory = AppDomain.CurrentDomain.BaseDirectory;
+                string directory = ClientApp.BinDirectory;
                 string exe = Path.Combine(directory, "Af.Server.Host.uitest.exe");
                 File.Delete(exe);
                 File.Copy(Path.Combine(directory, "Af.Server.Host.exe"), exe);

@@ -131,7 +131,7 @@ namespace SyvaRex.Client.Tests
                 Assert.True(app.HasEnded(30), "logging out ends this run of the program");
                 // The program starts anew from its executable (the test's copy of Af.Client.exe),
                 // as a process of its own, and shows the login form.
-                string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Af.Client.uitest.exe");
+                string exe = Path.Combine(ClientApp.BinDirectory, "Af.Client.uitest.exe");
                 int pid = 0;
                 try
                 {

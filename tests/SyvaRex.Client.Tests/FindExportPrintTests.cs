@@ -239,7 +239,7 @@ namespace SyvaRex.Client.Tests
         }
 
         [Fact]
-        public void PreviewShowsThePagesOfTheTableAndPrintAsksForAPrinter()
+        public void PreviewShowsTheTableAndPrintWritesItOnTheFilePrinter()
         {
             using (ClientApp app = new ClientApp())
             {
@@ -248,30 +248,24 @@ namespace SyvaRex.Client.Tests
         }
 
         /// <summary>
-        /// The system objects table: the toolbar's Preview shows the table's pages (header and
-        /// every row drawn as the printer gets them; this machine has no printer, so the preview
-        /// is the grid's own page drawing) and Print opens the print dialog with the printers mono
-        /// knows (none here, so the dialog is cancelled and nothing is printed).
+        /// The system objects table: the toolbar's Preview shows the table's pages as they will
+        /// be printed, and Print, in the print dialog with the printers CUPS knows, prints them
+        /// on the file printer .ci/setup installs (CUPS-PDF, which writes each job as a PDF file
+        /// into the folder PDF of the user's home).
         /// </summary>
         private class PreviewAndPrintJob : ModuleTableJob
         {
             protected override void Run()
             {
+                Check(PrinterSettings.InstalledPrinters.Count > 0, "no printer: bash .ci/setup installs the PDF file printer");
+                string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+                string[] before = Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0];
                 Form main = LogIn();
-                Form table = OpenModule(main, typeof(SystemObjectsAction), "DxSystemObjectListForm");
-                NcXtraGrid grid = Descendants<NcXtraGrid>(table).First();
-                int rows = OnUi(grid, () => grid.RowCount);
-                bool hasPrinter = PrinterSettings.InstalledPrinters.Count > 0;
+                OpenModule(main, typeof(SystemObjectsAction), "DxSystemObjectListForm");
 
                 ClickToolbar(main, "Preview");
-                Form preview = WaitForForm(hasPrinter ? "PrintPreviewDialog" : "TablePreviewForm");
-                if (!hasPrinter)
-                {
-                    Bitmap[] pages = Descendants<PictureBox>(preview).Select(p => (Bitmap)p.Image).ToArray();
-                    int[] rowsOnPages = OnUi(preview, () => pages.Select(CountTableRows).ToArray());
-                    Check(pages.Length > 0 && rowsOnPages.Sum() == rows,
-                          rows + " rows in the table, on the preview's pages: " + string.Join(", ", rowsOnPages));
-                }
+                Form preview = WaitForForm("PrintPreviewDialog");
+                Check(ErrorShown() == null, ErrorShown());
                 Post(preview, preview.Close);
                 WaitUntil(() => !OpenForms().Any(f => f == preview && f.Visible), "the preview closed");
 
@@ -281,30 +275,11 @@ namespace SyvaRex.Client.Tests
                 ComboBox printers = Descendants<ComboBox>(print).First();
                 string[] listed = OnUi(printers, () => printers.Items.Cast<object>().Select(Convert.ToString).ToArray());
                 Check(listed.SequenceEqual(PrinterSettings.InstalledPrinters.Cast<string>()), "printers: " + string.Join(", ", listed));
-                Button cancel = Descendants<Button>(print).First(b => b.Text == "Cancel");
-                Post(cancel, cancel.PerformClick);
-                WaitUntil(() => !OpenForms().Any(f => f == print && f.Visible), "the print dialog closed");
-                Check(OpenForms().Count(f => f.Visible) == 2, "open forms: " + string.Join(", ", OpenForms().Select(f => f.Name)));
-            }
-
-            /// <summary>
-            /// The rows of the table drawn on a page: its cells are framed in dark gray, so a
-            /// line down the first column crosses one frame more than the rows and the header.
-            /// </summary>
-            private static int CountTableRows(Bitmap page)
-            {
-                int frames = 0;
-                bool onFrame = false;
-                for (int y = 0; y < page.Height; y++)
-                {
-                    bool frame = page.GetPixel(101, y).ToArgb() == Color.DarkGray.ToArgb();
-                    if (frame && !onFrame)
-                    {
-                        frames++;
-                    }
-                    onFrame = frame;
-                }
-                return Math.Max(0, frames - 2);
+                Button ok = Descendants<Button>(print).First(b => b.Text == "OK");
+                Post(ok, ok.PerformClick);
+                WaitFor(() => Directory.Exists(folder) ? Directory.GetFiles(folder, "*.pdf").Except(before).FirstOrDefault(f => new FileInfo(f).Length > 0) : null,
+                        "the printed table in " + folder, 60);
+                Check(ErrorShown() == null, ErrorShown());
             }
         }
     }

@@ -432,20 +432,6 @@ namespace SyvaRex.Client.Tests
         }
 
         /// <summary>
-        /// The error the program shows in its error box, or null when none is open.
-        /// </summary>
-        protected static string ErrorShown()
-        {
-            Form box = OpenForms().FirstOrDefault(f => f.GetType().Name == "DxSuperMessageBox");
-            if (box == null)
-            {
-                return null;
-            }
-            System.Reflection.FieldInfo field = box.GetType().GetField("_Ex", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-            return "the program shows an error: " + field.GetValue(box);
-        }
-
-        /// <summary>
         /// The text of the form's status line.
         /// </summary>
         protected static string StatusText(Form form)

@@ -150,6 +150,20 @@ namespace SyvaRex.Client.Tests
         }
 
         /// <summary>
+        /// The error the program shows in its error box, or null when none is open.
+        /// </summary>
+        protected static string ErrorShown()
+        {
+            Form box = OpenForms().FirstOrDefault(f => f.GetType().Name == "DxSuperMessageBox");
+            if (box == null)
+            {
+                return null;
+            }
+            System.Reflection.FieldInfo field = box.GetType().GetField("_Ex", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            return "the program shows an error: " + field.GetValue(box);
+        }
+
+        /// <summary>
         /// The controls of that type under the root, at any depth.
         /// </summary>
         protected static IList<T> Descendants<T>(Control root) where T : Control

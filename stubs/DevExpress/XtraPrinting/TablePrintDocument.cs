@@ -89,6 +89,18 @@ namespace DevExpress.XtraPrinting
             return widths;
         }
 
+        /// <summary>
+        /// The text, cut short with an ellipsis where it is wider than the cell.
+        /// </summary>
+        private static string Fit(Graphics g, string text, Font font, float width)
+        {
+            if (g.MeasureString(text, font).Width <= width)
+                return text;
+            while (text.Length > 0 && g.MeasureString(text + "\u2026", font).Width > width)
+                text = text.Substring(0, text.Length - 1);
+            return text + "\u2026";
+        }
+
         private float DrawCells(Graphics g, System.Collections.Generic.IList<string> cells, float[] widths, float left, float y, float lineHeight, Font font, bool header)
         {
             float x = left;
@@ -98,16 +110,14 @@ namespace DevExpress.XtraPrinting
                 if (header)
                     g.FillRectangle(Brushes.LightGray, bounds);
                 g.DrawRectangle(Pens.DarkGray, bounds.X, bounds.Y, bounds.Width, bounds.Height);
-                string text = i < cells.Count ? cells[i] : string.Empty;
-                using (StringFormat format = new StringFormat(StringFormatFlags.NoWrap))
-                {
-                    format.Trimming = StringTrimming.EllipsisCharacter;
-                    format.LineAlignment = StringAlignment.Center;
-                    HorizontalAlignment alignment = i < _Table.Alignments.Count ? _Table.Alignments[i] : HorizontalAlignment.Left;
-                    format.Alignment = alignment == HorizontalAlignment.Right ? StringAlignment.Far
-                        : alignment == HorizontalAlignment.Center ? StringAlignment.Center : StringAlignment.Near;
-                    g.DrawString(text, font, Brushes.Black, RectangleF.Inflate(bounds, -2, 0), format);
-                }
+                string text = Fit(g, i < cells.Count ? cells[i] : string.Empty, font, bounds.Width - 4);
+                SizeF size = g.MeasureString(text, font);
+                HorizontalAlignment alignment = i < _Table.Alignments.Count ? _Table.Alignments[i] : HorizontalAlignment.Left;
+                float textX = alignment == HorizontalAlignment.Right ? bounds.Right - 2 - size.Width
+                    : alignment == HorizontalAlignment.Center ? bounds.X + (bounds.Width - size.Width) / 2 : bounds.X + 2;
+                // Drawn at a point: mono's printing (libgdiplus on a PostScript surface) leaves out
+                // text laid out in a rectangle.
+                g.DrawString(text, font, Brushes.Black, textX, bounds.Y + (bounds.Height - size.Height) / 2);
                 x += widths[i];
             }
             return y + lineHeight;

@@ -279,13 +279,8 @@ namespace SyvaRex.Client.Tests
                       && Convert.ToString(view.GetRowCellValue(row, "SessionEnd")) == ""), "the session of this login is listed, still open");
 
                 // With auditing on, adding a user leaves an audit.
-                Form users = RunAction<SystemUsersAction>(main, "DxSystemUsersForm");
+                Form users = AddUserAna(main);
                 ColumnView userView = Grid(users);
-                ClickToolbar(main, "AddRecord");
-                Form user = WaitForForm("SysUserForm");
-                FillUser(user, "ana", "Ana", "Lind", "ana@localhost", "Ana123");
-                Click(user, "_ConfirmButton");
-                WaitUntil(() => !OnUi(main, () => user.Visible), "the user form closes after the save");
                 string id = Convert.ToString(OnUi(users, () => userView.GetRowCellValue(WaitForRow(userView, "Username", "ana"), "Id")));
 
                 Form audits = RunAction<EntityAuditsAction>(main, "DxGenericTableForm");
@@ -320,12 +315,7 @@ namespace SyvaRex.Client.Tests
             {
                 Form main = Login("admin", "Start123");
                 Check(MenuGroups(main).Length > 2, "the superuser's menu: " + string.Join(", ", MenuGroups(main)));
-                RunAction<SystemUsersAction>(main, "DxSystemUsersForm");
-                ClickToolbar(main, "AddRecord");
-                Form user = WaitForForm("SysUserForm");
-                FillUser(user, "ana", "Ana", "Lind", "ana@localhost", "Ana123");
-                Click(user, "_ConfirmButton");
-                WaitUntil(() => !OnUi(main, () => user.Visible), "the user form closes after the save");
+                AddUserAna(main);
 
                 RunAction<SystemRolesAction>(main, "DxSystemRoleListForm");
                 ClickToolbar(main, "AddRecord");
@@ -502,6 +492,22 @@ namespace SyvaRex.Client.Tests
             Type(user, "_EmailTextEdit", email);
             Type(user, "_PasswordTextEdit", password);
             Type(user, "_PasswordConfirmTextEdit", password);
+        }
+
+        /// <summary>
+        /// Adds the user ana (password Ana123) in the users form, as the administrator does, and
+        /// gives the users form once it lists her.
+        /// </summary>
+        protected static Form AddUserAna(Form main)
+        {
+            Form users = RunAction<SystemUsersAction>(main, "DxSystemUsersForm");
+            ClickToolbar(main, "AddRecord");
+            Form user = WaitForForm("SysUserForm");
+            FillUser(user, "ana", "Ana", "Lind", "ana@localhost", "Ana123");
+            Click(user, "_ConfirmButton");
+            WaitUntil(() => !OnUi(main, () => user.Visible), "the user form closes after the save");
+            WaitForRow(Grid(users), "Username", "ana");
+            return users;
         }
 
         /// <summary>

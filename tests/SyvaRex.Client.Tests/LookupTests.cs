@@ -31,22 +31,39 @@ namespace SyvaRex.Client.Tests
         }
 
         /// <summary>
+        /// A job on the user of a client session.
+        /// </summary>
+        private abstract class SessionJob : AdministrationJob
+        {
+            /// <summary>
+            /// Chooses the item in the open drop-down of the editor and closes it; the items it
+            /// offered, in alphabetical order.
+            /// </summary>
+            protected static string ChooseInDropDown(LookUpEdit lookup, string item)
+            {
+                return OnUi(lookup, () =>
+                {
+                    ListView list = Descendants<ListView>((Control)typeof(PopupBaseEdit).GetField("_PopupForm",
+                        System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(lookup)).Single();
+                    string items = string.Join(",", list.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
+                    list.Items.Cast<ListViewItem>().Single(i => i.Text == item).Selected = true;
+                    lookup.ClosePopup();
+                    return items;
+                });
+            }
+        }
+
+        /// <summary>
         /// The record form of a client session shows its user (a many-to-one property) in a
         /// drop-down of all users: another user chosen there is saved with the session, and the
         /// form shows it again when the session is opened anew.
         /// </summary>
-        private class SessionUserJob : AdministrationJob
+        private class SessionUserJob : SessionJob
         {
             protected override void Run()
             {
                 Form main = Login("admin", "Start123");
-                Form users = RunAction<SystemUsersAction>(main, "DxSystemUsersForm");
-                ClickToolbar(main, "AddRecord");
-                Form user = WaitForForm("SysUserForm");
-                FillUser(user, "ana", "Ana", "Lind", "ana@localhost", "Ana123");
-                Click(user, "_ConfirmButton");
-                WaitUntil(() => !OnUi(main, () => user.Visible), "the user form closes after the save");
-                WaitForRow(Grid(users), "Username", "ana");
+                AddUserAna(main);
 
                 Form sessions = RunAction<ClientSessionAction>(main, "DxGenericTableForm");
                 ColumnView view = Grid(sessions);
@@ -59,15 +76,7 @@ namespace SyvaRex.Client.Tests
                 // The drop-down lists the users; ana is chosen in it.
                 OnUi(lookup, lookup.ShowPopup);
                 Check(OnUi(lookup, () => lookup.IsPopupOpen), "the drop-down of the user opens");
-                string offered = OnUi(lookup, () =>
-                {
-                    ListView list = Descendants<ListView>((Control)typeof(PopupBaseEdit).GetField("_PopupForm",
-                        System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(lookup)).Single();
-                    string items = string.Join(",", list.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
-                    list.Items.Cast<ListViewItem>().Single(i => i.Text == "ana").Selected = true;
-                    lookup.ClosePopup();
-                    return items;
-                });
+                string offered = ChooseInDropDown(lookup, "ana");
                 Check(offered == "admin,ana", "the drop-down offers the users: " + offered);
                 Check(OnUi(lookup, () => lookup.Text) == "ana", "ana is chosen");
                 Click(session, "_SaveAndCloseButton");
@@ -89,18 +98,12 @@ namespace SyvaRex.Client.Tests
         /// user chosen there is saved with the session, and the row shows it again when the session
         /// is opened anew.
         /// </summary>
-        private class RibbonSessionUserJob : AdministrationJob
+        private class RibbonSessionUserJob : SessionJob
         {
             protected override void Run()
             {
                 Form main = Login("admin", "Start123");
-                Form users = RunAction<SystemUsersAction>(main, "DxSystemUsersForm");
-                ClickToolbar(main, "AddRecord");
-                Form user = WaitForForm("SysUserForm");
-                FillUser(user, "ana", "Ana", "Lind", "ana@localhost", "Ana123");
-                Click(user, "_ConfirmButton");
-                WaitUntil(() => !OnUi(main, () => user.Visible), "the user form closes after the save");
-                WaitForRow(Grid(users), "Username", "ana");
+                AddUserAna(main);
 
                 UseRibbonForms(main);
                 Form sessions = RunAction<ClientSessionAction>(main, "DxGenericTableForm");
@@ -114,15 +117,7 @@ namespace SyvaRex.Client.Tests
                 // The row's drop-down button lists the users; ana is chosen in the list.
                 OnUi(lookup, () => lookup.PerformClick(lookup.Properties.Buttons[0]));
                 Check(OnUi(lookup, () => lookup.IsPopupOpen), "the drop-down of the user opens");
-                string offered = OnUi(lookup, () =>
-                {
-                    ListView list = Descendants<ListView>((Control)typeof(PopupBaseEdit).GetField("_PopupForm",
-                        System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(lookup)).Single();
-                    string items = string.Join(",", list.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
-                    list.Items.Cast<ListViewItem>().Single(i => i.Text == "ana").Selected = true;
-                    lookup.ClosePopup();
-                    return items;
-                });
+                string offered = ChooseInDropDown(lookup, "ana");
                 Check(offered == "admin,ana", "the drop-down offers the users: " + offered);
                 Check(OnUi(lookup, () => lookup.Text) == "ana", "ana is chosen");
                 ClickToolbar(session, "SaveAndClose");

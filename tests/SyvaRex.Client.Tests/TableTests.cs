@@ -76,6 +76,8 @@ namespace SyvaRex.Client.Tests
                 OnUi(audits, () => filters.FocusedRowHandle = GridControl.InvalidRowHandle);
                 OnUi(audits, () => filters.FocusedRowHandle = 0);
                 Expect(() => Pager(audits) + " " + Rows(view, "Username") + " " + Find(audits, "SystemObjectName").Text, "1 / 1 (1) bob Journal", "the search of the saved filter");
+                RadioGroup searchOperator = (RadioGroup)Find(audits, "_OperatorRadioGroup");
+                Expect(() => OnUi(searchOperator, () => searchOperator.SelectedIndex).ToString(), "0", "AND chosen, as the filter was saved");
 
                 OnUi(audits, () =>
                 {

@@ -79,7 +79,7 @@ namespace SyvaRex.Client.Common.Presentation.Forms
                     }
                     finally
                     {
-                        // The thread is always aborted and joined here, even if the close failed,
+                        // The thread is always ended and joined here, even if the close failed,
                         // so the next Start can begin a new splash.
                         StopSplash();
                     }
@@ -115,7 +115,9 @@ namespace SyvaRex.Client.Common.Presentation.Forms
         {
             if (!_IsSplashingInProgress)
                 return;
-            if (_SplashThread.IsAlive)
+            // The thread ends by the Close that Stop marshalled to it; only one that does not end
+            // in time is aborted (an abort while it leaves Application.Run can keep WinForms locked).
+            if (!_SplashThread.Join(2000))
             {
                 _SplashThread.Abort();
                 _SplashThread.Join();

@@ -661,8 +661,8 @@ namespace SyvaRex.Client.Controls.Core.Core.Controls.FilterControls
                     }
                 }
             }
-            // True selects AND, false selects the other operator.
-            _Owner.SetLogicalOperator(filterDescription.Operator == SearchOperator.And);
+            // True selects OR, false selects AND.
+            _Owner.SetLogicalOperator(filterDescription.Operator == SearchOperator.Or);
         }
 
         /// <summary>

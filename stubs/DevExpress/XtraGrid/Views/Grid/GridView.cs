@@ -637,6 +637,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                     gridColumn.SortMode = DataGridViewColumnSortMode.Programmatic;
                     _Grid.Columns.Add(gridColumn);
                 }
+                if (_Grid.Columns.Count == 0 && GroupCount > 0)
+                    _Grid.Columns.Add(new DataGridViewTextBoxColumn { AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill, SortMode = DataGridViewColumnSortMode.NotSortable });
             }
             bool autoWidth = _OptionsView.ColumnAutoWidth;
             foreach (DataGridViewColumn gridColumn in _Grid.Columns)

@@ -61,6 +61,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         private Point _HeaderMouseDown;
         private int _HeaderMouseDownColumn = -1;
         private int _MouseDownRow = -1;
+        private int _MouseDownColumn = -1;
         private bool _MouseDownOnCurrentCell;
 
         public event RowCellStyleEventHandler RowCellStyle;
@@ -1200,7 +1201,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             if (_Syncing)
                 return;
-            if (!OptionsSelection.MultiSelect)
+            if (!OptionsSelection.MultiSelect || Control.MouseButtons == MouseButtons.Left && IsSelectorColumn(_MouseDownColumn))
                 return;
             List<int> handles = new List<int>();
             foreach (DataGridViewRow row in _Grid.SelectedRows)
@@ -1231,6 +1232,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         private void OnCellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
         {
             _MouseDownRow = e.RowIndex;
+            _MouseDownColumn = e.ColumnIndex;
             _MouseDownOnCurrentCell = _Grid.CurrentCell != null && _Grid.CurrentCell.RowIndex == e.RowIndex && _Grid.CurrentCell.ColumnIndex == e.ColumnIndex;
             if (e.RowIndex < 0 || e.ColumnIndex < 0 || e.Button != MouseButtons.Right || IsFilterRow(e.RowIndex))
                 return;
@@ -1265,6 +1267,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                     SetRowExpanded(handle, !_ExpandedGroups.Contains(group.Key));
                 return;
             }
+            if (IsSelectorColumn(e.ColumnIndex))
+                _Grid.EndEdit();
             GridColumn column = ColumnAt(e.ColumnIndex);
             if (column == null || !IsDataRow(handle))
                 return;

@@ -151,13 +151,16 @@ namespace DevExpress.XtraEditors
     public class HyperLinkEdit : ButtonEdit
     {
         private readonly LinkLabel _Link;
+        private readonly PictureBox _Image;
 
         public HyperLinkEdit()
         {
+            _Image = new PictureBox();
+            _Image.SizeMode = PictureBoxSizeMode.CenterImage;
+            Controls.Add(_Image);
             _Link = new LinkLabel();
             _Link.AutoSize = false;
             _Link.TextAlign = ContentAlignment.MiddleLeft;
-            _Link.ImageAlign = ContentAlignment.MiddleLeft;
             _Link.BackColor = Color.Transparent;
             _Link.LinkClicked += delegate { ShowBrowser(); };
             Controls.Add(_Link);
@@ -189,8 +192,12 @@ namespace DevExpress.XtraEditors
         protected override void LayoutContent()
         {
             base.LayoutContent();
-            if (_Link != null)
-                _Link.Bounds = GetTextBounds();
+            if (_Link == null)
+                return;
+            Rectangle text = GetTextBounds();
+            int indent = Properties.Image == null ? 0 : Properties.Image.Width + 3;
+            _Image.Bounds = new Rectangle(text.X, text.Y, indent, text.Height);
+            _Link.Bounds = new Rectangle(text.X + indent, text.Y, Math.Max(0, text.Width - indent), text.Height);
         }
 
         protected override void UpdateDisplay()
@@ -200,8 +207,7 @@ namespace DevExpress.XtraEditors
                 return;
             string text = Properties.GetDisplayText(EditValue);
             _Link.Text = text;
-            _Link.Image = Properties.Image;
-            _Link.Padding = Properties.Image == null ? Padding.Empty : new Padding(Properties.Image.Width + 3, 0, 0, 0);
+            _Image.Image = Properties.Image;
             if (!Properties.LinkColor.IsEmpty)
                 _Link.LinkColor = Properties.LinkColor;
         }

@@ -547,9 +547,13 @@ namespace DevExpress.XtraNavBar
                     if (!link.Visible)
                         continue;
                     LinkLabel label = CreateLinkLabel(link);
-                    label.SetBounds(10, y, width - 10, label.PreferredHeight + 2);
+                    Image image = link.Item.SmallImage;
+                    int left = image == null ? 10 : 14 + image.Width;
+                    label.SetBounds(left, y, width - left, label.PreferredHeight + 2);
                     label.Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right;
                     _Panel.Controls.Add(label);
+                    if (image != null)
+                        _Panel.Controls.Add(new PictureBox { Image = image, SizeMode = PictureBoxSizeMode.CenterImage, Bounds = new Rectangle(10, y, image.Width, label.Height) });
                     y += label.Height + _LinkInterval;
                 }
                 y += 4;
@@ -576,12 +580,7 @@ namespace DevExpress.XtraNavBar
             label.ActiveLinkColor = item.AppearancePressed.GetForeColor(SystemColors.Highlight);
             label.TextAlign = ContentAlignment.MiddleLeft;
             if (item.SmallImage != null)
-            {
-                label.Image = item.SmallImage;
-                label.ImageAlign = ContentAlignment.MiddleLeft;
-                label.Padding = new Padding(item.SmallImage.Width + 4, 0, 0, 0);
                 label.MinimumSize = new Size(0, item.SmallImage.Height + 2);
-            }
             if (!string.IsNullOrEmpty(item.Hint))
             {
                 if (_ToolTip == null)

@@ -40,7 +40,7 @@ namespace SyvaRex.Client.Tests
                 Click(add, "_SaveButton");
                 Expect(() => StatusText(add), "The record cannot be saved.", "the refusal in the status line");
                 Expect(() => ErrorOf(Find(add, "SystemObjectName")) + "|" + ErrorOf(Find(add, "Username")) + "|" + ErrorOf(Find(add, "AuditType")),
-                       " - Required Field| - Required Field|", "the validators' messages at the empty required fields");
+                       " - Required field| - Required field|", "the validators' messages at the empty required fields");
                 Check(RowCount(view) == 1, "the refused record was not saved");
 
                 SetDate(add, "AuditEventTime", new DateTime(2024, 5, 17, 10, 30, 0));

@@ -162,7 +162,7 @@ namespace SyvaRex.Client.Tests
                 {
                     for (int i = 0; i < fields.Items.Count; i++)
                     {
-                        fields.SetItemChecked(i, fields.Items[i].ToString().EndsWith("Username"));
+                        fields.SetItemChecked(i, fields.Items[i].ToString() == LocalizationManager.GetLocalizedText("EntityAuditsDTOUsername"));
                     }
                 });
                 Type(audits, "_SearchTextEdit", "a");

@@ -30,6 +30,15 @@ namespace SyvaRex.Client.Tests
             }
         }
 
+        [Fact]
+        public void AClickAfterTheUserIsChosenOpensTheDateDropDown()
+        {
+            using (ClientApp app = new ClientApp())
+            {
+                app.Do<SessionEndJob>();
+            }
+        }
+
         /// <summary>
         /// A job on the user of a client session.
         /// </summary>
@@ -89,6 +98,33 @@ namespace SyvaRex.Client.Tests
                 session = WaitForForm("GenericEntityForm");
                 lookup = (LookUpEdit)Find(Find(session, "User"), "_NcComboBox");
                 Check(OnUi(lookup, () => lookup.Text) == "ana", "the form shows the saved user");
+            }
+        }
+
+        /// <summary>
+        /// After the user is chosen in the drop-down of a session's record form, a click on the
+        /// drop-down button of its end date opens the calendar.
+        /// </summary>
+        private class SessionEndJob : SessionJob
+        {
+            protected override void Run()
+            {
+                Form main = Login("admin", "Start123");
+                Form sessions = RunAction<ClientSessionAction>(main, "DxGenericTableForm");
+                ColumnView view = Grid(sessions);
+                FocusRow(view, WaitForRow(view, "Username", "admin"));
+                ClickToolbar(main, "EditRecord");
+                Form session = WaitForForm("GenericEntityForm");
+                LookUpEdit lookup = (LookUpEdit)Find(Find(session, "User"), "_NcComboBox");
+                OnUi(lookup, lookup.ShowPopup);
+                ChooseInDropDown(lookup, "admin");
+
+                DateTimePicker end = (DateTimePicker)Find(session, "SessionEnd");
+                bool opened = false;
+                OnUi(end, () => end.DropDown += delegate { opened = true; });
+                ClickAt(end, OnUi(end, () => new System.Drawing.Point(end.Width - 8, end.Height / 2)));
+                WaitUntil(() => opened || ErrorShown() != null, "the calendar of the end date");
+                Check(ErrorShown() == null, ErrorShown());
             }
         }
 

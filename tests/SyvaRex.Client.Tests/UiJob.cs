@@ -139,6 +139,26 @@ namespace SyvaRex.Client.Tests
         }
 
         /// <summary>
+        /// Clicks the left mouse button at the point of the control as the mouse does: the press
+        /// and the release go through the program's message loop.
+        /// </summary>
+        protected static void ClickAt(Control control, System.Drawing.Point point)
+        {
+            System.Reflection.Assembly forms = typeof(Control).Assembly;
+            Type message = forms.GetType("System.Windows.Forms.Msg");
+            System.Reflection.MethodInfo post = forms.GetType("System.Windows.Forms.XplatUI").GetMethod("PostMessage",
+                System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic, null,
+                new[] { typeof(IntPtr), message, typeof(IntPtr), typeof(IntPtr) }, null);
+            IntPtr at = (IntPtr)((point.Y << 16) | point.X);
+            // On the window's thread: a control without a window yet would get it on the caller's.
+            OnUi(control.TopLevelControl, () =>
+            {
+                post.Invoke(null, new object[] { control.Handle, Enum.ToObject(message, 0x201), (IntPtr)1, at });
+                post.Invoke(null, new object[] { control.Handle, Enum.ToObject(message, 0x202), IntPtr.Zero, at });
+            });
+        }
+
+        /// <summary>
         /// Waits for the question the form asks and clicks the button of that answer.
         /// </summary>
         protected static void Answer(Form owner, string answer)

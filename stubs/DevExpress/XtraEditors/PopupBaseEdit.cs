@@ -124,6 +124,9 @@ namespace DevExpress.XtraEditors
             if (closed != null)
                 closed(this, EventArgs.Empty);
             Properties.RaiseClosed(this, EventArgs.Empty);
+            // mono's Close leaves the drop-down as the strip that takes keys and clicks
+            // (Application.KeyboardCapture): its message loop would reach it disposed.
+            typeof(ToolStrip).GetProperty("KeyboardActive", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(host, false, null);
             BeginInvoke(new MethodInvoker(host.Dispose));
             if (MaskBox != null && MaskBox.CanFocus)
                 MaskBox.Focus();

@@ -45,6 +45,45 @@ namespace SyvaRex.Client.Tests
             }
         }
 
+        [Fact]
+        public void ASavedFilterIsDeletedByAClickOnTheDeleteButtonOfItsRow()
+        {
+            using (ClientApp app = new ClientApp())
+            {
+                app.Do<DeletedFilterJob>();
+            }
+        }
+
+        /// <summary>
+        /// A click on the delete button of a saved filter's row and Yes delete the filter.
+        /// </summary>
+        private class DeletedFilterJob : DataJob
+        {
+            protected override void Run()
+            {
+                Form main = LogIn();
+                Form audits = OpenModule(main, typeof(EntityAuditsAction), "DxGenericTableForm", 2);
+                ClickFilter(audits, "_SaveFilterButton");
+                Form add = WaitForForm("AddFilterForm");
+                Type(add, "Name", "All");
+                Click(add, "_SaveAndCloseButton");
+                GridControl filtersGrid = (GridControl)Find(Find(audits, "_FiltersGrid"), "_GridControl");
+                ColumnView filters = (ColumnView)OnUi(audits, () => filtersGrid.MainView);
+                // Read through the form: the filter panel's windows are made on the program's thread.
+                Expect(() => OnUi(audits, () => Rows(filters, "Name")), "All", "the saved filter");
+
+                DataGridView grid = OnUi(audits, () => Descendants<DataGridView>(filtersGrid).First());
+                DevExpress.XtraBars.Docking.DockPanel panel = (DevExpress.XtraBars.Docking.DockPanel)Find(audits, "_SearchFilterPanel");
+                // Slid out with the focus in it, the panel stays out, as it does under the mouse.
+                OnUi(audits, () => { panel.Show(); grid.Focus(); });
+                System.Drawing.Rectangle delete = OnUi(audits, () => grid.GetCellDisplayRectangle(
+                    grid.Columns.Cast<DataGridViewColumn>().Single(c => c.Name == filters.Columns["Delete"].Name).Index, 0, false));
+                ClickAt(grid, new System.Drawing.Point(delete.X + delete.Width / 2, delete.Y + delete.Height / 2));
+                Answer(audits, LocalizationManager.GetLocalizedText("Yes"));
+                Expect(() => OnUi(audits, () => Rows(filters, "Name")), "", "the filters after the delete");
+            }
+        }
+
         /// <summary>
         /// The search by fields Journal AND bob is saved in the add filter form and listed under
         /// the saved filters; after the fields are cleared, a click on its row fills them and
@@ -419,7 +458,7 @@ namespace SyvaRex.Client.Tests
         protected static void ShowFilter(Form table)
         {
             DevExpress.XtraBars.Docking.DockPanel panel = (DevExpress.XtraBars.Docking.DockPanel)Find(table, "_SearchFilterPanel");
-            OnUi(panel, panel.Show);
+            OnUi(table, panel.Show);
         }
 
         /// <summary>

@@ -1282,8 +1282,9 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (editor != null)
                 {
                     EditorButton button = editor.GetButtonAt(new Point(e.X, e.Y));
+                    // Clicked after this event: the DataGridView reads the clicked row after it, and a handler may remove the row.
                     if (button != null && button.Enabled)
-                        editor.PerformClick(button);
+                        _Grid.BeginInvoke(new MethodInvoker(delegate { editor.PerformClick(button); }));
                 }
                 return;
             }

@@ -45,6 +45,17 @@ namespace SyvaRex.Client.Tests
         private abstract class SessionJob : AdministrationJob
         {
             /// <summary>
+            /// Opens the record form (of that type) of the session of that user from the sessions
+            /// table's view.
+            /// </summary>
+            protected static Form EditSession(Form main, ColumnView view, string username, string formTypeName)
+            {
+                FocusRow(view, WaitForRow(view, "Username", username));
+                ClickToolbar(main, "EditRecord");
+                return WaitForForm(formTypeName);
+            }
+
+            /// <summary>
             /// Chooses the item in the open drop-down of the editor and closes it; the items it
             /// offered, in alphabetical order.
             /// </summary>
@@ -76,9 +87,7 @@ namespace SyvaRex.Client.Tests
 
                 Form sessions = RunAction<ClientSessionAction>(main, "DxGenericTableForm");
                 ColumnView view = Grid(sessions);
-                FocusRow(view, WaitForRow(view, "Username", "admin"));
-                ClickToolbar(main, "EditRecord");
-                Form session = WaitForForm("GenericEntityForm");
+                Form session = EditSession(main, view, "admin", "GenericEntityForm");
                 LookUpEdit lookup = (LookUpEdit)Find(Find(session, "User"), "_NcComboBox");
                 Check(OnUi(lookup, () => lookup.Text) == "admin", "the form shows the session's user");
 
@@ -90,12 +99,10 @@ namespace SyvaRex.Client.Tests
                 Check(OnUi(lookup, () => lookup.Text) == "ana", "ana is chosen");
                 Click(session, "_SaveAndCloseButton");
                 WaitUntil(() => !OnUi(main, () => session.Visible), "the form closes after Save and close");
-                int row = WaitForRow(view, "Username", "ana");
+                WaitForRow(view, "Username", "ana");
                 Check(OnUi(sessions, () => view.RowCount) == 1, "the session, now ana's, is listed once");
 
-                FocusRow(view, row);
-                ClickToolbar(main, "EditRecord");
-                session = WaitForForm("GenericEntityForm");
+                session = EditSession(main, view, "ana", "GenericEntityForm");
                 lookup = (LookUpEdit)Find(Find(session, "User"), "_NcComboBox");
                 Check(OnUi(lookup, () => lookup.Text) == "ana", "the form shows the saved user");
             }
@@ -112,9 +119,7 @@ namespace SyvaRex.Client.Tests
                 Form main = Login("admin", "Start123");
                 Form sessions = RunAction<ClientSessionAction>(main, "DxGenericTableForm");
                 ColumnView view = Grid(sessions);
-                FocusRow(view, WaitForRow(view, "Username", "admin"));
-                ClickToolbar(main, "EditRecord");
-                Form session = WaitForForm("GenericEntityForm");
+                Form session = EditSession(main, view, "admin", "GenericEntityForm");
                 LookUpEdit lookup = (LookUpEdit)Find(Find(session, "User"), "_NcComboBox");
                 OnUi(lookup, lookup.ShowPopup);
                 ChooseInDropDown(lookup, "admin");
@@ -144,9 +149,7 @@ namespace SyvaRex.Client.Tests
                 UseRibbonForms(main);
                 Form sessions = RunAction<ClientSessionAction>(main, "DxGenericTableForm");
                 ColumnView view = Grid(sessions);
-                FocusRow(view, WaitForRow(view, "Username", "admin"));
-                ClickToolbar(main, "EditRecord");
-                Form session = WaitForForm("GenericEntityRibbonForm");
+                Form session = EditSession(main, view, "admin", "GenericEntityRibbonForm");
                 EntityLookUpEdit lookup = UserEditor(session);
                 Check(OnUi(lookup, () => lookup.Text) == "admin", "the row shows the session's user");
 
@@ -158,12 +161,10 @@ namespace SyvaRex.Client.Tests
                 Check(OnUi(lookup, () => lookup.Text) == "ana", "ana is chosen");
                 ClickToolbar(session, "SaveAndClose");
                 WaitUntil(() => !OnUi(main, () => session.Visible), "the form closes after Save and close");
-                int row = WaitForRow(view, "Username", "ana");
+                WaitForRow(view, "Username", "ana");
                 Check(OnUi(sessions, () => view.RowCount) == 1, "the session, now ana's, is listed once");
 
-                FocusRow(view, row);
-                ClickToolbar(main, "EditRecord");
-                session = WaitForForm("GenericEntityRibbonForm");
+                session = EditSession(main, view, "ana", "GenericEntityRibbonForm");
                 lookup = UserEditor(session);
                 Check(OnUi(lookup, () => lookup.Text) == "ana", "the row shows the saved user");
             }

@@ -63,16 +63,9 @@ namespace SyvaRex.Client.Tests
             {
                 Form main = LogIn();
                 Form audits = OpenModule(main, typeof(EntityAuditsAction), "DxGenericTableForm", 2);
-                ClickFilter(audits, "_SaveFilterButton");
-                Form add = WaitForForm("AddFilterForm");
-                Type(add, "Name", "All");
-                Click(add, "_SaveAndCloseButton");
-                GridControl filtersGrid = (GridControl)Find(Find(audits, "_FiltersGrid"), "_GridControl");
-                ColumnView filters = (ColumnView)OnUi(audits, () => filtersGrid.MainView);
-                // Read through the form: the filter panel's windows are made on the program's thread.
-                Expect(() => OnUi(audits, () => Rows(filters, "Name")), "All", "the saved filter");
+                ColumnView filters = SaveFilter(audits, "All");
 
-                DataGridView grid = OnUi(audits, () => Descendants<DataGridView>(filtersGrid).First());
+                DataGridView grid = OnUi(audits, () => Descendants<DataGridView>(filters.GridControl).First());
                 DevExpress.XtraBars.Docking.DockPanel panel = (DevExpress.XtraBars.Docking.DockPanel)Find(audits, "_SearchFilterPanel");
                 // Slid out with the focus in it, the panel stays out, as it does under the mouse.
                 OnUi(audits, () => { panel.Show(); grid.Focus(); });
@@ -100,14 +93,7 @@ namespace SyvaRex.Client.Tests
                 Type(audits, "Username", "bob");
                 ClickFilter(audits, "_AdvancedSearchButton");
                 Expect(() => Pager(audits) + " " + Rows(view, "Username"), "1 / 1 (1) bob", "Journal AND bob");
-                ClickFilter(audits, "_SaveFilterButton");
-                Form add = WaitForForm("AddFilterForm");
-                Type(add, "Name", "Journal and bob");
-                Click(add, "_SaveAndCloseButton");
-                Expect(() => OnUi(main, () => add.Visible).ToString(), "False", "the add filter form closes");
-                GridControl filtersGrid = (GridControl)Find(Find(audits, "_FiltersGrid"), "_GridControl");
-                ColumnView filters = (ColumnView)OnUi(audits, () => filtersGrid.MainView);
-                Expect(() => Rows(filters, "Name"), "Journal and bob", "the saved filter");
+                ColumnView filters = SaveFilter(audits, "Journal and bob");
 
                 ClickFilter(audits, "_AdvancedClearButton");
                 ClickFilter(audits, "_AdvancedSearchButton");
@@ -412,6 +398,24 @@ namespace SyvaRex.Client.Tests
             AddAudit(main, new DateTime(2024, 4, 5), "10", "Update", "Journal", "dave");
             Expect(() => Pager(audits), "1 / 3 (5)", "the five audits");
             return audits;
+        }
+
+        /// <summary>
+        /// Saves the search of the table's filter panel as a filter of that name in the add
+        /// filter form; the view of the saved filters, which lists it. Read through the form:
+        /// the filter panel's windows are made on the program's thread.
+        /// </summary>
+        protected static ColumnView SaveFilter(Form table, string name)
+        {
+            ClickFilter(table, "_SaveFilterButton");
+            Form add = WaitForForm("AddFilterForm");
+            Type(add, "Name", name);
+            Click(add, "_SaveAndCloseButton");
+            Expect(() => OnUi(table, () => add.Visible).ToString(), "False", "the add filter form closes");
+            GridControl filtersGrid = (GridControl)Find(Find(table, "_FiltersGrid"), "_GridControl");
+            ColumnView filters = (ColumnView)OnUi(table, () => filtersGrid.MainView);
+            Expect(() => OnUi(table, () => Rows(filters, "Name")), name, "the saved filter");
+            return filters;
         }
 
         /// <summary>

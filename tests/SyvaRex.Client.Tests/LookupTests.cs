@@ -1,9 +1,11 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraVerticalGrid;
 using SyvaRex.Client.Controls.Core.Presentation.Actions.System;
+using SyvaRex.Client.Widgets.Core;
 using SyvaRex.Client.Widgets.Dx.Repositories;
 using Xunit;
 
@@ -36,6 +38,15 @@ namespace SyvaRex.Client.Tests
             using (ClientApp app = new ClientApp())
             {
                 app.Do<SessionEndJob>();
+            }
+        }
+
+        [Fact]
+        public void ADayPickedForTheEmptyEndDateOfASessionIsSaved()
+        {
+            using (ClientApp app = new ClientApp())
+            {
+                app.Do<PickedSessionEndJob>();
             }
         }
 
@@ -130,6 +141,32 @@ namespace SyvaRex.Client.Tests
                 ClickAt(end, OnUi(end, () => new System.Drawing.Point(end.Width - 8, end.Height / 2)));
                 WaitUntil(() => opened || ErrorShown() != null, "the calendar of the end date");
                 Check(ErrorShown() == null, ErrorShown());
+            }
+        }
+
+        /// <summary>
+        /// A day that the calendar writes into the empty end date of a session's record form is
+        /// the field's value, is saved with the session and is listed in the sessions table.
+        /// </summary>
+        private class PickedSessionEndJob : SessionJob
+        {
+            protected override void Run()
+            {
+                Form main = Login("admin", "Start123");
+                Form sessions = RunAction<ClientSessionAction>(main, "DxGenericTableForm");
+                ColumnView view = Grid(sessions);
+                Form session = EditSession(main, view, "admin", "GenericEntityForm");
+                NcDateTimePicker end = (NcDateTimePicker)Find(session, "SessionEnd");
+                Check(OnUi(end, () => end.Value) == null, "the open session's end is empty");
+
+                // The calendar writes the picked day into the base control.
+                DateTime day = DateTime.Today.AddDays(-1);
+                OnUi(end, () => ((DateTimePicker)end).Value = day);
+                Check(OnUi(end, () => end.Value) == day, "the end date holds the picked day");
+                Click(session, "_SaveAndCloseButton");
+                WaitUntil(() => !OnUi(main, () => session.Visible), "the form closes after Save and close");
+                WaitUntil(() => Equals(OnUi(sessions, () => view.GetRowCellValue(WaitForRow(view, "Username", "admin"), "SessionEnd")), day),
+                          "the table lists the saved end date");
             }
         }
 

@@ -196,6 +196,8 @@ namespace SyvaRex.Client.Tests
                 Click(audits, "_NextPageButton");
                 Expect(() => Pager(audits) + " " + Rows(view, "Username"), "2 / 2 (4) carol,admin", "their next page");
                 RadioGroup location = (RadioGroup)Find(audits, "_LocationRadioGroup");
+                Check(OnUi(location, () => string.Join(",", Descendants<RadioButton>(location).Select(b => b.Text))) == "At start,Anywhere",
+                      "the location choices show their texts");
                 OnUi(location, () => location.SelectedIndex = 0);
                 ClickFilter(audits, "_SearchButton");
                 Expect(() => Pager(audits) + " " + Rows(view, "Username"), "1 / 1 (2) alice,admin", "the users whose name starts with 'a'");

@@ -229,6 +229,21 @@ namespace SyvaRex.Client.Widgets.Core
             base.OnCloseUp(eventargs);
         }
 
+        protected override void OnValueChanged(EventArgs eventargs)
+        {
+            // A date written into the base control while it is empty (the calendar does so without
+            // a close-up under mono) leaves the empty state; the parked MinimumDateTime keeps it.
+            if (AllowNull && _IsNull && base.Value != MinimumDateTime)
+            {
+                Format = _OldFormat;
+                CustomFormat = _OldCustomFormat;
+
+                _IsNull = false;
+            }
+
+            base.OnValueChanged(eventargs);
+        }
+
         protected override void OnKeyDown(KeyEventArgs e)
         {
             // The base handler runs first. Delete then blanks the control only when AllowNull is

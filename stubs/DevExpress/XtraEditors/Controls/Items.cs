@@ -137,13 +137,23 @@ namespace DevExpress.XtraEditors.Controls
             Description = description;
         }
 
+        /// <summary>
+        /// Raised when the description changes, so that the radio group shows the new text.
+        /// </summary>
+        public event EventHandler Changed;
+
         public object Value { get; set; }
         public bool Enabled { get; set; }
 
         public string Description
         {
             get { return _Description; }
-            set { _Description = value ?? string.Empty; }
+            set
+            {
+                _Description = value ?? string.Empty;
+                if (Changed != null)
+                    Changed(this, EventArgs.Empty);
+            }
         }
 
         public override string ToString()

@@ -196,8 +196,21 @@ namespace DevExpress.XtraEditors.Repository
 
         public RepositoryItemRadioGroup()
         {
-            _Items.CollectionChanged += delegate { OnPropertiesChanged(); };
+            _Items.CollectionChanged += delegate
+            {
+                foreach (RadioGroupItem item in _Items)
+                {
+                    item.Changed -= OnItemChanged;
+                    item.Changed += OnItemChanged;
+                }
+                OnPropertiesChanged();
+            };
             AutoHeight = false;
+        }
+
+        private void OnItemChanged(object sender, EventArgs e)
+        {
+            OnPropertiesChanged();
         }
 
         public override string EditorTypeName

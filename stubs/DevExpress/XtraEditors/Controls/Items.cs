@@ -140,7 +140,7 @@ namespace DevExpress.XtraEditors.Controls
         /// <summary>
         /// Raised when the description changes, so that the radio group shows the new text.
         /// </summary>
-        public event EventHandler Changed;
+        internal event EventHandler Changed;
 
         public object Value { get; set; }
         public bool Enabled { get; set; }

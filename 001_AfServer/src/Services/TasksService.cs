@@ -88,7 +88,7 @@ namespace Af.Server.Services
         case "FindFirstEmptyTaskAfterDescriptionNonEmpty":
           tasksDao = new TasksDao(SessionContext.SessionProvider.GetSession());
           FirstEmptyTask = tasksDao.FindFirstEmptyTaskAfterDescriptionNonEmpty();
-          // No task with a description: a fresh unsaved entity is returned so callers never
+          // No task with a description, or none after it: a fresh unsaved entity is returned so callers never
           // receive a null task.
           if (FirstEmptyTask == null)
             FirstEmptyTask = new FirstEmptyTask(new TasksEntity(), true);

@@ -25,6 +25,7 @@ namespace Af.Server.Services.Dao
     public IList<TasksEntity> LoadTasks(int pageNumber, int pageSize)
     {
       IEnumerable<TasksEntity> tasksEnumerable = _Session.CreateCriteria(typeof(TasksEntity))
+        .AddOrder(Order.Asc("Id"))
         .SetFirstResult((pageNumber - 1) * pageSize)
         .SetMaxResults(pageSize)
         .List<TasksEntity>();
@@ -87,10 +88,12 @@ namespace Af.Server.Services.Dao
         int taskId = (int)lastNonEmptyTask.Id;
         TasksEntity firstEmptyId = 
           FindFirstEmptyTaskAfterNonEmpty(++taskId);
+        if (firstEmptyId == null)
+          return null;
         return new FirstEmptyTask(firstEmptyId, false);
       }
 
-      // Null when no task has a description.
+      // Null when no task has a description, or when no task follows the last described one.
       return null;
     }
 
@@ -122,6 +125,9 @@ namespace Af.Server.Services.Dao
       TasksEntity lastTask= FindLastTask();      
       if(lastTask!=null)
       {
+        if((int)lastTask.Id < id)
+          return null;
+
         if(lastTask.Id.Equals(++id))        
           return lastTask;
 

@@ -17,6 +17,7 @@ namespace Af.Server.Services
     public class UserSettingsManager : IServiceProcessor
     {
         readonly bool _IsFirstRun;
+        readonly bool _IsFirstRunRequest;
         readonly string _TwoLetterISOLanguageName;
 
         readonly AfEnumerations.UserSettingsKeys _Key;
@@ -46,6 +47,7 @@ namespace Af.Server.Services
         public UserSettingsManager(bool isFirstRun, string twoLetterISOLanguageName)
         {
             _IsFirstRun = isFirstRun;
+            _IsFirstRunRequest = true;
             _TwoLetterISOLanguageName = twoLetterISOLanguageName;
         }
 
@@ -73,11 +75,12 @@ namespace Af.Server.Services
 
         public void Process()
         {
-            // A first-run request always writes FirstRunFinished and skips the key/value pair,
-            // which is unset in that constructor.
-            if (_IsFirstRun)
+            // A first-run request writes FirstRunFinished only when its flag is set and always
+            // skips the key/value pair, which is unset in that constructor.
+            if (_IsFirstRunRequest)
             {
-                Cache(AfEnumerations.UserSettingsKeys.FirstRunFinished, true.ToString());
+                if (_IsFirstRun)
+                    Cache(AfEnumerations.UserSettingsKeys.FirstRunFinished, true.ToString());
                 return;
             }
 

@@ -31,14 +31,14 @@ namespace SyvaRex.Client.Common.ApplicationEngine
             try
             {
                 _Log.Info("Pinging server");
-                // If the call throws, the flag keeps its previous value rather than becoming
-                // false.
+                // If the call throws, the flag becomes false.
                 _IsServerReady = Remote.GetInstance().PingServer();
             }
             catch (System.Exception ex)
             {
                 // Failures are logged and swallowed so the worker keeps running on its next
                 // interval.
+                _IsServerReady = false;
                 _Log.Error("Exception while pinging server ", ex);
             }
         }

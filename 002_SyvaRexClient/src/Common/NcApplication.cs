@@ -198,7 +198,7 @@ namespace SyvaRex.Client.Common
 
                 // This runs after login because UpdateUserSettingValues needs
                 // NcApplicationContext.LoggedUser. If it is null, ApplicationException ends
-                // startup quietly with no message.
+                // startup after its message is shown.
                 if (enableSyvaRexSystem)
                 {
                     //get user settings and last application environment before starting the application
@@ -206,8 +206,10 @@ namespace SyvaRex.Client.Common
                     {
                         UpdateUserSettingValues();
                     }
-                    catch(ApplicationException)
+                    catch(ApplicationException applicationException)
                     {
+                        NcSplashScreen.Stop();
+                        ANcFactory.Instance().CreateInfoMessageBox(applicationException.Message);
                         return; //seems like user was not authorized, do not proceed with the application!
                     }
                     //update user settings - language
@@ -261,8 +263,7 @@ namespace SyvaRex.Client.Common
                                                       //init main window
                                                       _MainForm = InitMainModuleForm();
                                                       // Returning null leaves ncApplicationContext without
-                                                      // a main form. Application.Run below still starts
-                                                      // the message loop.
+                                                      // a main form, so the application is exited.
                                                       if (_MainForm == null)
                                                       {
                                                           //on cancel application has returned null and it shcould ne stoped
@@ -300,7 +301,12 @@ namespace SyvaRex.Client.Common
                                                   }));
 
                 // Blocks until the application context ends, so nothing placed after this runs
-                // while the client is open.
+                // while the client is open. Without a main form (InitMainModuleForm returned null or
+                // failed) the application ends here.
+                if (ncApplicationContext.MainForm == null)
+                {
+                    return;
+                }
                 Application.Run(ncApplicationContext);
             }
             catch (ServerApplicationException serverApplicationException)

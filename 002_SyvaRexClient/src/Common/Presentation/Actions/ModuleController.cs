@@ -97,8 +97,13 @@ namespace SyvaRex.Client.Common.Presentation.Actions
                 }
 
                 // If the type is a Form that does not implement IModuleForm, the cast yields null,
-                // so a new instance is built on every call.
-                _ModuleForm = ci.Invoke(null) as IModuleForm;
+                // so the instance is disposed and a new one is built on every call.
+                object instance = ci.Invoke(null);
+                _ModuleForm = instance as IModuleForm;
+                if (_ModuleForm == null && instance is IDisposable)
+                {
+                    ((IDisposable)instance).Dispose();
+                }
             }
             
         }

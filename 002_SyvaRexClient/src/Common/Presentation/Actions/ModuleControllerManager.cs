@@ -186,10 +186,15 @@ namespace SyvaRex.Client.Common.Presentation.Actions
                         throw new ApplicationException(moduleType.FullName +
                                                        " doesn't have public constructor with empty parameters");
                     }
-                    moduleForm = ci.Invoke(null) as IModuleForm;
+                    object instance = ci.Invoke(null);
+                    moduleForm = instance as IModuleForm;
 
                     if (moduleForm == null)
                     {
+                        if (instance is IDisposable)
+                        {
+                            ((IDisposable)instance).Dispose();
+                        }
                         throw new NullReferenceException("The call to NcModuleForm constructor failed.");
                     }
                     moduleForm.Text = moduleForm.Title;

@@ -179,7 +179,16 @@ namespace SyvaRex.Client.Common.Presentation.Forms {
         }
 
         protected override void OnClosing(CancelEventArgs e) {
-            // Only the references are dropped; the fonts are not disposed here.
+            // The frame handler is removed and the fonts are disposed before the references are dropped.
+            if (_CurrentlyAnimating) {
+                ImageAnimator.StopAnimate(_CreateLoadingSplash ? _AnimatedImageLarge : _AnimatedImage, OnFrameChanged);
+                _CurrentlyAnimating = false;
+            }
+            if (_BoldFont != null)
+                _BoldFont.Dispose();
+            if (_Font != null)
+                _Font.Dispose();
+            _BoldSmallFont.Dispose();
             _BoldFont = null;
             _Font = null;
             base.OnClosing(e);

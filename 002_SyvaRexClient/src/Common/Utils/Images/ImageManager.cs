@@ -108,7 +108,7 @@ namespace SyvaRex.Client.Common.Utils.Images
                 }
                 finally
                 {
-                    if (s != null)
+                    if (s != null && tempImage == null)
                     {
                         s.Close();
                     }

@@ -126,7 +126,14 @@ namespace SyvaRex.Client.Controls.Core.Core.Controls
             
             if (OpenFileDialog1.ShowDialog() == DialogResult.OK)
             {
-                _PictureBox.Image = Image.FromFile(OpenFileDialog1.FileName);
+                try
+                {
+                    _PictureBox.Image = Image.FromFile(OpenFileDialog1.FileName);
+                }
+                catch (OutOfMemoryException)
+                {
+                    return;
+                }
                 _PictureBox.SizeMode = PictureBoxSizeMode.CenterImage;
                 _IsLoadedFromFile = true;
             }
@@ -154,12 +161,12 @@ namespace SyvaRex.Client.Controls.Core.Core.Controls
 
                    g.DrawImage(_PictureBox.Image, 0, 0);
 
-                   _PictureBox.Image.Dispose();
                    g.Dispose();
 
                    ImageFormat format = ImageFormat.Bmp;
 
                    bitmap.Save(ms, format);
+                   bitmap.Dispose();
 
 
                    Byte[] result1 = ms.GetBuffer();

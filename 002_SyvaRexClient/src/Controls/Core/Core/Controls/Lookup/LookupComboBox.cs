@@ -304,7 +304,7 @@ namespace SyvaRex.Client.Controls.Core.Core.Controls.Lookup {
         public void SetValueId( IGenericBaseEntity manyToOneEntity ) {
             if( manyToOneEntity == null )
             {
-                this.SelectedEntityId = null;
+                this.Clear();
             }
             else
             {

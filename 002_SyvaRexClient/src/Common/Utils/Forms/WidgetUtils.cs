@@ -426,8 +426,8 @@ namespace SyvaRex.Client.Common.Utils.Forms
         }
 
         /// <summary>
-        /// Asks for a line of text; returns the text entered, or an empty string when the dialog
-        /// is cancelled.
+        /// Asks for a line of text; returns the text entered, or null when the dialog is
+        /// cancelled.
         /// </summary>
         public string InputBox(string prompt, string title, string defaultValue)
         {

@@ -25,7 +25,7 @@ namespace SyvaRex.Client.Controls.Core.Core.Forms
         /// </summary>
         private string _FormCaption = string.Empty;
         private string _FormPrompt = string.Empty;
-        private string _InputResponse = string.Empty;
+        private string _InputResponse = null;
         private string _DefaultValue = string.Empty;
 
         #endregion
@@ -135,7 +135,7 @@ namespace SyvaRex.Client.Controls.Core.Core.Forms
         private void OnConfirmButtonClick(object sender, EventArgs e)
         {
             // The edit's text is copied only here, so closing by any other route leaves
-            // InputResponse at its previous value, empty unless a caller set it.
+            // InputResponse at its previous value, null unless a caller set it.
             _InputResponse = _InputTextEdit.Text;
             Close();
         }

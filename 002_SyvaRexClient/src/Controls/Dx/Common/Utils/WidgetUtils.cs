@@ -105,8 +105,8 @@ namespace SyvaRex.Client.Controls.Dx.Common.Utils
         }
 
         /// <summary>
-        /// Asks for a line of text; returns the text entered, or an empty string when the dialog
-        /// is cancelled.
+        /// Asks for a line of text; returns the text entered, or null when the dialog is
+        /// cancelled.
         /// </summary>
         public String InputBox(String prompt, String title, String defaultValue)
         {

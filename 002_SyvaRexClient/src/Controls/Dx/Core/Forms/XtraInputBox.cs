@@ -22,7 +22,7 @@ namespace SyvaRex.Client.Controls.Dx.Core.Forms
 
 	    private string _FormCaption = string.Empty;
 		private string _FormPrompt = string.Empty;
-		private string _InputResponse = string.Empty;
+		private string _InputResponse = null;
         private string _DefaultValue = string.Empty;
 
 		#endregion
@@ -260,7 +260,7 @@ namespace SyvaRex.Client.Controls.Dx.Core.Forms
 	    private void OnCancelButtonClick(object sender, System.EventArgs e)
 		{
             // A null result marks the dialog as cancelled; closing with the window's X leaves the
-            // previous value, by default empty.
+            // previous value, by default null.
             _InputResponse = null;
 			Close();
 		}

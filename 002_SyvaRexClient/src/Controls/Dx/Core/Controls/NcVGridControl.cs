@@ -74,7 +74,13 @@ namespace SyvaRex.Client.Controls.Dx.Core.Controls
 				{
 					// Skip <property name="Value"> nodes.
 
-					reader.ReadToDescendant("property");
+					if (!reader.IsEmptyElement)
+					{
+						int depth = reader.Depth;
+						while (reader.Read() && reader.Depth > depth)
+						{
+						}
+					}
 					continue;
 				}
 

@@ -55,11 +55,11 @@ namespace SyvaRex.Client.Controls.Dx.Core
             // Both forms take the same arguments.
             if (NcApplication.UseRibbonAndVerticalGrid)
             {
-                return new Core.Forms.GenericEntityRibbonForm(entityType, idEntity, addMode, copyMode, null);
+                return new Core.Forms.GenericEntityRibbonForm(entityType, idEntity, addMode, copyMode, additionalBuildData);
             }
             else
             {
-                return new Core.Forms.GenericEntityForm(entityType, idEntity, addMode, copyMode, null);
+                return new Core.Forms.GenericEntityForm(entityType, idEntity, addMode, copyMode, additionalBuildData);
             }
         }
 

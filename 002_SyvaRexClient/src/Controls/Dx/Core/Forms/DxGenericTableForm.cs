@@ -601,7 +601,7 @@ namespace SyvaRex.Client.Controls.Dx.Core.Forms
 
         public void ShowCheckMarkMultiSelection(bool allowMultiSelect)
         {
-            _Table.ShowCheckMarkMultiSelection(true);
+            _Table.ShowCheckMarkMultiSelection(allowMultiSelect);
         }
 
         public void SetDataToSelect(DataView dataView)

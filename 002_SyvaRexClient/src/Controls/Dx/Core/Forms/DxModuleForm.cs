@@ -184,7 +184,7 @@ namespace SyvaRex.Client.Controls.Dx.Core.Forms
         public bool IsContextEmpty()
         {
             var menuItems = ContextMenu.MenuItems;
-            return menuItems != null && menuItems.Count > 0;
+            return menuItems == null || menuItems.Count == 0;
         }
 
         protected virtual void ContextMenuItemHandler(object sender, EventArgs e)

@@ -373,41 +373,49 @@ namespace SyvaRex.Client.Controls.Dx.Core.Forms
         void OnExportToExcelOpenLink(object sender, DevExpress.XtraEditors.Controls.OpenLinkEventArgs e)
         {
             Export(ExportType.Xls);
+            e.Handled = true;
         }
         
         void OnExportToExcel2007OpenLink(object sender, DevExpress.XtraEditors.Controls.OpenLinkEventArgs e)
         {
             Export(ExportType.Xlsx);
+            e.Handled = true;
         }
         
         void OnExportToRtfOpenLink(object sender, DevExpress.XtraEditors.Controls.OpenLinkEventArgs e)
         {
             Export(ExportType.Rtf);
+            e.Handled = true;
         }
         
         void OnExportToTxtOpenLink(object sender, DevExpress.XtraEditors.Controls.OpenLinkEventArgs e)
         {
             Export(ExportType.Txt);
+            e.Handled = true;
         }
         
         void OnExportToHtmlOpenLink(object sender, DevExpress.XtraEditors.Controls.OpenLinkEventArgs e)
         {
             Export(ExportType.Html);
+            e.Handled = true;
         }
         
         void _ExportToMhtNCLinkLabel_OpenLink(object sender, DevExpress.XtraEditors.Controls.OpenLinkEventArgs e)
         {
             Export(ExportType.Mht);
+            e.Handled = true;
         }
         
         void _ExportToXmlNCLinkLabel_OpenLink(object sender, DevExpress.XtraEditors.Controls.OpenLinkEventArgs e)
         {
             Export(ExportType.Xml);
+            e.Handled = true;
         }
         
         void _ExportToPdfNCLinkLabel_OpenLink(object sender, DevExpress.XtraEditors.Controls.OpenLinkEventArgs e)
         {
             Export(ExportType.Pdf);
+            e.Handled = true;
         }
         #endregion
     }

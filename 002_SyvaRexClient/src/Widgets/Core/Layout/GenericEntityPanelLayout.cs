@@ -91,10 +91,19 @@ namespace SyvaRex.Client.Widgets.Core.Layout
             set { _SplitterDistance = value; }
         }
 
+        [XmlIgnore]
         public MemoryStream VGridControlLayoutStream
         {
             get { return _VGridControlLayoutStream; }
             set { _VGridControlLayoutStream = value; }
+        }
+
+        // XML form of the VGridControl layout stream.
+        [XmlElement("VGridControlLayoutStream")]
+        public byte[] VGridControlLayoutData
+        {
+            get { return _VGridControlLayoutStream != null ? _VGridControlLayoutStream.ToArray() : null; }
+            set { _VGridControlLayoutStream = value != null ? new MemoryStream(value) : null; }
         }
 
         [XmlArray("GenericEntityPanelRows"), XmlArrayItem(typeof(GenericEntityPanelRowLayout))]

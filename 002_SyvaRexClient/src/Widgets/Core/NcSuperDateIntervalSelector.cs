@@ -199,7 +199,7 @@ namespace SyvaRex.Client.Widgets.Core
             set
             {
                 this._ToDateTimePicker.MinDate = value.HasValue ?
-                    value.Value : DateTimePicker.MaximumDateTime;
+                    value.Value : DateTimePicker.MinimumDateTime;
             }
         }
 

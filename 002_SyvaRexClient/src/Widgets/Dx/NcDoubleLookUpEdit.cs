@@ -303,6 +303,8 @@ namespace SyvaRex.Client.Widgets.Dx
             set
             {
                 this._DataSource = value;
+                _LookUpEdit1.Properties.DataSource = value;
+                _LookUpEdit2.Properties.DataSource = value;
             }
         }
 

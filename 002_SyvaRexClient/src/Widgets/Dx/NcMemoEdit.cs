@@ -173,9 +173,9 @@ namespace SyvaRex.Client.Widgets.Dx
                     }
                     else if (_ValueType.Equals(typeof(float)))
                     {
-                        // A float type reaches this branch first and is parsed as double, so Value
-                        // then holds a boxed double.
-                        _Value = double.Parse(Text);
+                        // A float type reaches this branch first and is parsed as float, so Value
+                        // then holds a boxed float.
+                        _Value = float.Parse(Text);
                     }
                     else if (_ValueType.Equals(typeof(decimal)) || _ValueType.Equals(typeof(decimal)))
                     {

@@ -131,7 +131,7 @@ namespace SyvaRex.Client.Widgets.Dx
         }
 
         /// <summary>
-        /// Converts RtfText into _ValueType and updates the error text. Returns false on any parse
+        /// Converts the content into _ValueType and updates the error text. Returns false on any parse
         /// or conversion failure and leaves _Value unchanged in that case.
         /// </summary>
         private bool ValidateFormat()
@@ -141,7 +141,7 @@ namespace SyvaRex.Client.Widgets.Dx
             if (_EmptyInputAllowed && string.IsNullOrEmpty(Text))
             {
                 _NcErrorProvider.SetError(this, "");
-                _Value = RtfText;
+                _Value = (_ValueType == null || _ValueType.Equals(typeof(string))) ? RtfText : null;
                 return true;
             }
 
@@ -151,25 +151,25 @@ namespace SyvaRex.Client.Widgets.Dx
                 try
                 {
                     if (_ValueType.Equals(typeof(int)))
-                        _Value = Int32.Parse(RtfText);
+                        _Value = Int32.Parse(Text);
                     else if (_ValueType.Equals(typeof(Int16)))
-                        _Value = Int16.Parse(RtfText);
+                        _Value = Int16.Parse(Text);
                     else if (_ValueType.Equals(typeof(long)))
-                        _Value = Int64.Parse(RtfText);
+                        _Value = Int64.Parse(Text);
                     else if (_ValueType.Equals(typeof(Double)) || _ValueType.Equals(typeof(double)))
-                        _Value = Double.Parse(RtfText);
+                        _Value = Double.Parse(Text);
                     else if (_ValueType.Equals(typeof(float)))
-                        _Value = Double.Parse(RtfText);
+                        _Value = Single.Parse(Text);
                     else if (_ValueType.Equals(typeof(Decimal)) || _ValueType.Equals(typeof(decimal)))
-                        _Value = Decimal.Parse(RtfText);
+                        _Value = Decimal.Parse(Text);
                     else if (_ValueType.Equals(typeof(Single)))
-                        _Value = Single.Parse(RtfText);
+                        _Value = Single.Parse(Text);
                     else if (_ValueType.Equals(typeof(Byte)))
-                        _Value = Byte.Parse(RtfText);
+                        _Value = Byte.Parse(Text);
                     else if (_ValueType.Equals(typeof(Guid)))
                     {
                         var converter = new GuidConverter();
-                        _Value = converter.ConvertFromString(RtfText);
+                        _Value = converter.ConvertFromString(Text);
                     }
                     else if (_ValueType.Equals(typeof (int?)) || _ValueType.Equals(typeof (Int64?)) || _ValueType.Equals(typeof (Int16?)) ||
                              _ValueType.Equals(typeof (Byte?)) || _ValueType.Equals(typeof (Int64?)) || _ValueType.Equals(typeof (Single?)) ||
@@ -179,7 +179,7 @@ namespace SyvaRex.Client.Widgets.Dx
                         // The nullable types are converted by NullableConverter, which parses into
                         // the underlying type.
                         var converter = new NullableConverter(_ValueType);
-                        _Value = converter.ConvertFromString(RtfText);
+                        _Value = converter.ConvertFromString(Text);
                     }
                     else //Just default to a string
                         _Value = RtfText;
@@ -276,12 +276,12 @@ namespace SyvaRex.Client.Widgets.Dx
         }
 
         /// <summary>
-        /// This tests RtfText, whereas ValidateRequiredField tests Text, so the two can disagree
+        /// This tests Text, the same as ValidateRequiredField, so the two agree
         /// for formatted but empty content.
         /// </summary>
         public bool IsEntered()
         {
-            return !String.IsNullOrEmpty(RtfText);
+            return !String.IsNullOrEmpty(Text);
         }
 
         #endregion

@@ -138,8 +138,7 @@ namespace SyvaRex.Client.Widgets.Dx
                     {
                         String strValue = EditValue.ToString();
 
-                        // The first matching branch wins. A float ValueType reaches the double
-                        // branch first, so _Value holds a double.
+                        // The first matching branch wins. A float ValueType parses to a float.
                         if (_ValueType.Equals(typeof (int)))
                             _Value = int.Parse(strValue);
                         else if (_ValueType.Equals(typeof (short)))
@@ -149,7 +148,7 @@ namespace SyvaRex.Client.Widgets.Dx
                         else if (_ValueType.Equals(typeof (double)) || _ValueType.Equals(typeof (double)))
                             _Value = double.Parse(strValue);
                         else if (_ValueType.Equals(typeof (float)))
-                            _Value = double.Parse(strValue);
+                            _Value = float.Parse(strValue);
                         else if (_ValueType.Equals(typeof (decimal)) || _ValueType.Equals(typeof (decimal)))
                             _Value = decimal.Parse(strValue);
                         else if (_ValueType.Equals(typeof (float)))

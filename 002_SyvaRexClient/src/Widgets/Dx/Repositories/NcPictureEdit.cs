@@ -66,7 +66,7 @@ namespace SyvaRex.Client.Widgets.Dx.Repositories
             EditorRegistrationInfo.Default.Editors.Add(
                 new EditorClassInfo(
                     PictureEditName,
-                    typeof (PictureEdit),
+                    typeof (NcPictureEdit),
                     typeof (NcRepositoryItemPictureEdit),
                     typeof (PictureEditViewInfo),
                     new PictureEditPainter(),

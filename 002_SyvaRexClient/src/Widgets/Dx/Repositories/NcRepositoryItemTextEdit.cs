@@ -148,7 +148,7 @@ namespace SyvaRex.Client.Widgets.Dx.Repositories
 				NcRepositoryItemTextEdit source = item as NcRepositoryItemTextEdit;
 				_IsRequired = source.IsRequired;
 				_ShouldPublishApplyFilterOnTextChangedEvent = source.ShouldPublishApplyFilterOnTextChangedEvent;
-				_EntityType = source.Tag as Type;
+				_EntityType = source.EntityType;
 			}
 		}
 

@@ -112,15 +112,15 @@ namespace SyvaRex.Client.Widgets.Dx.Repositories
 			{
 				// the data is required
 				string msg = "The data is required";
-				// Inside a grid the message becomes the cell error text. Standalone, validation
-				// fails by throwing WarningException.
+				// Inside a grid the message becomes the cell error text. Standalone, the message
+				// becomes the editor error text.
 				if (InplaceType == InplaceType.Grid)
 				{
 					ErrorText = msg;
 				}
 				else
 				{
-					throw new WarningException(msg);
+					ErrorText = msg;
 				}
 			}
 		}

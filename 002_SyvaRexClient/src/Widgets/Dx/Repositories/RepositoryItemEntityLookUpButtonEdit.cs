@@ -259,8 +259,8 @@ namespace SyvaRex.Client.Widgets.Dx.Repositories
 
         /// <summary>
         /// For a non-null id, loads the entity, shows the property named by ManyToOnePropertyName
-        /// as the row text and keeps the entity in Tag. A null id only resets the field; the row
-        /// text and Tag stay as they were.
+        /// as the row text and keeps the entity in Tag. A null id clears the field, the row text
+        /// and Tag.
         /// </summary>
         public void SetSelectedEntityId(EditorRow editor, object value)
         {
@@ -271,14 +271,14 @@ namespace SyvaRex.Client.Widgets.Dx.Repositories
                 PropertyInfo valueNameProperty = selectedEntity.GetType().GetProperty(this.ManyToOnePropertyName);
                 object selectedEntityText = valueNameProperty.GetValue(selectedEntity, null);
                 
-                // This writes to the previously stored row, so _EditorRow must already be set or
-                // this line throws; the row passed in is adopted only afterwards.
-                _EditorRow.Properties.Value = selectedEntityText == null ? "" : selectedEntityText.ToString();
-
                 _EditorRow = editor;
                 editor.Properties.Value = selectedEntityText == null ? "" : selectedEntityText.ToString();
                 
                 Tag = selectedEntity;
+            }
+            else
+            {
+                Clear(editor);
             }
         }
 

@@ -81,7 +81,7 @@ namespace SyvaRex.Server.Business.MoneyArchetype
         /// </summary>
         public object DeepCopy(object value)
         {
-            return new Currency(((Currency)value).Code);
+            return value == null ? null : new Currency(((Currency)value).Code);
         }
 
         public object Disassemble(object value, ISessionImplementor session)

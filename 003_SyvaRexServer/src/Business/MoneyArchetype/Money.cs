@@ -78,7 +78,7 @@ namespace SyvaRex.Server.Business.MoneyArchetype
             return this._Amount + " " + this._Currency;
         }
 
-        public String ToString()
+        public override String ToString()
         {
             return ToLocalizedString();
         }
@@ -92,6 +92,8 @@ namespace SyvaRex.Server.Business.MoneyArchetype
         {
             if (augend != null)
             {
+                if (this.Currency.CompareTo(augend.Currency) != 0)
+                    throw new InvalidOperationException("Currencies do not match.");
                 return new Money(Decimal.Add(this._Amount.Value, augend.Amount.Value), this._Currency);
             }
             return this;
@@ -101,6 +103,8 @@ namespace SyvaRex.Server.Business.MoneyArchetype
         {
             if (subtrahend != null)
             {
+                if (this.Currency.CompareTo(subtrahend.Currency) != 0)
+                    throw new InvalidOperationException("Currencies do not match.");
                 return new Money(Decimal.Subtract(this._Amount.Value, subtrahend.Amount.Value), this._Currency);
             }
             return this;

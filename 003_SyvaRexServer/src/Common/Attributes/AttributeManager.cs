@@ -516,7 +516,7 @@ namespace SyvaRex.Server.Common.Attributes {
       if ( attribute != null ) {
         // The value is turned into text, so a typed default such as 5 becomes "5"; a missing
         // attribute gives string.Empty, not null.
-        return attribute.Value.ToString();
+        return attribute.Value != null ? attribute.Value.ToString() : string.Empty;
       }
 
       return string.Empty;

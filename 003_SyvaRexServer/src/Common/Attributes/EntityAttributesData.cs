@@ -18,7 +18,7 @@ namespace SyvaRex.Server.Common.Attributes
 		private Type _LookupType;
 		private bool _UseMemo;
 		private bool _UseHyperlink;
-		private readonly Type _DatabaseType;
+		private Type _DatabaseType;
 		private bool _IsReadOnly;
 		private bool _IsRequired;
 		private bool _IsDefaultEnterEnabled;
@@ -67,6 +67,7 @@ namespace SyvaRex.Server.Common.Attributes
         public Type DatabaseType
 		{
             get { return _DatabaseType; }
+            private set { _DatabaseType = value; }
 		}
 
 		public String DateTimeFormat

@@ -250,9 +250,9 @@ namespace SyvaRex.Server.Common.Core.Config
 
         private static XmlElement FindAddElement(XmlNode node, string key)
         {
-            // "//add" searches the whole document, not only the given node, so an add element with
-            // that key in another section can be matched.
-            foreach (XmlNode addNode in node.SelectNodes("//add"))
+            // "add" searches only the direct children of the given node, so add elements in other
+            // sections are not matched.
+            foreach (XmlNode addNode in node.SelectNodes("add"))
             {
                 XmlElement element = addNode as XmlElement;
                 // A null key is compared as an empty string.
@@ -295,9 +295,8 @@ namespace SyvaRex.Server.Common.Core.Config
 
         public static void SaveConfig(Configuration config, string path)
         {
-            // OpenWrite does not truncate, so a shorter result leaves trailing bytes of the old
-            // file.
-            using (FileStream iw = File.OpenWrite(path))
+            // Create truncates any existing file, so no bytes of the old file remain.
+            using (FileStream iw = File.Create(path))
             {
                 new XmlSerializer(typeof(Configuration)).Serialize(iw, config);
             }

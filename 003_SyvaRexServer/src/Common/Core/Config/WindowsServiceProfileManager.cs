@@ -28,8 +28,8 @@ namespace SyvaRex.Server.Common.Core.Config
 
 
         /// <summary>
-        /// Key must be a direct child of AppSettings; if it is missing, the navigator stays on
-        /// AppSettings and its content is replaced instead.
+        /// Key must be a direct child of AppSettings; if it is missing, it is added as a new
+        /// child element of AppSettings.
         /// </summary>
         public void SetValue(string key, string value)
         {
@@ -52,9 +52,14 @@ namespace SyvaRex.Server.Common.Core.Config
 
             var nav = doc.CreateNavigator();
             nav.MoveToChild("AppSettings", string.Empty);
-            nav.MoveToChild(key, string.Empty);
-
-            nav.SetValue(value);
+            if (nav.MoveToChild(key, string.Empty))
+            {
+                nav.SetValue(value);
+            }
+            else
+            {
+                nav.AppendChildElement(string.Empty, key, string.Empty, value);
+            }
             writer = new XmlTextWriter(configFilePath, Encoding.UTF8) {Formatting = Formatting.Indented};
             doc.WriteTo(writer);
             writer.Close();
@@ -112,7 +117,7 @@ namespace SyvaRex.Server.Common.Core.Config
 
             var nav = doc.CreateNavigator();
             nav.MoveToChild("AppSettings", string.Empty);
-            // Same fallback as SetValue: an unknown key leaves the navigator on AppSettings and
+            // An unknown key leaves the navigator on AppSettings and
             // its whole content is returned.
             nav.MoveToChild(key, string.Empty);
 

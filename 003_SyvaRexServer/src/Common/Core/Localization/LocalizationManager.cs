@@ -111,9 +111,13 @@ namespace SyvaRex.Server.Common.Core.Localization
 				_Log.Error(e.Message, e);
 			}
 
-            // Requires a managed entry assembly. GetEntryAssembly returns null when the process
-            // did not start from one, as under ASP.NET.
+            // GetEntryAssembly returns null when the process did not start from a managed entry
+            // assembly, as under ASP.NET; the local managers are then left as they are.
             Assembly localResourceAssembly = System.Reflection.Assembly.GetEntryAssembly();
+            if (localResourceAssembly == null)
+            {
+                return;
+            }
             string name = localResourceAssembly.GetName().Name;
 
             _LocalizationResourceManager = new ResourceManager(name + ".LocalResources.Localization", localResourceAssembly);

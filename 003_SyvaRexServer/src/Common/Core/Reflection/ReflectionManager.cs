@@ -370,8 +370,12 @@ namespace SyvaRex.Server.Common.Core.Reflection
             {
                 if (assignableInterfaceType.IsAssignableFrom(property.PropertyType))
                 {
-                    // A null nested value makes the recursive call fail on GetType.
-                    this.GetPropertyNamesAndValuesList(property.GetValue(anyObject, null), currentMap, assignableInterfaceType);
+                    // A null nested value adds no entries.
+                    object nestedValue = property.GetValue(anyObject, null);
+                    if (nestedValue != null)
+                    {
+                        this.GetPropertyNamesAndValuesList(nestedValue, currentMap, assignableInterfaceType);
+                    }
                 }
                 else
                 {

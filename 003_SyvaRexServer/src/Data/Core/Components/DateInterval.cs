@@ -62,9 +62,8 @@ namespace SyvaRex.Server.Data.Core.Components
             }
             set
             {
-                // A null value still writes a string, built from the previous field value through
-                // GetDateTime, so the string form is never cleared by this setter.
-                _FromDateAsString = value.HasValue ? value.Value.ToString(GlobalConstants.DATABASE_SQLITE_DATE_FORMAT) : _FromDate.GetDateTime().ToString(GlobalConstants.DATABASE_SQLITE_DATE_FORMAT);
+                // A null value clears the string form as well, so the bound stays cleared on read.
+                _FromDateAsString = value.HasValue ? value.Value.ToString(GlobalConstants.DATABASE_SQLITE_DATE_FORMAT) : null;
                 _FromDate = value;
             }
         }
@@ -79,7 +78,7 @@ namespace SyvaRex.Server.Data.Core.Components
             }
             set
             {
-                _ToDateAsString = value.HasValue ? value.Value.ToString(GlobalConstants.DATABASE_SQLITE_DATE_FORMAT) : _ToDate.GetDateTime().ToString(GlobalConstants.DATABASE_SQLITE_DATE_FORMAT);
+                _ToDateAsString = value.HasValue ? value.Value.ToString(GlobalConstants.DATABASE_SQLITE_DATE_FORMAT) : null;
                 _ToDate = value;
             }
         }

@@ -133,14 +133,14 @@ namespace SyvaRex.Server.Data.Core.Components
         public override int GetHashCode()
         {
             // The 29-multiplier chain runs over eight keys in order; overflow wraps.
-            int result = _Key1.GetHashCode();
-            result = 29 * result + _Key2.GetHashCode();
-            result = 29 * result + _Key3.GetHashCode();
-            result = 29 * result + _Key4.GetHashCode();
-            result = 29 * result + _Key5.GetHashCode();
-            result = 29 * result + _Key6.GetHashCode();
-            result = 29 * result + _Key7.GetHashCode();
-            result = 29 * result + _Key8.GetHashCode();
+            int result = _Key1 != null ? _Key1.GetHashCode() : 0;
+            result = 29 * result + (_Key2 != null ? _Key2.GetHashCode() : 0);
+            result = 29 * result + (_Key3 != null ? _Key3.GetHashCode() : 0);
+            result = 29 * result + (_Key4 != null ? _Key4.GetHashCode() : 0);
+            result = 29 * result + (_Key5 != null ? _Key5.GetHashCode() : 0);
+            result = 29 * result + (_Key6 != null ? _Key6.GetHashCode() : 0);
+            result = 29 * result + (_Key7 != null ? _Key7.GetHashCode() : 0);
+            result = 29 * result + (_Key8 != null ? _Key8.GetHashCode() : 0);
             return result;
         }
 

@@ -93,7 +93,7 @@ namespace SyvaRex.Server.Data.Core.Components
         {
             // XOR is order-insensitive, so (1,2) and (2,1) hash the same; Equals still tells them
             // apart.
-            return _Key1.GetHashCode() ^ _Key2.GetHashCode();
+            return (_Key1 == null ? 0 : _Key1.GetHashCode()) ^ (_Key2 == null ? 0 : _Key2.GetHashCode());
         }
 
         /// <summary>

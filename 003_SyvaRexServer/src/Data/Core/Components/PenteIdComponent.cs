@@ -114,11 +114,11 @@ namespace SyvaRex.Server.Data.Core.Components
         public override int GetHashCode()
         {
             // Extends the 29-multiplier chain to the fifth key; arithmetic is unchecked and wraps.
-            int result = _Key1.GetHashCode();
-            result = 29 * result + _Key2.GetHashCode();
-            result = 29 * result + _Key3.GetHashCode();
-            result = 29 * result + _Key4.GetHashCode();
-            result = 29 * result + _Key5.GetHashCode();
+            int result = _Key1 != null ? _Key1.GetHashCode() : 0;
+            result = 29 * result + (_Key2 != null ? _Key2.GetHashCode() : 0);
+            result = 29 * result + (_Key3 != null ? _Key3.GetHashCode() : 0);
+            result = 29 * result + (_Key4 != null ? _Key4.GetHashCode() : 0);
+            result = 29 * result + (_Key5 != null ? _Key5.GetHashCode() : 0);
             return result;
         }
 

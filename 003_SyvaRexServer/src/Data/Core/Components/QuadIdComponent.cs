@@ -113,10 +113,10 @@ namespace SyvaRex.Server.Data.Core.Components
         {
             // Same 29-multiplier scheme as the three-key form, with one more step; it wraps on
             // overflow.
-            int result = _Key1.GetHashCode();
-            result = 29 * result + _Key2.GetHashCode();
-            result = 29 * result + _Key3.GetHashCode();
-            result = 29 * result + _Key4.GetHashCode();
+            int result = _Key1 != null ? _Key1.GetHashCode() : 0;
+            result = 29 * result + (_Key2 != null ? _Key2.GetHashCode() : 0);
+            result = 29 * result + (_Key3 != null ? _Key3.GetHashCode() : 0);
+            result = 29 * result + (_Key4 != null ? _Key4.GetHashCode() : 0);
             return result;
         }
 

@@ -96,9 +96,9 @@ namespace SyvaRex.Server.Data.Core.Components
             // Polynomial hash with multiplier 29 runs in unchecked int arithmetic, so overflow
             // wraps. Unlike XOR it depends on key order: keys hashing to 1,2,3 give (1*29+2)*29+3
             // = 902.
-            int result = _Key1.GetHashCode();
-            result = 29 * result + _Key2.GetHashCode();
-            result = 29 * result + _Key3.GetHashCode();
+            int result = _Key1 != null ? _Key1.GetHashCode() : 0;
+            result = 29 * result + (_Key2 != null ? _Key2.GetHashCode() : 0);
+            result = 29 * result + (_Key3 != null ? _Key3.GetHashCode() : 0);
             return result;
         }
 

@@ -59,7 +59,7 @@ namespace SyvaRex.Server.Data.Core.DTO
         {
             if (ReferenceEquals(null, obj)) return false;
             if (ReferenceEquals(this, obj)) return true;
-            return Equals(((GenericBaseDTO)obj)._Id, _Id);
+            return obj is GenericBaseDTO && Equals(((GenericBaseDTO)obj)._Id, _Id);
         }
 
         public override int GetHashCode()

@@ -305,13 +305,13 @@ namespace SyvaRex.Server.Data.Core.Utils
                     shift = -3;
                     break;
                 case DayOfWeek.Friday:
-                    shift = 3;
+                    shift = -4;
                     break;
                 case DayOfWeek.Saturday:
-                    shift = 2;
+                    shift = -5;
                     break;
                 case DayOfWeek.Sunday:
-                    shift = 1;
+                    shift = -6;
                     break;
             }
             DateTime monday = DateTime.Today.AddDays(shift);

@@ -75,12 +75,42 @@ namespace SyvaRex.Server.Data.Core.Utils
         }
         public static bool IsDifferent(object[] array1, object[] array2)
         {
-            return !object.Equals(array1, array2);
+            if (array1 == null || array2 == null)
+            {
+                return (array1 != array2);
+            }
+            if (array1.Length != array2.Length)
+            {
+                return true;
+            }
+            for (int i = 0; i < array1.Length; i++)
+            {
+                if (!EqualOrBothNull(array1[i], array2[i]))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         public static bool IsDifferent(byte[] array1, byte[] array2)
         {
-            return !object.Equals(array1, array2);
+            if (array1 == null || array2 == null)
+            {
+                return (array1 != array2);
+            }
+            if (array1.Length != array2.Length)
+            {
+                return true;
+            }
+            for (int i = 0; i < array1.Length; i++)
+            {
+                if (array1[i] != array2[i])
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         /// <summary>

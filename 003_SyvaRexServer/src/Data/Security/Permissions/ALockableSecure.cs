@@ -45,8 +45,8 @@ namespace SyvaRex.Server.Data.Security.Permissions
         {
             foreach (LockDTO lockData in GetLockData())
             {
-                // Entries whose id equals the empty string are not released.
-                if (!lockData.IdObjectInstance.Equals(string.Empty))
+                // Entries whose id is null or the empty string are not released.
+                if (lockData.IdObjectInstance != null && !lockData.IdObjectInstance.Equals(string.Empty))
                 {
                     LockManager.GetInstance.ReleaseLocks(lockData.SystemObjectName,
                                                          lockData.IdObjectInstance,

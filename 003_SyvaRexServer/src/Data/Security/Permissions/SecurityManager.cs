@@ -51,23 +51,22 @@ namespace SyvaRex.Server.Data.Security.Permissions
     /// </summary>
     public static void CheckPermission(Type systemObjectType, int operationType)
     {
+      if (!_CheckPermissions)
+      {
+        return;
+      }
+
       AXServerFactory factory = AXServerFactory.GetInstance();
 
       // Without a factory, the built-in DAOs are used. With one, the factory supplies them so
       // another module can replace them.
       SystemUsersEntity user = factory == null ? UsersDao.GetInstance().GetLoggedUser() : factory.CreateUserDao().GetLoggedUser();
 
-      // The user is loaded and logged before the CheckPermissions switch is tested. A missing
-      // logged user throws even when checks are off.
+      // The user is loaded and logged only after the CheckPermissions switch is tested.
       _Log.Debug("Checking " + operationType + " permission for user " + user.Username + " on " + systemObjectType.FullName + ".");
 
       string systemObjectTypeName = ReflectionManager.GetInstance().CreateClassPlusAssemblyName(systemObjectType);
       IList objectPermissions;
-
-      if (!_CheckPermissions)
-      {
-        return;
-      }
 
       if (user.IsSuperuser)
       {

@@ -240,8 +240,12 @@ namespace SyvaRex.Server.Data.Security.Permissions
                     {
                         AXServerFactory factory = AXServerFactory.GetInstance();
                         // The lookup is by name only, so with one name under several type codes it
-                        // may return a different row than the key being processed.
+                        // may return a different row; then the snapshot row for this key is used.
                         SystemObjectsEntity entity = factory == null ? SecurityDao.GetInstance().GetSystemObject(systemObjectName) : factory.CreateSecurityDao().GetSystemObject(systemObjectName);
+                        if (entity != null && entity.SystemObjectType != systemObjectKey.Second)
+                        {
+                            entity = systemObjectsEntity;
+                        }
 
                         if (entity != null)
                         {

@@ -182,7 +182,9 @@ namespace SyvaRex.Server.Data.Security.Settings
 				afactory.CreateEntityDao ().LoadEntityList (typeof (ApplicationSettingsEntity));
 			// This list is loaded after the group changes, so it reflects the session's current
 			// state.
-			DictionaryMap<string, object> dbApplicationSettings = HashtableUtils.GetDictionaryMap(applicationSettingList, "Name");
+			DictionaryMap<string, object> dbApplicationSettings = new DictionaryMap<string, object> ();
+			foreach (ApplicationSettingsEntity appStg in applicationSettingList)
+				dbApplicationSettings.Add (appStg.ApplicationSettingGroup.Name + "." + appStg.Name, appStg);
 			DeleteNonExistentApplicationSettingFromDatabase (dbApplicationSettings, classesWithCurrentProperties, session);
 			//Add ApplicationSettings
 			AddNewApplicationSettingToDatabase (dbApplicationSettings, classesWithCurrentProperties, session);
@@ -372,7 +374,9 @@ namespace SyvaRex.Server.Data.Security.Settings
 			IList userSettingList = afactory == null ?
 				EntityDao.GetInstance ().LoadEntityList (typeof (UserSettingsEntity)) :
 				afactory.CreateEntityDao ().LoadEntityList (typeof (UserSettingsEntity));
-			DictionaryMap<string, object> dbUserSettings = HashtableUtils.GetDictionaryMap(userSettingList, "Name");
+			DictionaryMap<string, object> dbUserSettings = new DictionaryMap<string, object> ();
+			foreach (UserSettingsEntity usrStg in userSettingList)
+				dbUserSettings.Add (usrStg.UserSettingGroup.Name + "." + usrStg.Name, usrStg);
 			DeleteNonExistentUserSettingFromDatabase (dbUserSettings, classesWithCurrentProperties, session);
 			//Add UserSettings
 			AddNewUserSettingToDatabase (dbUserSettings, classesWithCurrentProperties, session);

@@ -15,7 +15,7 @@ namespace SyvaRex.Server.Data.Settings
 
         /// <summary>
         /// DefaultValue only informs designers and serializers. The field itself starts false, and
-        /// so do the other booleans.
+        /// so does LockingEnabled; CheckPermissions starts at its default, true.
         /// </summary>
         private bool _InheritsCreate;
         /// <summary>
@@ -37,10 +37,10 @@ namespace SyvaRex.Server.Data.Settings
         }
 
         /// <summary>
-        /// Attribute default is true, but an unset field is false. A settings object built without
-        /// loading disables permission checks.
+        /// Starts true to match the attribute default, so a settings object built without
+        /// loading keeps permission checks on.
         /// </summary>
-        private bool _CheckPermissions;
+        private bool _CheckPermissions = true;
         /// <summary>
         /// Gets or sets if the system is going to check permissions of the users over the objects in the system
         /// </summary>

@@ -28,8 +28,7 @@ namespace SyvaRex.Server.Services.Core.Commands
         }
         /// <summary>
         /// Only this overload sets the visible-property map; GetManyToOneDataSources iterates it,
-        /// so instances built with the two-argument constructor need it supplied another way before
-        /// that call.
+        /// and builds one from the entity type for instances made with the two-argument constructor.
         /// </summary>
         public ManyToOneDataSourcesService(ManyToOneDataSourcesServiceAction action, Type entityType, SortedDictionary<Int32, EntityAttributesData> visibleProperties)
         {
@@ -81,7 +80,7 @@ namespace SyvaRex.Server.Services.Core.Commands
         public SortedDictionary<string, IList> GetManyToOneDataSources(IList<string> ignoreLoadPropertiesList)
         {
             SortedDictionary<string, IList> dataSources = new SortedDictionary<string, IList>();
-            var properties = _VisibleProperties;
+            var properties = _VisibleProperties ?? CreatePropertiesVisibility(_EntityType);
 
             // The map is sorted by its integer key, so properties are visited in that order.
             foreach (KeyValuePair<int, EntityAttributesData> entityAttributeDataWithKee in properties)

@@ -62,8 +62,8 @@ namespace SyvaRex.Server.Services.Core.Dao {
 
         /// <summary>
         /// Returns the named collection property of the entity, filtered and ordered by the
-        /// session. A null or empty orderByColumnName skips validation but still sends the text
-        /// "order by " to CreateFilter.
+        /// session. A null or empty orderByColumnName skips validation and sends an empty filter
+        /// to CreateFilter.
         /// </summary>
         public IList FilterCollection(Object entity, String propertyName, String orderByColumnName) {
             if (!String.IsNullOrEmpty(orderByColumnName) && !OrderByPattern.IsMatch(orderByColumnName)) {
@@ -71,7 +71,7 @@ namespace SyvaRex.Server.Services.Core.Dao {
             }
             ISession session = GetSession();
             IList objCollection = session.CreateFilter(entity.GetType().GetProperty(propertyName).GetValue(entity, null),
-                                                       "order by " + orderByColumnName).List();
+                                                       String.IsNullOrEmpty(orderByColumnName) ? String.Empty : "order by " + orderByColumnName).List();
             return objCollection;
         }
 

@@ -103,6 +103,10 @@ namespace SyvaRex.Server.Services.Core.Dao
             {
                 orderBy = orderBy.Substring(0, orderBy.Length - 1);
             }
+            if (orderBy == " ORDER BY ")
+            {
+                orderBy = string.Empty;
+            }
             return orderBy;
         }
 

@@ -205,7 +205,7 @@ namespace SyvaRex.Server.Services.Core.Hql
         IList values = value.Values;
             if (type.IsEnum)
             {
-                if (values.Count > 1)
+                if (values.Count > 1 && !"(Blanks)".Equals(values[0]) && !"(NonBlanks)".Equals(values[0]))
                 {
                     int i = 0;
                     // The attribute supplies the NHibernate type that maps the enum, created
@@ -340,7 +340,7 @@ namespace SyvaRex.Server.Services.Core.Hql
             }
             else if (typeof(IGenericBaseEntity).IsAssignableFrom(type))
             {
-                if (values.Count > 1)
+                if (values.Count > 1 && !"(Blanks)".Equals(values[0]) && !"(NonBlanks)".Equals(values[0]))
                 {
                     // The whole list is bound, matching the single IN parameter in the clause.
                     query.SetParameterList("prm" + propertyName, values);

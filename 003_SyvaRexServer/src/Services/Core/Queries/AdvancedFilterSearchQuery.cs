@@ -17,7 +17,7 @@ namespace SyvaRex.Server.Services.Core.Queries
 
         public FilterSearchResult LoadAdvancedFilterDtos(Type dtoClass, FilterDescription searchContext, int maxRecords)
         {
-            return LoadAdvancedFilterDtos(dtoClass, searchContext, 0, null, null, null, null, null);
+            return LoadAdvancedFilterDtos(dtoClass, searchContext, maxRecords, null, null, null, null, null);
         }
 
         public FilterSearchResult LoadAdvancedFilterDtos(Type dtoClass, FilterDescription filter, int maxRecords, Type collectionType, string inverseManyToOnePropertyName, string listColumnIndex, Type parentType, object parentId)

@@ -36,11 +36,11 @@ namespace SyvaRex.Server.Services.Core.Queries
 		/// </summary>
 		/// <param name="dtoClass">DTO class type.</param>
 		/// <param name="searchContext">searchContext--defines what type of 'simple filter searchByProperties' is to be performed.</param>
-		/// <param name="maxRecords">maxRecords--not applied; the search returns all matching records.</param>
+		/// <param name="maxRecords">maxRecords--places a maximum on the number of records that will be returned by the database.</param>
 		/// <returns>Returns filter search result.</returns>
 		public FilterSearchResult LoadTextSearchDtos(Type dtoClass, SearchContext searchContext, int maxRecords)
 		{
-            return LoadTextSearchDtos(dtoClass, searchContext, 0, null, null, null, null, null);
+            return LoadTextSearchDtos(dtoClass, searchContext, maxRecords, null, null, null, null, null);
 		}
 
 		/// <summary>

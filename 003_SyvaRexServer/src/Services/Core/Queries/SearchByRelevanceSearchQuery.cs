@@ -84,13 +84,18 @@ namespace SyvaRex.Server.Services.Core.Queries
             IFullTextSession session = Search.CreateFullTextSession(s);
 
             List<String> fields = new List<String>();
-            String[] terms = textToSearch.Split(' ');
+            String[] terms = textToSearch.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             foreach (String term in terms)
             {
                 foreach (KeyValuePair<String, PropertyInfo> kvp in aux)
                 {
-                    fields.Add(kvp.Key + ":" + term.Trim());
+                    fields.Add(kvp.Key + ":" + QueryParser.Escape(term.Trim()));
                 }
+            }
+
+            if (fields.Count == 0)
+            {
+                return dtoList;
             }
 
             String textToSearchLucene = fields[0]; // initialize it with the first element

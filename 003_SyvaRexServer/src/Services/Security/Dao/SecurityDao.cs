@@ -70,7 +70,7 @@ namespace SyvaRex.Server.Services.Security.Dao
             IList result = q.List();
             rc.FlushSession();
 
-            return (SystemUsersEntity)result[0];
+            return (result.Count > 0) ? (SystemUsersEntity)result[0] : null;
         }
 
         /// <summary>
@@ -634,6 +634,14 @@ namespace SyvaRex.Server.Services.Security.Dao
         {
             ISession session = GetSession();
             SystemUsersEntity systemUser = (SystemUsersEntity)session.Load(typeof(SystemUsersEntity), id);
+            if (selectedRolesIds != null)
+            {
+                foreach (SystemUsersInRolesEntity systemUserInRole in systemUser.SystemUsersInRolesSet)
+                {
+                    session.Delete(systemUserInRole);
+                }
+                systemUser.SystemUsersInRolesSet.Clear();
+            }
             AddRoles(selectedRolesIds, systemUser, session); 
             systemUser.Username = username;
             systemUser.FirstName = firstName;

@@ -114,6 +114,7 @@ namespace SyvaRex.Server.Services.SystemRemote.SessionContext
 					catch (Exception e)
 					{
 						Log.Info(e);
+						_Instance = null;
 						throw new Exception("RequestContext GetInstance error. " + e.Message +
 							" Here are the details: " + e.StackTrace);
 					}

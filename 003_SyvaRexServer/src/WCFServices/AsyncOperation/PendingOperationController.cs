@@ -30,10 +30,12 @@ namespace SyvaRex.Server.WCFServices.AsyncOperation
         /// ids must be unique across them.
         /// </summary>
         private static readonly Dictionary<string, PendingAsyncResult<TInput, TOutput>> _PendingOperations = new Dictionary<string, PendingAsyncResult<TInput, TOutput>>();
+
+        private static readonly ReaderWriterLockSlim _SharedPendingOperationsLock = new ReaderWriterLockSlim();
 		#endregion
 
         #region Public
-		public ReaderWriterLockSlim _PendingOperationsLock = new ReaderWriterLockSlim();
+		public ReaderWriterLockSlim _PendingOperationsLock = _SharedPendingOperationsLock;
 		#endregion
 
 		#endregion
@@ -181,15 +183,26 @@ namespace SyvaRex.Server.WCFServices.AsyncOperation
 			PendingAsyncResult<TInput, TOutput> pendingAsyncResult = state as PendingAsyncResult<TInput, TOutput>;
 
 			ITransaction transaction = null;
-			// The registry is read here without taking the lock, while other threads may write to
+			// The registry is read here under the read lock, while other threads may write to
 			// it under the write lock.
+			bool isPending;
+			this._PendingOperationsLock.EnterReadLock();
+			try
+			{
+				isPending = _PendingOperations.ContainsKey(pendingAsyncResult.Id);
+			}
+			finally
+			{
+				this._PendingOperationsLock.ExitReadLock();
+			}
 			if (pendingAsyncResult.AsyncStatus != AsyncStatus.Canceled
-				&& _PendingOperations.ContainsKey(pendingAsyncResult.Id))
+				&& isPending)
 			{
 				try
 				{
 					// Uses the session bound to the current call context, which must be available
 					// on this pool thread.
+					bool operationSucceeded = false;
 					transaction = RequestCallContext.Session.BeginTransaction();
 					try
 					{
@@ -197,13 +210,14 @@ namespace SyvaRex.Server.WCFServices.AsyncOperation
 
 						// Perform the delegated operation passing it the supplied input and get back its output.
 						pendingAsyncResult.Output = _Operation(pendingAsyncResult.Input);
+						operationSucceeded = true;
 					}
 					finally
 					{
 						if (pendingAsyncResult.AsyncStatus != AsyncStatus.Canceled)
 						{
 							// Look for manual roll back. If issued => leave it.
-							if (transaction != null && !transaction.WasCommitted && !transaction.WasRolledBack)
+							if (operationSucceeded && transaction != null && !transaction.WasCommitted && !transaction.WasRolledBack)
 							{
 								transaction.Commit();
 							}
@@ -249,7 +263,18 @@ namespace SyvaRex.Server.WCFServices.AsyncOperation
                     {
                         _Log.Debug(exc2);
                     }
+
+					if (pendingAsyncResult.AsyncStatus != AsyncStatus.Completed)
+					{
+						pendingAsyncResult.SetAsCompleted();
+						RemovePendingOperation(pendingAsyncResult.Id);
+					}
 				}
+			}
+			else if (pendingAsyncResult.AsyncStatus == AsyncStatus.Canceled)
+			{
+				pendingAsyncResult.SetAsCompleted();
+				RemovePendingOperation(pendingAsyncResult.Id);
 			}
 		}
 

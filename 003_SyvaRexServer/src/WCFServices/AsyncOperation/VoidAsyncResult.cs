@@ -57,6 +57,8 @@ namespace SyvaRex.Server.WCFServices.AsyncOperation
 		/// </summary>
 		public virtual void SetAsCompleted()
 		{
+			AsyncCallback callback = _AsyncCallback;
+
 			// Signal the event handle if necessary
 			if (_WaitHandleEvent != null)
 			{
@@ -64,9 +66,9 @@ namespace SyvaRex.Server.WCFServices.AsyncOperation
 			}
 
 			// Invoke the callback if one is specified
-			if (_AsyncCallback != null)
+			if (callback != null)
 			{
-				_AsyncCallback(this);
+				callback(this);
 			}
 		}
 

@@ -30,8 +30,8 @@ namespace SyvaRex.Server.WCFServices.SessionBehavior
     private static ISessionFactory _SessionFactory;
 
     /// <summary>
-    /// ThreadStatic, so each WCF worker thread sees its own session. The value survives between
-    /// calls on the same thread unless AfterInvoke or CloseSession clears it.
+    /// ThreadStatic, so each WCF worker thread sees its own session. AfterInvoke closes it after
+    /// every service call; CloseSession can close it earlier.
     /// </summary>
     [ThreadStatic]
     private static ISession _Session;
@@ -252,19 +252,22 @@ namespace SyvaRex.Server.WCFServices.SessionBehavior
     }
 
     /// <summary>
-    /// Drops the references without closing them. Sessions still open here are closed only by the
-    /// Commit, Rollback or Close methods.
+    /// Rolls back a transaction the operation left open and closes the thread's sessions, so the
+    /// next call on this thread starts clean.
     /// </summary>
     void ICallContextInitializer.AfterInvoke(object state)
     {
-      if (_Session != null)
+      try
       {
-        _Session = null;
+        if (_CurrentTransaction != null)
+        {
+          RollbackTransaction();
+        }
       }
-
-      if (_StatelessSession != null)
+      finally
       {
-        _StatelessSession = null;
+        CloseSession();
+        CloseStatelessSession();
       }
     }
 

@@ -44,7 +44,7 @@ namespace SyvaRex.Server.WCFServices.Transaction
                 try
                 {
                     // On any exception the transaction is rolled back if it is still open. The
-                    // exception is not rethrown, so callers get default(TOutput).
+                    // exception is then rethrown to the caller.
                     if (trans != null && !trans.WasCommitted && !trans.WasRolledBack)
                     {
                         trans.Rollback();
@@ -56,8 +56,8 @@ namespace SyvaRex.Server.WCFServices.Transaction
                     _Log.Debug("Transcation could not have been rollback!");
                     _Log.Debug(ex);
                 }
+                throw;
             }
-            return default(TOutput);
         }
 
         public static TOutput Process<TInput, TOutput>(PendingOperationEventHandler<TInput, TOutput> eventHandlerOperation)
@@ -92,8 +92,8 @@ namespace SyvaRex.Server.WCFServices.Transaction
                     _Log.Debug("Transcation could not have been rollback!");
                     _Log.Debug(ex);
                 }
+                throw;
             }
-            return default(TOutput);
         }
 
         /// <summary>
@@ -130,6 +130,7 @@ namespace SyvaRex.Server.WCFServices.Transaction
                     _Log.Debug("Transcation could not have been rollback!");
                     _Log.Debug(ex);
                 }
+                throw;
             }
         }
     }

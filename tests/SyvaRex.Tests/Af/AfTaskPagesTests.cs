@@ -118,6 +118,21 @@ namespace SyvaRex.Tests.Af
             Assert.Equal(2 * PageSize, _Server.CountRows("Tasks"));
         }
 
+        [Fact]
+        public void NoTaskAfterTheLastDescribedOneGivesABlankTaskOnANewPage()
+        {
+            // The highest page holds only a task with a lower Id, so no task follows the last
+            // described one, the highest Id, on page 1.
+            IList<TasksEntity> first = _Facade.LoadTasks(_SessionId, 1, PageSize);
+            AfDatabase.Execute("UPDATE Tasks SET PageNum = 2 WHERE IdTask = @id", AfDatabase.Parameter("@id", first[0].Id));
+            DescribeTasksUpTo(first[PageSize - 1]);
+
+            FirstEmptyTask found = _Facade.FindFirstEmptyTaskAfterDescriptionNonEmpty(_SessionId);
+
+            Assert.True(found.IncreaseNumberOfPages);
+            Assert.Null(found.FindFirstEmptyTaskAfterDescriptionNonEmpty.Id);
+        }
+
         private static void DescribeTasksUpTo(TasksEntity task)
         {
             AfDatabase.Execute("UPDATE Tasks SET Description = @description WHERE IdTask <= @id",

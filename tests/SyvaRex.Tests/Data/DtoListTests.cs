@@ -131,12 +131,16 @@ namespace SyvaRex.Tests.Data
             FilterSearchResult first = _Facade.LoadPageDtos(_Session, true, typeof(SystemObjectsDTO), null, 0, 2, byLockTypeDescending);
             FilterSearchResult second = _Facade.LoadPageDtos(_Session, true, typeof(SystemObjectsDTO), null, 2, 1, byLockTypeDescending);
             FilterSearchResult typeFive = _Facade.LoadPageDtos(_Session, true, typeof(SystemObjectsDTO), defaultValues, 0, 1, byLockTypeDescending);
+            // No column of the sort is known: the page comes newest first, as without a sort.
+            FilterSearchResult unknownSort = _Facade.LoadPageDtos(_Session, true, typeof(SystemObjectsDTO), null, 0, 2,
+                new List<SortTuple> { new SortTuple("NoSuchColumn", CoreEnums.SortType.Ascending) });
 
             Assert.Equal(new[] { _Prefix + "B", _Prefix + "A" }, Names(first));
             Assert.Equal(objects, first.Count);
             Assert.Equal(new[] { _Prefix + "C" }, Names(second));
             Assert.Equal(new[] { _Prefix + "B" }, Names(typeFive));
             Assert.Equal(2, typeFive.Count);
+            Assert.Equal(new[] { _Prefix + "C", _Prefix + "B" }, Names(unknownSort));
         }
 
         [Fact]
@@ -150,11 +154,14 @@ namespace SyvaRex.Tests.Data
             FilterSearchResult foundInside = _Facade.LoadTextSearchDtos(_Session, true, typeof(SystemObjectsDTO), inside, 100);
             FilterSearchResult notAtStart = _Facade.LoadTextSearchDtos(_Session, true, typeof(SystemObjectsDTO), Search(_Prefix.Substring(3)), 100);
             FilterSearchResult none = _Facade.LoadTextSearchDtos(_Session, true, typeof(SystemObjectsDTO), Search("NoSuch" + _Prefix), 100);
+            FilterSearchResult capped = _Facade.LoadTextSearchDtos(_Session, true, typeof(SystemObjectsDTO), Search(_Prefix), 2);
 
             Assert.Equal(new[] { _Prefix + "A", _Prefix + "B", _Prefix + "C" }, Names(found).OrderBy(n => n));
             Assert.Equal(3, foundInside.Results.Count);
             Assert.Empty(notAtStart.Results);
             Assert.Empty(none.Results);
+            Assert.Equal(2, capped.Results.Count);
+            Assert.True(capped.TooManyResults);
         }
 
         [Fact]
@@ -192,10 +199,13 @@ namespace SyvaRex.Tests.Data
             FilterSearchResult andResult = _Facade.LoadAdvancedFilterDtos(_Session, true, typeof(SystemObjectsDTO), likeAndType, 100);
             FilterSearchResult orResult = _Facade.LoadAdvancedFilterDtos(_Session, true, typeof(SystemObjectsDTO), nameOrLockType, 100);
             FilterSearchResult exactResult = _Facade.LoadAdvancedFilterDtos(_Session, true, typeof(SystemObjectsDTO), exact, 100);
+            FilterSearchResult capped = _Facade.LoadAdvancedFilterDtos(_Session, true, typeof(SystemObjectsDTO), NameFilter(), 2);
 
             Assert.Equal(new[] { _Prefix + "C" }, Names(andResult));
             Assert.Equal(new[] { _Prefix + "A", _Prefix + "C" }, Names(orResult).OrderBy(n => n));
             Assert.Equal(new[] { _Prefix + "B" }, Names(exactResult));
+            Assert.Equal(2, capped.Results.Count);
+            Assert.True(capped.TooManyResults);
         }
 
         [Fact]
@@ -215,12 +225,19 @@ namespace SyvaRex.Tests.Data
             usersList.AddValue(-1);
             var anyOfUsers = new FilterDescription { Operator = SearchOperator.And };
             anyOfUsers.Properties.Add("User", usersList);
+            // A saved filter keeps the "(NonBlanks)" marker in front of the ids.
+            var nonBlankUsers = new FilterItem(typeof(SystemUsersEntity));
+            nonBlankUsers.AddValue("(NonBlanks)");
+            nonBlankUsers.AddValue(adminId);
+            var anyUser = new FilterDescription { Operator = SearchOperator.And };
+            anyUser.Properties.Add("User", nonBlankUsers);
             var longAgo = new FilterDescription { Operator = SearchOperator.And };
             longAgo.Properties.Add("SessionStart", new FilterItem(typeof(DateTime), new DateInterval(null, new DateTime(2000, 1, 1))));
 
             FilterSearchResult own = _Facade.LoadAdvancedFilterDtos(_Session, true, typeof(ClientSessionDTO), thisSession, 100);
             FilterSearchResult ended = _Facade.LoadAdvancedFilterDtos(_Session, true, typeof(ClientSessionDTO), fromStart, 100);
             FilterSearchResult ofUsers = _Facade.LoadAdvancedFilterDtos(_Session, true, typeof(ClientSessionDTO), anyOfUsers, 100);
+            FilterSearchResult withUser = _Facade.LoadAdvancedFilterDtos(_Session, true, typeof(ClientSessionDTO), anyUser, 100);
             FilterSearchResult none = _Facade.LoadAdvancedFilterDtos(_Session, true, typeof(ClientSessionDTO), longAgo, 100);
 
             Assert.Contains(own.Results.Cast<ClientSessionDTO>(), s => s.Id.Equals(clientSession.Id));
@@ -228,6 +245,7 @@ namespace SyvaRex.Tests.Data
             Assert.Empty(ended.Results);
             Assert.Contains(ofUsers.Results.Cast<ClientSessionDTO>(), s => s.Id.Equals(clientSession.Id));
             Assert.All(ofUsers.Results.Cast<ClientSessionDTO>(), s => Assert.Equal(LocalServerFixture.AdminUsername, s.Username));
+            Assert.Contains(withUser.Results.Cast<ClientSessionDTO>(), s => s.Id.Equals(clientSession.Id));
             Assert.Empty(none.Results);
         }
 

@@ -54,6 +54,9 @@ namespace SyvaRex.Tests.Search
 
             Assert.Equal(new[] { "Quokka Wombat Watchers", "Quokka Keepers" },
                 Names(coreFacade.LoadDtosByRelevance(sessionId, true, typeof(SystemRolesDTO), "wombat quokka")));
+            // Spaces around and between the words separate them as one space does.
+            Assert.Equal(new[] { "Quokka Wombat Watchers", "Quokka Keepers" },
+                Names(coreFacade.LoadDtosByRelevance(sessionId, true, typeof(SystemRolesDTO), " wombat  quokka ")));
 
             coreFacade.DeleteEntityById(sessionId, true, typeof(SystemRolesEntity), ids["Quokka Wombat Watchers"]);
 

@@ -50,6 +50,13 @@ namespace SyvaRex.Tests.Security
             Assert.Equal("Changed", listed.FirstName);
             Assert.True(listed.IsSuperuser);
             Assert.Single(new SecurityFacade().GetSystemUsersInRolesList(session, roleId));
+
+            // Roles sent on update replace the user's roles.
+            int otherRoleId = SecurityTestData.CreateRole(_Server, SecurityTestData.NewName("role"), new ArrayList(), new ArrayList(), new ArrayList());
+            new SecurityFacade().SaveOrUpdateSystemUser(session, id, username, null, "Changed", "Name", "changed@localhost", 0, true, new List<int> { otherRoleId });
+
+            Assert.Empty(new SecurityFacade().GetSystemUsersInRolesList(session, roleId));
+            Assert.Single(new SecurityFacade().GetSystemUsersInRolesList(session, otherRoleId));
         }
 
         [Fact]

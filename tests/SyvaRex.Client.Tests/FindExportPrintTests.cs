@@ -108,6 +108,10 @@ namespace SyvaRex.Client.Tests
                     foreach (string[] format in Formats)
                     {
                         DevExpress.XtraEditors.HyperLinkEdit link = (DevExpress.XtraEditors.HyperLinkEdit)Find(export, format[0]);
+                        // Runs after the form's own handler: the export marks the link handled, so its text is
+                        // not opened as an address.
+                        bool? handled = null;
+                        link.OpenLink += (sender, e) => handled = e.Handled;
                         Post(link, link.ShowBrowser);
                         string file = Path.Combine(folder, "SystemObjects" + format[1]);
                         SaveAs(file);
@@ -115,6 +119,8 @@ namespace SyvaRex.Client.Tests
                         string content = ReadExport(file);
                         string[] missing = rows.Where(r => content.IndexOf(r, StringComparison.Ordinal) < 0).ToArray();
                         Check(missing.Length == 0, format[1] + " export lacks the rows " + string.Join(", ", missing));
+                        WaitUntil(() => handled != null, format[1] + " link opened", 30);
+                        Check(handled == true, format[1] + " link is left to be opened as an address");
                     }
                     Click(export, "_CloseButton");
                     WaitUntil(() => !OpenForms().Any(f => f == export && f.Visible), "the export dialog closed");

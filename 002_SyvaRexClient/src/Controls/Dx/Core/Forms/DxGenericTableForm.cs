@@ -228,7 +228,7 @@ namespace SyvaRex.Client.Controls.Dx.Core.Forms
                     // DictionaryMap<string, object>).
                     Type[] argumentsTypes = new Type[] { typeof(Type), typeof(object), typeof(bool), typeof(bool), typeof(DictionaryMap<string, object>) };
 
-                    ConstructorInfo notificaciosyvaRexorInfo = _EditFormType.GetConstructor(
+                    ConstructorInfo editFormConstructor = _EditFormType.GetConstructor(
                         argumentsTypes
                     );
                     // The last argument is passed as null, so no extra values map reaches the
@@ -236,7 +236,7 @@ namespace SyvaRex.Client.Controls.Dx.Core.Forms
                     object[] parameters = new object[] { entityType, id, addMode, copyMode, null };
 
                     child
-                        = (IEntityManageableWindowsComponent)notificaciosyvaRexorInfo.Invoke(
+                        = (IEntityManageableWindowsComponent)editFormConstructor.Invoke(
                             parameters);
                 }
                 else

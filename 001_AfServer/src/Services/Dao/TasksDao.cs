@@ -61,7 +61,7 @@ namespace Af.Server.Services.Dao
     /// </summary>
     public FirstEmptyTask FindFirstEmptyTaskAfterDescriptionNonEmpty()
     {
-      TasksEntity lastNonEmptyTask = FindFirstNonEmptyTask();
+      TasksEntity lastNonEmptyTask = FindLastNonEmptyTask();
       object maxPageValue = GetScalarValue(ScalarOperations.GetMaxPageNumber);
       // An empty table counts as page 1.
       int maxPageNum = maxPageValue == null ? 1 : (int) maxPageValue;
@@ -158,9 +158,9 @@ namespace Af.Server.Services.Dao
     }
 
     /// <summary>
-    /// Despite its name, returns the highest Id task with a non-blank description, or null.
+    /// Returns the highest Id task with a non-blank description, or null.
     /// </summary>
-    public TasksEntity FindFirstNonEmptyTask()
+    public TasksEntity FindLastNonEmptyTask()
     {      
       string hqlSelect = "select e from TasksEntity e where e.Description <> ''  order by e.Id desc";      
       NHibernate.IQuery query = _Session.CreateQuery(hqlSelect)

@@ -2,7 +2,7 @@ using System;
 using SyvaRex.Server.Common.Attributes;
 using SyvaRex.Server.Data.Core.DTO;
 using SyvaRex.Server.Data.Audit.Entity;
-using N2 = SyvaRex.Server.Common.Attributes.Validation;
+using ValidationAttributes = SyvaRex.Server.Common.Attributes.Validation;
 using SyvaRex.Server.Data.Security.Entity;
 using System.Runtime.Serialization;
 using SyvaRex.Server.Common.Core.Exceptions;
@@ -46,7 +46,7 @@ namespace SyvaRex.Server.Data.Core.Entity
         /// </summary>
         [DataMember]
         [UseMemoField]
-        [N2.Required]
+        [ValidationAttributes.Required]
         [Visible]
         [Sort(2)]
         public virtual String Description
@@ -86,7 +86,7 @@ namespace SyvaRex.Server.Data.Core.Entity
 
         [DataMember]
         [FieldLength(100)]
-        [N2.Required]
+        [ValidationAttributes.Required]
         [Visible]
         [Sort(0)]
         public virtual String Name

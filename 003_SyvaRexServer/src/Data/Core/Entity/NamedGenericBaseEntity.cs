@@ -2,7 +2,7 @@ using System;
 using SyvaRex.Server.Common.Attributes;
 using SyvaRex.Server.Data.Core.DTO;
 using SyvaRex.Server.Data.Audit.Entity;
-using N2 = SyvaRex.Server.Common.Attributes.Validation;
+using ValidationAttributes = SyvaRex.Server.Common.Attributes.Validation;
 using log4net;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;

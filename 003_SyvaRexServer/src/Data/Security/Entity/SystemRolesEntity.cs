@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using SyvaRex.Server.Common.Attributes;
 using SyvaRex.Server.Data.Core.DTO;
 using SyvaRex.Server.Data.Audit.Entity;
-using N2 = SyvaRex.Server.Common.Attributes.Validation;
+using ValidationAttributes = SyvaRex.Server.Common.Attributes.Validation;
 using System.Runtime.Serialization;
 using SyvaRex.Server.Data.Core.Entity;
 using NHibernate.Search.Attributes;

@@ -383,7 +383,7 @@ namespace SyvaRex.Client.Common
         protected virtual bool IsServerNotAvailable()
         {
             int timeOutInSeconds = int.Parse(ConfigurationManager.AppSettings.Get("ApplicationServerPingTimeout"));
-            bool flag = false;
+            bool timedOut = false;
             DateTime now = DateTime.Now;
             bool isAlive = Remote.GetInstance().PingServer();
             while (!isAlive)
@@ -392,12 +392,12 @@ namespace SyvaRex.Client.Common
                 Log.Debug("Server not ready yet");
                 if (DateTime.Now >= now.AddSeconds(timeOutInSeconds))
                 {
-                    flag = true;
+                    timedOut = true;
                     break;
                 }
                 isAlive = Remote.GetInstance().PingServer();
             }
-            return flag;
+            return timedOut;
         }
 
         /// <summary>

@@ -94,13 +94,13 @@ namespace SyvaRex.Server.Services.SystemRemote
         {
             #region Transaction control.
             var sessionFactory = AXServerFactory.GetInstance();
-            IRequestContext remoteget = null;
+            IRequestContext requestContext = null;
             // With a server factory available, the per-request context is used; otherwise every
             // step falls back to RequestCallContext, so both branches must stay paired in each
             // step.
             if (sessionFactory != null)
             {
-                remoteget = SessionContext.RequestContext.GetInstance();
+                requestContext = SessionContext.RequestContext.GetInstance();
             }
             
             try
@@ -108,20 +108,20 @@ namespace SyvaRex.Server.Services.SystemRemote
                 // The client session is set up before the transaction begins, so the hooks and the
                 // processor already see the caller's context.
                 LogAndSetUpClientSession();
-                if (remoteget == null)
+                if (requestContext == null)
                     RequestCallContext.BeginTransaction();
                 else
-                    remoteget.BeginTransaction();
+                    requestContext.BeginTransaction();
                 BeforeSecureProcessing(serviceProcessor);
                 serviceProcessor.Process();
                 // The after hook runs inside the transaction, before commit, so lock releases are
                 // committed with the work.
                 AfterSecureProcessing(serviceProcessor);
 
-                if (remoteget == null)
+                if (requestContext == null)
                     RequestCallContext.CommitTransaction();
                 else
-                    remoteget.CommitTransaction();
+                    requestContext.CommitTransaction();
             }
             catch (Exception ex)
             {
@@ -130,10 +130,10 @@ namespace SyvaRex.Server.Services.SystemRemote
                 // rethrown.
                 try
                 {
-                    if (remoteget == null)
+                    if (requestContext == null)
                         RequestCallContext.RollbackTransaction();
                     else
-                        remoteget.RollbackTransaction();
+                        requestContext.RollbackTransaction();
                 }
                 catch (Exception exc)
                 {
@@ -145,10 +145,10 @@ namespace SyvaRex.Server.Services.SystemRemote
             finally
             {
                 // The session is closed whether the request commits or fails.
-                if (remoteget == null)
+                if (requestContext == null)
                     RequestCallContext.CloseSession();
                 else
-                    remoteget.CloseSession();
+                    requestContext.CloseSession();
             }
             #endregion
             return serviceProcessor;
@@ -170,29 +170,29 @@ namespace SyvaRex.Server.Services.SystemRemote
         void SetClientSession()
         {
             var sessionFactory = AXServerFactory.GetInstance();
-            IRequestContext remoteget = null;
+            IRequestContext requestContext = null;
             if (sessionFactory != null)
             {
-                remoteget = SessionContext.RequestContext.GetInstance();
+                requestContext = SessionContext.RequestContext.GetInstance();
             }
             ClientSessionContext session;
             if (GetIdClientSession() != null)
             {
                 session = ClientSessionManager.GetContext(GetIdClientSession());
-                if (remoteget == null)
+                if (requestContext == null)
                     RequestCallContext.ClientSessionContext = session;
                 else
-                    remoteget.ClientSessionContext = session;
+                    requestContext.ClientSessionContext = session;
             }
             else
             {
                 // Without a session id, the request runs as an anonymous user with no client
                 // session id.
                 SystemUsersEntity anonymousUser = SystemUsersEntity.CreateAnonymousUser();
-                if (remoteget == null)
+                if (requestContext == null)
                     RequestCallContext.ClientSessionContext = new ClientSessionContext(null, anonymousUser);
                 else
-                    remoteget.ClientSessionContext = new ClientSessionContext(null, anonymousUser);
+                    requestContext.ClientSessionContext = new ClientSessionContext(null, anonymousUser);
             }
         }
 
@@ -256,38 +256,38 @@ namespace SyvaRex.Server.Services.SystemRemote
         public override IServiceProcessor ProcessRequest(IServiceProcessor serviceProcessor)
         {
             var sessionFactory = AXServerFactory.GetInstance();
-            IRequestContext remoteget = null;
+            IRequestContext requestContext = null;
             if (sessionFactory != null)
             {
-                remoteget = SessionContext.RequestContext.GetInstance();
+                requestContext = SessionContext.RequestContext.GetInstance();
             }
 
             #region Transaction control
             try
             {
                 LogAndSetUpClientSession();
-                if (remoteget == null)
+                if (requestContext == null)
                     RequestCallContext.BeginTransactionOnStatelessSession();
                 else
-                    remoteget.BeginTransactionOnStatelessSession();
+                    requestContext.BeginTransactionOnStatelessSession();
                 BeforeSecureProcessing(serviceProcessor);
                 serviceProcessor.Process();
                 AfterSecureProcessing(serviceProcessor);
 
-                if (remoteget == null)
+                if (requestContext == null)
                     RequestCallContext.CommitTransactionOnStatelessSession();
                 else
-                    remoteget.CommitTransactionOnStatelessSession();
+                    requestContext.CommitTransactionOnStatelessSession();
             }
             catch (Exception ex)
             {
                 _Log.Info(ex);
                 try
                 {
-                    if (remoteget == null)
+                    if (requestContext == null)
                         RequestCallContext.RollbackTransactionOnStatelessSession();
                     else
-                        remoteget.RollbackTransactionOnStatelessSession();
+                        requestContext.RollbackTransactionOnStatelessSession();
                 }
                 catch (Exception exc)
                 {
@@ -298,10 +298,10 @@ namespace SyvaRex.Server.Services.SystemRemote
             }
             finally
             {
-                if (remoteget == null)
+                if (requestContext == null)
                     RequestCallContext.CloseStatelessSession();
                 else
-                    remoteget.CloseStatelessSession();
+                    requestContext.CloseStatelessSession();
             }
             #endregion
             return serviceProcessor;

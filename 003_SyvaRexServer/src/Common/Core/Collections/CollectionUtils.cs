@@ -82,7 +82,7 @@ namespace SyvaRex.Server.Common.Core.Collections
             SortedDictionary<int, EntityAttributesData> sorted = new SortedDictionary<int, EntityAttributesData>();
             // Properties without a sort value or with a repeated one get keys counting down from
             // int.MaxValue, so they sort after the numbered ones.
-            int iFake = int.MaxValue;
+            int fallbackKey = int.MaxValue;
             foreach (PropertyInfo o in properties)
             {
                 int? keyNullable = attManager.SortAttributeValue(type, o.Name);
@@ -92,7 +92,7 @@ namespace SyvaRex.Server.Common.Core.Collections
                 int key = !keyNullable.HasValue ? Int32.MaxValue : keyNullable.Value;
                 if (sorted.ContainsKey(key))
                 {
-                    key = --iFake;
+                    key = --fallbackKey;
                 }
                 EntityAttributesData data = PropertiesCache.GetAttributesData(new TypeAndProperty(type, o));
                 sorted.Add(key, data);

@@ -40,10 +40,10 @@ namespace SyvaRex.Server.Data.Core.Utils
 				// An empty list returns an empty table before this lookup, so source[0] is always
 				// present here.
 				Type objectType= source[0].GetType();
-				PropertyInfo halConstPropertyInfo = objectType.GetProperty(
+				PropertyInfo keyPropertyInfo = objectType.GetProperty(
 					keyProperty);
 				while (entityEnum.MoveNext()) {
-					object key = halConstPropertyInfo.GetValue(
+					object key = keyPropertyInfo.GetValue(
 						entityEnum.Current, // Entity object 
 						null);              // No index for Indexers
 					newHashtable.Add( key , entityEnum.Current);
@@ -106,11 +106,11 @@ namespace SyvaRex.Server.Data.Core.Utils
 			{
 				IEnumerator entityEnum = source.GetEnumerator();
 				Type objectType= source[0].GetType();
-				PropertyInfo halConstPropertyInfo = objectType.GetProperty(keyProperty);
+				PropertyInfo keyPropertyInfo = objectType.GetProperty(keyProperty);
 				while (entityEnum.MoveNext()) 
 				{
 					object entity  = entityEnum.Current;
-					object key = halConstPropertyInfo.GetValue(
+					object key = keyPropertyInfo.GetValue(
 						entity, // Entity object 
 						null);              // No index for Indexers
 					newHashtable.Add( (string)key , entity);
@@ -134,8 +134,8 @@ namespace SyvaRex.Server.Data.Core.Utils
 				while (entityEnum.MoveNext()) 
 				{
 					Type objectType= entityEnum.Current.GetType();
-					PropertyInfo halConstPropertyInfo = objectType.GetProperty(keyProperty);
-					object key = halConstPropertyInfo.GetValue(
+					PropertyInfo keyPropertyInfo = objectType.GetProperty(keyProperty);
+					object key = keyPropertyInfo.GetValue(
 						entityEnum.Current, // Entity object 
 						null);              // No index for Indexers
 					newHashtable.Add( key , entityEnum.Current);
@@ -156,7 +156,7 @@ namespace SyvaRex.Server.Data.Core.Utils
 			if(source.Count > 0) {
 				IEnumerator entityEnum = source.GetEnumerator();
 				Type objectType= source[0].GetType();
-				PropertyInfo halConstPropertyInfo = objectType.GetProperty(keyProperty);
+				PropertyInfo keyPropertyInfo = objectType.GetProperty(keyProperty);
 				PropertyInfo filterPropertyInfo = objectType.GetProperty(filterProperty);
 				while (entityEnum.MoveNext()) 
 				{
@@ -166,7 +166,7 @@ namespace SyvaRex.Server.Data.Core.Utils
 				              // No index for Indexers
 					if(value == filterValue) 
 					{
-						int key = int.Parse(halConstPropertyInfo.GetValue(
+						int key = int.Parse(keyPropertyInfo.GetValue(
 							entityEnum.Current, // Entity object 
 							null).ToString());
 
@@ -220,12 +220,12 @@ namespace SyvaRex.Server.Data.Core.Utils
 			if(source.Count > 0) {
 				IEnumerator entityEnum = source.GetEnumerator();
 				Type objectType= source[0].GetType();
-				PropertyInfo halConstPropertyInfo = objectType.GetProperty(
+				PropertyInfo keyPropertyInfo = objectType.GetProperty(
 					keyProperty);
 				while (entityEnum.MoveNext()) {
 					// The key is parsed to an int, so values such as 5 and "5" land in the same
 					// group.
-					int key = int.Parse(halConstPropertyInfo.GetValue(
+					int key = int.Parse(keyPropertyInfo.GetValue(
 						entityEnum.Current, // Entity object 
 						null).ToString());
 					IList list = (IList)newHashtable[key];
@@ -256,18 +256,18 @@ namespace SyvaRex.Server.Data.Core.Utils
 			{
 				IEnumerator entityEnum = source.GetEnumerator();
 				Type objectType= source[0].GetType();
-				PropertyInfo halConstPropertyInfo = objectType.GetProperty(
+				PropertyInfo keyOnePropertyInfo = objectType.GetProperty(
 					keyPropertyOne);
-				PropertyInfo halConstPropertyInfoTwo = objectType.GetProperty(
+				PropertyInfo keyTwoPropertyInfo = objectType.GetProperty(
 					keyPropertyTwo);
 
 				while (entityEnum.MoveNext()) 
 				{
-					int keyOne = int.Parse(halConstPropertyInfo.GetValue(
+					int keyOne = int.Parse(keyOnePropertyInfo.GetValue(
 						entityEnum.Current, // Entity object 
 						null).ToString());
 
-					int keyTwo = int.Parse(halConstPropertyInfoTwo.GetValue(
+					int keyTwo = int.Parse(keyTwoPropertyInfo.GetValue(
 						entityEnum.Current, // Entity object 
 						null).ToString());
 

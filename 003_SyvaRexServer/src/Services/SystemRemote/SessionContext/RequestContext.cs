@@ -426,38 +426,38 @@ namespace SyvaRex.Server.Services.SystemRemote.SessionContext
 
 		protected static string GetConnectionString(Configuration conf, string username, string password)
 		{
-			string rez;
+			string connectionString;
 
 			// An explicit connection string wins. Otherwise the named entry is looked up, and Init
 			// uses the machine name as that name.
 			if (conf.Properties.ContainsKey("connection.connection_string"))
 			{
-				rez = conf.Properties["connection.connection_string"];
+				connectionString = conf.Properties["connection.connection_string"];
 			}
 			else
 			{
 				string connectionStringName = conf.Properties["connection.connection_string_name"];
 				ConnectionStringSettings settings = ConfigurationManager.ConnectionStrings[connectionStringName];
-				rez = settings != null ? settings.ToString() : null;
+				connectionString = settings != null ? settings.ToString() : null;
 			}
 
-			if (rez == null)
+			if (connectionString == null)
 			{
 				throw new ApplicationException("The connection string in configuration file is not set. "
 					+ "Please check for NHibernate documentation how to set the connection_string property.");
 			}
 
-			if (rez.Contains("%APPDATA%"))
+			if (connectionString.Contains("%APPDATA%"))
 			{
-				rez = rez.Replace("%APPDATA%", UserProfileDirectory);
+				connectionString = connectionString.Replace("%APPDATA%", UserProfileDirectory);
 			}
 
 
 			// The connection string is a format string: {0} becomes the user name and {1} the
 			// password. A literal brace elsewhere in it makes string.Format throw.
-			rez = string.Format(rez, username, password);
+			connectionString = string.Format(connectionString, username, password);
 
-			return rez;
+			return connectionString;
 		}
 
 		public void CloseSession()

@@ -69,9 +69,9 @@ namespace SyvaRex.Client.Controls.Core.Core.Controls
             }
 
             // The caption is fixed; only the Yes button gives true.
-            Boolean realtest = MessageBox.Show(question, "Question", MessageBoxButtons.YesNo, MessageBoxIcon.Question).Equals(DialogResult.Yes);
+            Boolean answer = MessageBox.Show(question, "Question", MessageBoxButtons.YesNo, MessageBoxIcon.Question).Equals(DialogResult.Yes);
             // The answer goes back through the event argument.
-            e.Answer = realtest;
+            e.Answer = answer;
         }
 
         #endregion MessageBox

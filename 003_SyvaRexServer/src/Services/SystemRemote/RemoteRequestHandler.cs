@@ -341,7 +341,7 @@ namespace SyvaRex.Server.Services.SystemRemote
                 if (serviceProcessor is ILocking)
                     ((ILocking)serviceProcessor).LockObject();
                 if (serviceProcessor is IWriteLockChecking)
-                    ((IWriteLockChecking)serviceProcessor).CheckLocks(1);
+                    ((IWriteLockChecking)serviceProcessor).CheckLocks(OperationTypeConstants.End);
                 if (serviceProcessor is IDeleteLockChecking)
                     ((IDeleteLockChecking)serviceProcessor).CheckLocks(3);
                 #endregion

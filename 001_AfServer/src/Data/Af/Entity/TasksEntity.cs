@@ -3,6 +3,7 @@ using System.ComponentModel;
 using SyvaRex.Server.Common.Attributes;
 using SyvaRex.Server.Common.Attributes.Validation;
 using SyvaRex.Server.Common.Core.Exceptions;
+using Af.Server.Data.Enumerations;
 using SyvaRex.Server.Data.Core.Entity;
 
 namespace Af.Server.Data.Af.Entity
@@ -165,7 +166,7 @@ namespace Af.Server.Data.Af.Entity
 		{
 			// The object initializer runs the setters, so the notifications fire before any
 			// listener can be attached. DateCreated uses local time.
-			var task = new TasksEntity(){Description = string.Empty,DateCreated = DateTime.Now,PageNum = pageNumber,TaskColor = 0xFFFFFF,TaskType = 1};
+			var task = new TasksEntity(){Description = string.Empty,DateCreated = DateTime.Now,PageNum = pageNumber,TaskColor = 0xFFFFFF,TaskType = (int)AfEnumerations.TaskTypes.CommonTask};
 		    return task;
 		}
     }

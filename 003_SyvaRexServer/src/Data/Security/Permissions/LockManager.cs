@@ -82,7 +82,7 @@ namespace SyvaRex.Server.Data.Security.Permissions
         {
             if (!_LockingEnabled)
             {
-                return 0;
+                return (int) LockTypeEnum.NoLock;
             }
 
             AXServerFactory axServerFactory = AXServerFactory.GetInstance();
@@ -102,7 +102,7 @@ namespace SyvaRex.Server.Data.Security.Permissions
             {
                 // Operation types 0 and 3 skip the per-user lock queries entirely under a shared
                 // lock, saving two database reads.
-                if (operationType.Equals(0) || operationType.Equals(3))
+                if (operationType.Equals(OperationTypeConstants.Begin) || operationType.Equals(3))
                 {
                     return lockType;
                 }

@@ -12,6 +12,7 @@ using SyvaRex.Client.Presenters.Security.Presenters;
 using SyvaRex.Server.Common.Attributes.Validation;
 using SyvaRex.Server.Common.Core.Localization;
 using SyvaRex.Server.Data.Security.Entity;
+using SyvaRex.Server.Data.Security.Enum;
 
 namespace SyvaRex.Client.Controls.Core.Security.Forms
 {
@@ -74,7 +75,7 @@ namespace SyvaRex.Client.Controls.Core.Security.Forms
             {
                 // Radio items carry 0 for application sign-in and 1 for Windows. Any other value,
                 // not only 1, gets the "Windows" caption.
-                radioGroupItem.Description = LocalizationManager.GetLocalizedText(radioGroupItem.Value.Equals(0) ? "Application" : "Windows");
+                radioGroupItem.Description = LocalizationManager.GetLocalizedText(radioGroupItem.Value.Equals((int)SecurityEnums.AuthenticationTypes.Application) ? "Application" : "Windows");
             }
 
             _AuthenticationTypeGroupBox.Text = LocalizationManager.GetLocalizedText("AuthenticationType");
@@ -133,7 +134,7 @@ namespace SyvaRex.Client.Controls.Core.Security.Forms
 
             // Stored value 1 selects Windows. Every other value, including unexpected ones, falls
             // back to application sign-in.
-            if (systemUsersEntity.AuthenticationType == 1)
+            if (systemUsersEntity.AuthenticationType == (int)SecurityEnums.AuthenticationTypes.Windows)
             {
                 _ApplicationAuthenticationTypeRadioGroup.SelectedIndex = 1;
             }

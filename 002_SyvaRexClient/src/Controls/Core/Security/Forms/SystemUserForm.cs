@@ -16,6 +16,7 @@ namespace SyvaRex.Client.Controls.Core.Security.Forms
     using SyvaRex.Server.Common.Attributes.Validation;
     using SyvaRex.Server.Common.Core.Localization;
     using SyvaRex.Server.Data.Security.Entity;
+using SyvaRex.Server.Data.Security.Enum;
 
     /// <summary>
     /// Dialog view for one system user; a SystemUserPresenter created in the constructor drives it
@@ -432,7 +433,7 @@ namespace SyvaRex.Client.Controls.Core.Security.Forms
 
             // AuthenticationType 1 selects Windows sign-in; every other value, including 0, shows
             // the Application option.
-            if (systemUsersEntity.AuthenticationType == 1)
+            if (systemUsersEntity.AuthenticationType == (int)SecurityEnums.AuthenticationTypes.Windows)
             {
                 this._WindowsAuthenticationTypeRadioButton.Checked = true;
             }

@@ -192,7 +192,7 @@ namespace SyvaRex.Client.Widgets.Dx
             // -1) leaves the value unchanged.
             set
             {
-                int indexToSelect = (int)value;
+                int indexToSelect = value;
                 int i = 0;
                 if (DataSource != null)
                 {

@@ -252,13 +252,13 @@ namespace SyvaRex.Client.Common.Utils.Images
             // If either computed dimension truncates to 0, the Bitmap constructor throws
             // ArgumentException.
             var b = new Bitmap(destWidth, destHeight);
-            Graphics g = Graphics.FromImage((Image)b);
+            Graphics g = Graphics.FromImage(b);
             g.InterpolationMode = InterpolationMode.HighQualityBicubic;
 
             g.DrawImage(imgToResize, 0, 0, destWidth, destHeight);
             g.Dispose();
 
-            return (Image)b;
+            return b;
         }
     }
 }

@@ -134,7 +134,7 @@ namespace SyvaRex.Client.Presenters.Core.Presenters
 		protected override void LoadViewData()
 		{
 			IEntityManageableWindowsComponent viewComponent = (IEntityManageableWindowsComponent)_View;
-			((DataContext)_MasterDetailContext).ManyToOneDataSourcesMap = _ManyToOneDataSourcesMap;
+			_MasterDetailContext.ManyToOneDataSourcesMap = _ManyToOneDataSourcesMap;
 			viewComponent.LoadData( _MasterDetailContext );
 		}
 
@@ -169,7 +169,7 @@ namespace SyvaRex.Client.Presenters.Core.Presenters
                 _MasterDetailContext =
                     NcRemote.GetInstance().LoadEntityMasterDetailContext(0, 
                         _EntityType, _EntityId, _VisibleSortedProperties, viewComponent.CollectionName);
-                _ManyToOneDataSourcesMap = ((DataContext)_MasterDetailContext).ManyToOneDataSourcesMap;
+                _ManyToOneDataSourcesMap = _MasterDetailContext.ManyToOneDataSourcesMap;
             }
             return _MasterDetailContext;
         }

@@ -44,7 +44,7 @@ namespace SyvaRex.Client.Controls.Dx.Core.Controls
             var selectedDataRowView = GetSelectedDataRowView(gridView);
             if (selectedDataRowView != null)
             {
-                DataRowView dataRowView = (DataRowView)selectedDataRowView;
+                DataRowView dataRowView = selectedDataRowView;
                 // The bound data must have an "Id" column, or the indexer throws.
                 return dataRowView["Id"];
             }

@@ -49,7 +49,7 @@ namespace SyvaRex.Client.Controls.Dx.Core.Navigation
 
             foreach (var treeMapEntry in treeMap)
             {
-                AAction rootTreeAction = (AAction)treeMapEntry.Key;
+                AAction rootTreeAction = treeMapEntry.Key;
 
                 // Invisible root actions are skipped together with all of their children.
                 if (rootTreeAction.IsVisibleInMenu == false)

@@ -172,7 +172,7 @@ namespace SyvaRex.Client.Controls.Core.Core.Controls.Lookup {
         private void OnLookupClick( object sender, EventArgs e ) {
             // A LookUpForItemEvent subscriber fully replaces the built-in lookup dialog.
             if ( this.LookUpForItemEvent == null ) {
-                ILookupForm lookupForm = ( ILookupForm ) ANcFactory.Instance().CreateLookupForm( this, _ManyToOneDtoType, _SelectedEntityId );
+                ILookupForm lookupForm = ANcFactory.Instance().CreateLookupForm( this, _ManyToOneDtoType, _SelectedEntityId );
                 // The splash screen is stopped before the modal dialog, which blocks this thread
                 // until closed.
                 NcSplashScreen.Stop();
@@ -253,7 +253,7 @@ namespace SyvaRex.Client.Controls.Core.Core.Controls.Lookup {
             IEntityManageableWindowsComponent editFom = ( IEntityManageableWindowsComponent ) ANcFactory.Instance().CreateGenericEntityForm( entityType, idEntity, addMode, false );
             // Subscribing before ShowDialog lets a refresh raised while the dialog is open update
             // this control's selection.
-            this.SubcribeToChildFormEvents( ( IEntityManageableComponent ) editFom );
+            this.SubcribeToChildFormEvents( editFom );
             NcSplashScreen.Stop();
             editFom.ShowDialog();
         }

@@ -112,16 +112,8 @@ namespace SyvaRex.Client.Widgets.Dx.Repositories
 			{
 				// the data is required
 				string msg = "The data is required";
-				// Inside a grid the message becomes the cell error text. Standalone, the message
-				// becomes the editor error text.
-				if (InplaceType == InplaceType.Grid)
-				{
-					ErrorText = msg;
-				}
-				else
-				{
-					ErrorText = msg;
-				}
+				// Inside a grid the message becomes the cell error text; standalone, the editor's.
+				ErrorText = msg;
 			}
 		}
 

@@ -22,8 +22,8 @@ namespace SyvaRex.Client.Tests
         /// <summary>
         /// The entity audits table: a new record saved with its required fields empty is refused
         /// with the validators' message at those fields, and saved once they are filled; the
-        /// record is then edited and copied into a new one. The audits are read-only records, so
-        /// Delete record asks nothing and deletes nothing.
+        /// record is then edited, opened by a double click on its row and copied into a new one. The
+        /// audits are read-only records, so Delete record asks nothing and deletes nothing.
         /// </summary>
         private class RecordJob : DataJob
         {
@@ -64,6 +64,19 @@ namespace SyvaRex.Client.Tests
                 WaitUntil(() => !OnUi(main, () => edit.Visible), "the form closes after Save and close");
                 row = WaitForRow(view, "Username", "auditor");
                 Expect(() => RowCount(view) + " " + SortedRows(view, "Username"), "2 admin,auditor", "the edited record in the table");
+
+                // A double click on a row opens its record as Edit record does, and reaches a handler
+                // added to the table form after it was made.
+                bool heard = false;
+                OnUi(audits, () => ((SyvaRex.Client.Controls.Dx.Core.Forms.DxGenericTableForm)audits).OnTableDoubleClick += (sender, e) => heard = true);
+                DataGridView grid = OnUi(audits, () => Descendants<DataGridView>(view.GridControl).First());
+                System.Drawing.Rectangle cell = OnUi(audits, () => grid.GetCellDisplayRectangle(grid.Columns.Cast<DataGridViewColumn>().First(c => c.Visible).Index, row, false));
+                ClickAt(grid, new System.Drawing.Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2), true);
+                Form opened = WaitForForm("GenericEntityForm");
+                Expect(() => Find(opened, "Username").Text, "auditor", "the double-clicked record in its form");
+                Check(heard, "the table form's handler heard the double click");
+                Click(opened, "_CloseButton");
+                WaitUntil(() => !OnUi(main, () => opened.Visible), "the form closes");
 
                 FocusRow(view, row);
                 ClickToolbar(main, "CopyRecord");

@@ -140,9 +140,10 @@ namespace SyvaRex.Client.Tests
 
         /// <summary>
         /// Clicks the left mouse button at the point of the control as the mouse does: the press
-        /// and the release go through the program's message loop.
+        /// and the release go through the program's message loop; a double click also puts the
+        /// pointer there, where the handlers of double clicks look.
         /// </summary>
-        protected static void ClickAt(Control control, System.Drawing.Point point)
+        protected static void ClickAt(Control control, System.Drawing.Point point, bool doubleClick = false)
         {
             System.Reflection.Assembly forms = typeof(Control).Assembly;
             Type message = forms.GetType("System.Windows.Forms.Msg");
@@ -155,6 +156,12 @@ namespace SyvaRex.Client.Tests
             {
                 post.Invoke(null, new object[] { control.Handle, Enum.ToObject(message, 0x201), (IntPtr)1, at });
                 post.Invoke(null, new object[] { control.Handle, Enum.ToObject(message, 0x202), IntPtr.Zero, at });
+                if (doubleClick)
+                {
+                    Cursor.Position = control.PointToScreen(point);
+                    post.Invoke(null, new object[] { control.Handle, Enum.ToObject(message, 0x203), (IntPtr)1, at });
+                    post.Invoke(null, new object[] { control.Handle, Enum.ToObject(message, 0x202), IntPtr.Zero, at });
+                }
             });
         }
 

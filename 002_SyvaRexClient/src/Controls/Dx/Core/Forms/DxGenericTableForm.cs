@@ -44,7 +44,7 @@ namespace SyvaRex.Client.Controls.Dx.Core.Forms
         public DxGenericTableForm(Type dtoDataType, bool registerActions, int recordsPerPage) : base(dtoDataType, registerActions, recordsPerPage)
         {
             InitializeComponent();
-            _Table.OnTableDoubleClick += OnTableDoubleClick;
+            _Table.OnTableDoubleClick += RaiseTableDoubleClick;
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace SyvaRex.Client.Controls.Dx.Core.Forms
         {
             _EditFormType = editFormType;
             InitializeComponent();
-            _Table.OnTableDoubleClick += OnTableDoubleClick;
+            _Table.OnTableDoubleClick += RaiseTableDoubleClick;
         }
 
         public DxGenericTableForm(OneToManyContext data) : this(data, true)
@@ -70,7 +70,7 @@ namespace SyvaRex.Client.Controls.Dx.Core.Forms
         public DxGenericTableForm(OneToManyContext data, bool registerActions) : base(data, registerActions)
         {
             InitializeComponent();
-            _Table.OnTableDoubleClick += OnTableDoubleClick;
+            _Table.OnTableDoubleClick += RaiseTableDoubleClick;
         }
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace SyvaRex.Client.Controls.Dx.Core.Forms
         public DxGenericTableForm(Type dtoDataType, bool registerActions) : base(dtoDataType, registerActions)
         {
             InitializeComponent();
-            _Table.OnTableDoubleClick += OnTableDoubleClick;
+            _Table.OnTableDoubleClick += RaiseTableDoubleClick;
             SubscribeToApplyFilterWhenTextChanged(dtoDataType);
         }
 
@@ -125,7 +125,13 @@ namespace SyvaRex.Client.Controls.Dx.Core.Forms
         {
             // This detaches only this form's own handler, leaving handlers added through
             // AddTableDoubleClickEventHandler in place.
-            _Table.OnTableDoubleClick -= OnTableDoubleClick;
+            _Table.OnTableDoubleClick -= RaiseTableDoubleClick;
+        }
+
+        private void RaiseTableDoubleClick(object sender, EventArgs e)
+        {
+            if (OnTableDoubleClick != null)
+                OnTableDoubleClick(sender, e);
         }
 
         public void AddTableDoubleClickEventHandler(NcGridControlDoubleClickEventHandler eventHandler)

@@ -156,8 +156,8 @@ namespace SyvaRex.Server.Data.Core.Utils
 
         /// <summary>
         /// Sets a property by name from a form value. An unknown name is ignored. Order matters:
-        /// the Id conversion happens before the nullable and Guid handling, and the read-only check
-        /// applies only after the nullable branch has returned.
+        /// the Id conversion happens before the nullable and Guid handling; a read-only property is
+        /// left unchanged.
         /// </summary>
         public void ProcessUpdating(IGenericBaseEntity entity, string name, object value)
         {
@@ -183,8 +183,9 @@ namespace SyvaRex.Server.Data.Core.Utils
 
             Type propType = pi.PropertyType;
             // Nullable properties take any value through its string form; null or an empty string
-            // clears the property. This branch writes even when the property is marked read-only.
-            if (propType.IsGenericType && propType.GetGenericTypeDefinition().Equals(typeof (Nullable<>)))
+            // clears the property. A read-only one is left to the read-only check below.
+            if (propType.IsGenericType && propType.GetGenericTypeDefinition().Equals(typeof (Nullable<>))
+                && !AttributeManager.Instance().ReadOnlyObjectAttributeValue(t, pi.Name))
             {
                 Type ut = propType;
                 if (value == null || String.IsNullOrEmpty(value.ToString()))
@@ -293,7 +294,7 @@ namespace SyvaRex.Server.Data.Core.Utils
                 {
                     idComponent.Key2 = value is IGenericBaseEntity ? ((IGenericBaseEntity) value).Id : value;
                 }
-                else if (numberOfKeys == 3 || numberOfKeys == 4)
+                else if (idComponent is TripleIdComponent && ("Key3".Equals(keyAttrValue) || "Key4".Equals(keyAttrValue)))
                 {
                     if ("Key3".Equals(keyAttrValue))
                     {
@@ -301,32 +302,32 @@ namespace SyvaRex.Server.Data.Core.Utils
                                                                      ? ((IGenericBaseEntity) value).Id
                                                                      : value;
                     }
-                    else if (numberOfKeys == 4 && "Key4".Equals(keyAttrValue))
+                    else if (idComponent is QuadIdComponent && "Key4".Equals(keyAttrValue))
                     {
                         ((QuadIdComponent) idComponent).Key4 = value is IGenericBaseEntity
                                                                    ? ((IGenericBaseEntity) value).Id
                                                                    : value;
                     }
                 }
-                else if (numberOfKeys == 5 && "Key5".Equals(keyAttrValue))
+                else if (idComponent is PenteIdComponent && "Key5".Equals(keyAttrValue))
                 {
                     ((PenteIdComponent) idComponent).Key5 = value is IGenericBaseEntity
                                                                 ? ((IGenericBaseEntity) value).Id
                                                                 : value;
                 }
-                else if (numberOfKeys == 6 && "Key6".Equals(keyAttrValue))
+                else if (idComponent is ExieIdComponent && "Key6".Equals(keyAttrValue))
                 {
                     ((ExieIdComponent) idComponent).Key6 = value is IGenericBaseEntity
                                                                ? ((IGenericBaseEntity) value).Id
                                                                : value;
                 }
-                else if (numberOfKeys == 7 && "Key7".Equals(keyAttrValue))
+                else if (idComponent is EftaIdComponent && "Key7".Equals(keyAttrValue))
                 {
                     ((EftaIdComponent) idComponent).Key7 = value is IGenericBaseEntity
                                                                ? ((IGenericBaseEntity) value).Id
                                                                : value;
                 }
-                else if (numberOfKeys == 8 && "Key8".Equals(keyAttrValue))
+                else if (idComponent is OchtoIdComponent && "Key8".Equals(keyAttrValue))
                 {
                     ((OchtoIdComponent) idComponent).Key8 = value is IGenericBaseEntity
                                                                 ? ((IGenericBaseEntity) value).Id

@@ -26,7 +26,7 @@ namespace SyvaRex.Server.UnitTestInfrastructure.TestBase
         }
 
         /// <summary>
-        /// _ConfigFileName stays null here.
+        /// _ConfigFileName stays null here, so the configuration keeps its default file.
         /// </summary>
         public InMemoryTestBase()
         {
@@ -78,7 +78,7 @@ namespace SyvaRex.Server.UnitTestInfrastructure.TestBase
 
         protected virtual void CreateConfiguration()
         {
-            ConfigurationUtils configurationUtils = new ConfigurationUtils(_ConfigFileName);
+            ConfigurationUtils configurationUtils = _ConfigFileName == null ? new ConfigurationUtils() : new ConfigurationUtils(_ConfigFileName);
             configurationUtils.Init();
         }
 

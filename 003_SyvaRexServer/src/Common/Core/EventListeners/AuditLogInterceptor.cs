@@ -119,6 +119,7 @@ namespace SyvaRex.Server.Common.Core.EventListeners
 						entityAudit.IdObjectInstance = realId.ToString();
 						session.Save( entityAudit );
 					}
+					session.Flush( );
 				} 
 				catch (HibernateException he) 
 				{
@@ -133,9 +134,8 @@ namespace SyvaRex.Server.Common.Core.EventListeners
 					_InsertEvents.Clear( );
 					_UpdateEvents.Clear( );
 
-					// Flush and Close run in finally, so a flush error here can replace an
-					// exception thrown in the try block.
-					session.Flush( );
+					// Close runs in finally, so the separate session is closed after a failed
+					// save or flush too.
 					session.Close( );
 				}
 			}

@@ -38,7 +38,6 @@ namespace SyvaRex.Server.Common.Core.Threads
         /// </summary>
         public void ThreadProc()
         {
-            _ShouldStop = false;
             while (true)
             {
                 Work();
@@ -64,6 +63,7 @@ namespace SyvaRex.Server.Common.Core.Threads
             {
                 if (_Thread == null)
                 {
+                    _ShouldStop = false;
                     _Thread = new Thread(ThreadProc);
                     _Thread.Start();
                 }

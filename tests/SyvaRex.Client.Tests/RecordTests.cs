@@ -20,6 +20,21 @@ namespace SyvaRex.Client.Tests
         }
 
         /// <summary>
+        /// A memo field of a record form that may stay empty gives no value for a number, and the
+        /// empty text for a string.
+        /// </summary>
+        [Fact]
+        public void AnEmptyMemoFieldGivesNoNumberAndAnEmptyText()
+        {
+            using (var memo = new SyvaRex.Client.Widgets.Dx.NcMemoEdit { EmptyInputAllowed = true, ValueType = typeof(int?) })
+            {
+                Assert.Null(memo.Value);
+                memo.ValueType = typeof(string);
+                Assert.Equal("", memo.Value);
+            }
+        }
+
+        /// <summary>
         /// The entity audits table: a new record saved with its required fields empty is refused
         /// with the validators' message at those fields, and saved once they are filled; the
         /// record is then edited, opened by a double click on its row and copied into a new one. The

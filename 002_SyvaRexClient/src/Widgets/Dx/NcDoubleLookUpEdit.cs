@@ -183,9 +183,9 @@ namespace SyvaRex.Client.Widgets.Dx
             _LookUpEdit1.Properties.ValueMember = propertyNameToUpdate;
             _LookUpEdit1.Properties.PopupWidth = this.Width;
             _LookUpEdit1.Properties.SearchMode = SearchMode.AutoComplete;
-            // Autocomplete searches column index 1, which is the name column in the first picker
-            // and the code column in the second.
-            _LookUpEdit1.Properties.AutoSearchColumnIndex = 1;
+            // Autocomplete searches column index 0, the column each picker shows: the code in the
+            // first picker and the name in the second.
+            _LookUpEdit1.Properties.AutoSearchColumnIndex = 0;
 
             _LookUpEdit2.Properties.DataSource = this._DataSource;
             _LookUpEdit2.Properties.Columns.Clear();
@@ -195,7 +195,7 @@ namespace SyvaRex.Client.Widgets.Dx
             _LookUpEdit2.Properties.ValueMember = propertyNameToUpdate;
             _LookUpEdit2.Properties.PopupWidth = this.Width;
             _LookUpEdit2.Properties.SearchMode = SearchMode.AutoComplete;
-            _LookUpEdit2.Properties.AutoSearchColumnIndex = 1;
+            _LookUpEdit2.Properties.AutoSearchColumnIndex = 0;
         }
 
         #endregion Public section

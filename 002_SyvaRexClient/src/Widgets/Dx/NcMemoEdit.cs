@@ -140,12 +140,12 @@ namespace SyvaRex.Client.Widgets.Dx
 
         private bool ValidateFormat()
         {
-            // When empty input is allowed and the text is empty, the value is that empty text, not
-            // null, whatever ValueType is.
+            // When empty input is allowed and the text is empty, the value is that empty text for
+            // a string (or no ValueType), else null.
             if (_EmptyInputAllowed && string.IsNullOrEmpty(Text))
             {
                 _NcErrorProvider.SetError(this, "");
-                _Value = Text;
+                _Value = (_ValueType == null || _ValueType.Equals(typeof(string))) ? Text : null;
                 return true;
             }
 

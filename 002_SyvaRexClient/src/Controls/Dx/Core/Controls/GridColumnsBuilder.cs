@@ -348,13 +348,14 @@ namespace SyvaRex.Client.Controls.Dx.Core.Controls
                 _GridView.OptionsView.RowAutoHeight = true;
 
                 // The one hyperlink editor is shared, so its Name ends up as the last hyperlink
-                // property, and the Click handler is attached once per hyperlink column.
+                // property; its Click handler is attached once, however many hyperlink columns.
                 _HyperLinkEdit.Name = propertyName;
                 tableColumn.ColumnEdit = _HyperLinkEdit;
                 // Hyperlink cells stay editable even on read-only properties so a click can reach
                 // the handler.
                 tableColumn.OptionsColumn.AllowEdit = true;
                 _HyperLinkEdit.SingleClick = true;
+                _HyperLinkEdit.Click -= OnHyperLinkEditClick;
                 _HyperLinkEdit.Click += OnHyperLinkEditClick;
             }
 			else if (useMruEditAttribute)

@@ -107,9 +107,9 @@ namespace SyvaRex.Server.Services
         /// entities.</returns>
         public FilterSearchResult LoadTextSearchDtos(object sessionId, bool closeSession, Type dtoType, SearchContext searchContext, int maxResults)
         {
+            IRemoteHandler remoteHandler = new StatelessRemoteSecureRequestHandler(sessionId);
             if (closeSession)
             {
-                IRemoteHandler remoteHandler = new StatelessRemoteSecureRequestHandler(sessionId);
                 var loadDataTransferObjectResultService = new LoadDataTransferObjectResultService(dtoType, searchContext, maxResults);
                 loadDataTransferObjectResultService = (LoadDataTransferObjectResultService)remoteHandler.ProcessRequest(loadDataTransferObjectResultService);
                 return loadDataTransferObjectResultService.FilterSearchResult;
@@ -134,9 +134,9 @@ namespace SyvaRex.Server.Services
         /// <returns></returns>
         public FilterSearchResult LoadTextSearchPageDtosByClientSort(object sessionId, bool closeSession, Type dtoType, SearchContext searchContext, FilterDescription defValFilter, int startRowIndex, int maxResults, ICollection<SortTuple> clientSortList)
         {
+            IRemoteHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
             if (closeSession)
             {
-                IRemoteHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
                 var loadPageDtosService = new LoadPageDtosService(dtoType, searchContext, startRowIndex, maxResults, clientSortList) { DefaultValuesFilter = defValFilter };
                 loadPageDtosService = (LoadPageDtosService)remoteHandler.ProcessRequest(loadPageDtosService);
                 return loadPageDtosService.FilterSearchResult;
@@ -184,9 +184,9 @@ namespace SyvaRex.Server.Services
         /// <returns></returns>
         public FilterSearchResult LoadAdvancedFilterDtos(object sessionId, bool closeSession, Type dtoType, FilterDescription filter, int maxResults)
         {
+            IRemoteHandler remoteHandler = new StatelessRemoteSecureRequestHandler(sessionId);
             if (closeSession)
             {
-                IRemoteHandler remoteHandler = new StatelessRemoteSecureRequestHandler(sessionId);
                 var loadDataTransferObjectResultService = new LoadDataTransferObjectResultService(dtoType, filter, maxResults);
                 loadDataTransferObjectResultService = (LoadDataTransferObjectResultService)remoteHandler.ProcessRequest(loadDataTransferObjectResultService);
                 return loadDataTransferObjectResultService.FilterSearchResult;
@@ -212,9 +212,9 @@ namespace SyvaRex.Server.Services
         /// <returns></returns>
         public FilterSearchResult LoadAdvancedFilterPageDtos(object sessionId, bool closeSession, Type dtoType, FilterDescription filter, FilterDescription defValFilter, int startRowIndex, int maxResults, ICollection<SortTuple> clientSortList)
         {
+            IRemoteHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
             if (closeSession)
             {
-                IRemoteHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
                 var loadPageDtosService = new LoadPageDtosService(dtoType, filter, startRowIndex, maxResults, clientSortList) { DefaultValuesFilter = defValFilter };
                 loadPageDtosService = (LoadPageDtosService)remoteHandler.ProcessRequest(loadPageDtosService);
                 return loadPageDtosService.FilterSearchResult;
@@ -290,9 +290,9 @@ namespace SyvaRex.Server.Services
         /// <returns>List of entities of the specified type.</returns>
         public IList LoadEntityList(object sessionId, bool closeSession, Type persistentClass, int recordsNumber)
         {
+            IRemoteHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
             if (closeSession) // use proxy
             {
-                IRemoteHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
                 var loadEntityListService = new LoadEntityListService(persistentClass, recordsNumber);
                 loadEntityListService = (LoadEntityListService)remoteHandler.ProcessRequest(loadEntityListService);
                 return loadEntityListService.EntityList;
@@ -348,9 +348,9 @@ namespace SyvaRex.Server.Services
         /// </returns>
         public IGenericBaseEntity Update(object sessionId, bool closeSession, IGenericBaseEntity genericBaseEntity)
         {
+            IRemoteHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
             if (closeSession)
             {
-                IRemoteHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
                 var updateEntityService = new UpdateEntityService(genericBaseEntity);
                 updateEntityService = (UpdateEntityService)remoteHandler.ProcessRequest(updateEntityService);
                 return updateEntityService.GenericBaseEntity;
@@ -374,9 +374,9 @@ namespace SyvaRex.Server.Services
         /// </returns>
         public IGenericBaseEntity Save(object sessionId, bool closeSession, IGenericBaseEntity entity)
         {
+            IRemoteHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
             if (closeSession)
             {
-                IRemoteHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
                 var saveService = new SaveService(entity);
                 saveService = (SaveService)remoteHandler.ProcessRequest(saveService);
                 return saveService.GenericBaseEntity;
@@ -400,9 +400,9 @@ namespace SyvaRex.Server.Services
         /// </returns>
         public IGenericBaseEntity Save(object sessionId, bool closeSession, IGenericBaseEntity entity, string parentCollectionName)
         {
+            IRemoteHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
             if (closeSession)
             {
-                IRemoteHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
                 var saveService = new SaveService(entity, parentCollectionName);
                 saveService = (SaveService)remoteHandler.ProcessRequest(saveService);
                 return saveService.GenericBaseEntity;
@@ -445,9 +445,9 @@ namespace SyvaRex.Server.Services
         /// <returns>The generic object.</returns>
         public GenericBaseEntity Load(object sessionId, bool closeSession, Type type, object id)
         {
+            IRemoteHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
             if (closeSession) // use proxy
             {
-                IRemoteHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
                 var loadEntityService = new LoadEntityService(type, id);
                 loadEntityService = (LoadEntityService)remoteHandler.ProcessRequest(loadEntityService);
                 return (GenericBaseEntity)loadEntityService.Entity;
@@ -460,9 +460,9 @@ namespace SyvaRex.Server.Services
 
         public object Read(object sessionId, bool closeSession, Type type, object id)
         {
+            IRemoteHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
             if (closeSession) // use proxy
             {
-                IRemoteHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
                 var readEntityService = new ReadEntityService(type, id);
                 readEntityService = (ReadEntityService)remoteHandler.ProcessRequest(readEntityService);
                 return readEntityService.Entity;
@@ -502,9 +502,9 @@ namespace SyvaRex.Server.Services
         /// <returns>Loaded entity master detail context.</returns>
         public MasterDetailContext LoadEntityMasterDetailContext(object sessionId, bool closeSession, int index, Type type, object id, SortedDictionary<int, EntityAttributesData> visibleProperties, string collectionName, bool shouldLock)
         {
+            IRemoteHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
             if (closeSession) // use proxy
             {
-                IRemoteHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
                 var service = new ReadEntityService(ReadEntityServicesActions.LoadDetail, index, type, id, -1, -1, visibleProperties, collectionName, shouldLock);
                 service = (ReadEntityService)remoteHandler.ProcessRequest(service);
                 return service.Context;
@@ -528,9 +528,9 @@ namespace SyvaRex.Server.Services
         /// <returns></returns>
         public MasterDetailContext LoadEntityMasterPageDetailContext(object sessionId, bool closeSession, int index, Type type, object id, int startRowIndex, int maxResults)
         {
+            IRemoteHandler remoteHandler = new RemoteRequestHandler(sessionId);
             if (closeSession) // use proxy
             {
-                IRemoteHandler remoteHandler = new RemoteRequestHandler(sessionId);
                 var service = new ReadEntityService(ReadEntityServicesActions.LoadDetail, index, type, id, startRowIndex, maxResults, new SortedDictionary<int, EntityAttributesData>(), null, false);
                 service = (ReadEntityService)remoteHandler.ProcessRequest(service);
                 return service.Context;
@@ -595,9 +595,9 @@ namespace SyvaRex.Server.Services
         {
             var notificationService = new NotificationService(entity);
 
+            IRemoteHandler remoteHandler = new RemoteRequestHandler(sessionId);
             if (closeSession)
             {
-                IRemoteHandler remoteHandler = new RemoteRequestHandler(sessionId);
                 notificationService = (NotificationService)remoteHandler.ProcessRequest(notificationService);
             }
             else
@@ -630,9 +630,9 @@ namespace SyvaRex.Server.Services
         public void SwapRecords(object sessionId, bool closeSession, Type entityType, object id, object nextId)
         {
             var swapRecordsService = new SwapRecordsService(entityType, id, nextId);
+            IRemoteHandler remoteHandler = new RemoteRequestHandler(sessionId);
             if (closeSession) // use proxy
             {
-                IRemoteHandler remoteHandler = new RemoteRequestHandler(sessionId);
                 remoteHandler.ProcessRequest(swapRecordsService);
             }
             else
@@ -775,9 +775,9 @@ namespace SyvaRex.Server.Services
         /// </returns>
         public SortedDictionary<string, IList> GetManyToOneDataSources(object sessionId, bool closeSession, Type entityType, SortedDictionary<int, EntityAttributesData> visibleProperties)
         {
+            IRemoteHandler remoteHandler = new RemoteRequestHandler(sessionId);
             if (closeSession)
             {
-                IRemoteHandler remoteHandler = new RemoteRequestHandler(sessionId);
                 var manyToOneDataSourcesService = new ManyToOneDataSourcesService(ManyToOneDataSourcesServiceAction.Default, entityType, visibleProperties);
                 manyToOneDataSourcesService = (ManyToOneDataSourcesService)remoteHandler.ProcessRequest(manyToOneDataSourcesService);
 
@@ -837,9 +837,9 @@ namespace SyvaRex.Server.Services
         /// </returns>
         public Dictionary<string, IList> GetManyToOneDataSources(object sessionId, bool closeSession, Type entityType)
         {
+            IRemoteHandler remoteHandler = new RemoteRequestHandler(sessionId);
             if (closeSession)
             {
-                IRemoteHandler remoteHandler = new RemoteRequestHandler(sessionId);
                 var manyToOneDataSourcesService = new ManyToOneDataSourcesService(ManyToOneDataSourcesServiceAction.Filter, entityType);
                 manyToOneDataSourcesService = (ManyToOneDataSourcesService)remoteHandler.ProcessRequest(manyToOneDataSourcesService);
 

@@ -65,9 +65,9 @@ namespace SyvaRex.Server.Services
         
         public void SetPassword(Object sessionId, bool closeSession, Object userId, string oldEncryptedPassword, string newEncryptedPassword, bool isLoggedUser)
         {
+            RemoteRequestHandler remoteHandler = new RemoteRequestHandler(sessionId);
             if (closeSession)
             {
-                RemoteRequestHandler remoteHandler = new RemoteRequestHandler(sessionId);
                 SetPasswordService serviceHandler = new SetPasswordService(userId, oldEncryptedPassword, newEncryptedPassword, isLoggedUser);
                 remoteHandler.ProcessRequest(serviceHandler);
             }
@@ -120,9 +120,9 @@ namespace SyvaRex.Server.Services
 
         public void AddNewSystemObjects(Object sessionId, bool closeSession, IList currentSystemObjectsNames, int systemObjectType)
         {
+            RemoteSecureRequestHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
             if (closeSession)
             {
-                RemoteSecureRequestHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
                 AddNewSystemObjectsService serviceHandler = new AddNewSystemObjectsService(currentSystemObjectsNames, systemObjectType);
                 remoteHandler.ProcessRequest(serviceHandler);
             }
@@ -176,9 +176,9 @@ namespace SyvaRex.Server.Services
         
         public void UpdateUserSettingValuesWithDefaults(Object sessionId, bool closeSession, Object idSystemUser)
         {
+            RemoteSecureRequestHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
             if (closeSession)
             {
-                RemoteSecureRequestHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
                 UpdateUserSettingValuesService serviceHandler = new UpdateUserSettingValuesService(idSystemUser);
                 remoteHandler.ProcessRequest(serviceHandler);
             }
@@ -190,9 +190,9 @@ namespace SyvaRex.Server.Services
 
         public void UpdateUserSettingValues(Object sessionId, bool closeSession, Object idSystemUser, IBaseUserSettings userSettings)
         {
+            RemoteSecureRequestHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
             if (closeSession)
             {
-                RemoteSecureRequestHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
                 UpdateUserSettingValuesService serviceHandler = new UpdateUserSettingValuesService(idSystemUser, userSettings);
                 remoteHandler.ProcessRequest(serviceHandler);
             }

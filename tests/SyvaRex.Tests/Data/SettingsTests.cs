@@ -1,5 +1,6 @@
 using System;
 using SyvaRex.Server.Data.Security.Entity;
+using SyvaRex.Server.Data.SystemData.Exceptions;
 using SyvaRex.Server.Data.Settings;
 using SyvaRex.Server.Services;
 using SyvaRex.Tests.Server;
@@ -67,6 +68,11 @@ namespace SyvaRex.Tests.Data
             Assert.Equal(250, updated.DefaultMaxNumberOfRecordsToShowInGrid);
             Assert.Equal("de", updated.DefaultLanguage);
             Assert.False(updated.ShowNavigationTree);
+
+            // Without the session of a login, the update is refused, also when it asks to run in
+            // the caller's session (closeSession=false).
+            Assert.Throws<PermissionException>(() => _Security.UpdateUserSettingValues(null, false, user.Id, new UserSettings { DefaultLanguage = "fr" }));
+            Assert.Equal("de", ((UserSettings)_Security.GetUserSettings(_Session, user.Id, typeof(UserSettings))).DefaultLanguage);
         }
     }
 }

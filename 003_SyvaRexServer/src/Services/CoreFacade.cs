@@ -82,10 +82,9 @@ namespace SyvaRex.Server.Services
         /// entities.</returns>
         public FilterSearchResult LoadPageDtos(object sessionId, bool closeSession, Type dtoType, FilterDescription defValFilter, int startRowIndex, int maxResults, ICollection<SortTuple> sortList)
         {
-
+            IRemoteHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
             if (defValFilter == null)
             {
-                IRemoteHandler remoteHandler = new RemoteSecureRequestHandler(sessionId);
                 var loadPageDtosService = new LoadPageDtosService(dtoType, startRowIndex, maxResults, sortList);
                 loadPageDtosService = (LoadPageDtosService)remoteHandler.ProcessRequest(loadPageDtosService);
                 return loadPageDtosService.FilterSearchResult;

@@ -182,10 +182,11 @@ namespace SyvaRex.Server.Data.Core.Utils
             }
 
             Type propType = pi.PropertyType;
+            // Properties marked read-only by the attribute manager are silently left unchanged.
+            bool isReadOnly = AttributeManager.Instance().ReadOnlyObjectAttributeValue(t, pi.Name);
             // Nullable properties take any value through its string form; null or an empty string
-            // clears the property. A read-only one is left to the read-only check below.
-            if (propType.IsGenericType && propType.GetGenericTypeDefinition().Equals(typeof (Nullable<>))
-                && !AttributeManager.Instance().ReadOnlyObjectAttributeValue(t, pi.Name))
+            // clears the property.
+            if (propType.IsGenericType && propType.GetGenericTypeDefinition().Equals(typeof (Nullable<>)) && !isReadOnly)
             {
                 Type ut = propType;
                 if (value == null || String.IsNullOrEmpty(value.ToString()))
@@ -209,8 +210,6 @@ namespace SyvaRex.Server.Data.Core.Utils
                 value = gc.ConvertFromString(value.ToString());
             }
 
-            // Properties marked read-only by the attribute manager are silently left unchanged.
-            bool isReadOnly = AttributeManager.Instance().ReadOnlyObjectAttributeValue(t, pi.Name);
             if (!isReadOnly)
             {
                 // Enum properties accept the member name as text; Enum.Parse is case-sensitive and
